@@ -1,0 +1,10 @@
+#if NETSTANDARD2_0
+
+namespace Microsoft.CodeAnalysis
+{
+    internal sealed class EmbeddedAttribute : System.Attribute
+    {
+    }
+}
+
+#endif

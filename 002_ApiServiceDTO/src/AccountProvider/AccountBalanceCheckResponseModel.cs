@@ -1,0 +1,10 @@
+namespace ApiService.DTO.AccountProvider
+{
+    public class AccountBalanceCheckResponseModel
+    {
+        /// <summary>
+        /// Current balance as returned by the account provider.
+        /// </summary>
+        public decimal Balance { get; set; }
+    }
+}

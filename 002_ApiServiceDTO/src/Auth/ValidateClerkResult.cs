@@ -1,0 +1,10 @@
+namespace ApiService.DTO.Auth
+{
+    /// <summary>
+    /// Result of a clerk login check against existing clerks.
+    /// </summary>
+    public struct ValidateClerkResult
+    {
+        public bool IsEmailUnique { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+namespace ApiService.DTO.Enums
+{
+    public enum DisplayGroupDisplayStyle
+    {
+        /// <summary>
+        /// NotSet is zero and means no display style chosen.
+        /// </summary>
+        NotSet,
+        NarrowTilesWithPicMultipleRows,
+        NarrowTilesWithPicSingleRow,
+        TagsSingleRow,
+        TagsMultipleRows,
+        ListNoPic,
+        RadioButtonsList
+    }
+}

@@ -1,0 +1,11 @@
+namespace ApiService.DTO.Enums
+{
+    public enum MenuFlowUpsellValidationResult
+    {
+        /// <summary>
+        /// Validated is zero, so an unset result reads as validated.
+        /// </summary>
+        UpsellValidated = default,
+        CannotActivateUpsell,
+    }
+}

@@ -1,0 +1,12 @@
+namespace ApiService.DTO.Enums
+{
+    public enum OnlineOrderingStatus
+    {
+        /// <summary>
+        /// Available is zero, so an unset status reads as available.
+        /// </summary>
+        Available = 0,
+        Disabled = 1,
+        TemporarilyDisabled = 2
+    }
+}

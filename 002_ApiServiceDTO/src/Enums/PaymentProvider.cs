@@ -1,0 +1,14 @@
+namespace ApiService.DTO.Enums
+{
+    public enum PaymentProvider
+    {
+        /// <summary>
+        /// Starts at one, so zero means no provider.
+        /// </summary>
+        CardConnect = 1,
+
+        Converge = 2,
+
+        PaymentExpress = 3
+    }
+}

@@ -1,0 +1,12 @@
+namespace ApiService.DTO.Enums
+{
+    public enum ProductExclusionState
+    {
+        /// <summary>
+        /// Available is zero, so an unset state reads as available.
+        /// </summary>
+        Available = default(int),
+        Unavailable = 1,
+        SoldOut = 2,
+    }
+}

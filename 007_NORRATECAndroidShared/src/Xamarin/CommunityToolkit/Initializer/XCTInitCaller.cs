@@ -1,0 +1,17 @@
+using Android.Content;
+using Xamarin.Essentials;
+using Xamarin.CommunityToolkit.Helpers;
+
+namespace Xamarin.CommunityToolkit.Initializer
+{
+    /// <summary>
+    /// Wraps the toolkit's init call so it can be invoked as an instance method.
+    /// </summary>
+    internal sealed class XCTInitCaller
+    {
+        public void CallInit()
+        {
+            XCT.Init();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace NORRATEC.Interfaces.Models.TaguchiModels
+{
+    public readonly struct TaguchiLocationViewOpenedEventModel
+    {
+        /// <summary>
+        /// Every instance reports the same view name. It is computed rather than stored.
+        /// </summary>
+        private const string ViewNameConstLiteral = "Location";
+        
+        public string ViewName => ViewNameConstLiteral;
+        
+        /// <summary>
+        /// These have no JsonProperty attributes, so their C# names are the serialized keys.
+        /// </summary>
+        public int LocationNo { get; }
+        
+        public string LocationName { get; }
+
+        public TaguchiLocationViewOpenedEventModel(int locationNo, string locationName)
+        {
+            LocationNo = locationNo;
+            LocationName = locationName;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace NORRATEC.Mvvm.Enums
+{
+	public enum HapticType
+	{
+		/// <summary>
+		/// Kind of haptic feedback for success, warning or error.
+		/// </summary>
+		Success, Warning, Error
+
+	}
+}

@@ -1,0 +1,12 @@
+using NORRATEC.Mvvm.Enums;
+
+namespace NORRATEC.Mvvm.Interfaces
+{
+	/// <summary>
+	/// Runs haptic feedback of a given kind.
+	/// </summary>
+	public interface IHapticFeedbackService
+	{
+		void RunFeedback(HapticType hapticType);
+	}
+}

@@ -1,0 +1,12 @@
+using NORRATEC.Mvvm.Enums;
+
+namespace NORRATEC.Mvvm.Interfaces
+{
+	/// <summary>
+	/// Same member as IHapticFeedbackService under another name.
+	/// </summary>
+	public interface IHapticService
+	{
+		void RunFeedback(HapticType hapticType);
+	}
+}

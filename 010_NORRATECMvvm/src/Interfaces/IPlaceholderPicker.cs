@@ -1,0 +1,10 @@
+namespace NORRATEC.Mvvm.Interfaces
+{
+	/// <summary>
+	/// Picker that can show placeholder text.
+	/// </summary>
+	public interface IPlaceholderPicker
+	{
+		void ShowPlaceholder(string placeholderText);
+	}
+}

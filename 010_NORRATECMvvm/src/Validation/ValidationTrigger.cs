@@ -1,0 +1,12 @@
+namespace NORRATEC.Mvvm.Validation
+{
+	/// <summary>
+	/// When validation runs; None means only when called.
+	/// </summary>
+	public enum ValidationTrigger
+	{
+		None,
+		LostFocus,
+		ValueChanged,
+	}
+}

@@ -1,0 +1,15 @@
+using CacheService.Abstraction;
+
+namespace LocalStorageService.DTO.Rewards
+{
+    /// <summary>
+    /// Has no mapping constructor, so every value is set by the caller or by the deserializer.
+    /// </summary>
+    public class CacheableLocalMemberItemDiscountRewardModel : CacheableItem
+    {
+        public CacheableLocalMemberItemDiscountRewardModel()
+        {
+            
+        }
+    }
+}
