@@ -38,6 +38,12 @@ namespace ApiService.Core.Extensions
                 .Authenticate(authenticator, query, serializedData);
         }
 
+        /// <summary>
+        /// Builds a request without authentication that never throws on HTTP error codes.
+        /// </summary>
+        public static IFlurlRequest CreateRequest(this IFlurlClient client, Url query) =>
+            client.Request(query).AllowAnyHttpStatus();
+
         public static IFlurlRequest AcceptJson(this IFlurlRequest request) =>
             request.WithHeader("Accept", "application/json");
 

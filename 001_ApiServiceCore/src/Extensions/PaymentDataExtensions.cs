@@ -15,12 +15,12 @@ namespace ApiService.Core.Extensions
             string cardNumber = null,
             int? cardType = null,
             DateTime? expirationDate = null,
-            bool? recentlyUsed = null) =>
+            bool? isRecentlyUsed = null) =>
             new PaymentData(
                 cardId ?? data.CardId,
                 cardNumber ?? data.CardNumber,
                 cardType ?? data.CardType,
                 expirationDate ?? data.ExpirationDate,
-                recentlyUsed ?? data.RecentlyUsed);
+                isRecentlyUsed ?? data.RecentlyUsed);
     }
 }

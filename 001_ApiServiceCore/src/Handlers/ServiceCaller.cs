@@ -102,9 +102,8 @@ namespace ApiService.Core.Handlers
         Uri serviceUri,
         IServiceAuthentication serviceAuthentication)
     {
-      // The base address keeps only the scheme and host, so a non-default port in the URL is
-      // dropped.
-      var httpClient = new HttpClient { BaseAddress = new Uri($"{serviceUri.Scheme}://{serviceUri.Host}") };
+      // The base address keeps the scheme, host and port; the path is sent with the request.
+      var httpClient = new HttpClient { BaseAddress = new Uri(serviceUri.GetLeftPart(UriPartial.Authority)) };
       // With no authentication model the request goes out with no Authorization header.
       if (serviceAuthentication != null)
       {
@@ -142,7 +141,7 @@ namespace ApiService.Core.Handlers
         result = JsonConvert.DeserializeObject<T>(resultContent, jsonSettings);
       }
 
-      return new ServiceResult<T>(result, response.StatusCode);
+      return new ServiceResult<T>(result, (HttpResponseStatusCode)response.StatusCode);
     }
 
     /// <summary>

@@ -37,7 +37,7 @@ public class StreamRequestHandler : RequestHandlerBase, IStreamRequestHandler
     _clientFactory = clientFactory;
   }
 
-  public async Task<NorratecDownloadResult> GetAsync(Uri url, CancellationToken cancellationToken)
+  public async Task<NorratecDownloadResult> GetAsync(Uri url, CancellationToken cancellationToken = default)
   {
     return await GetAsync(new Url(url), cancellationToken);
   }
@@ -68,27 +68,27 @@ public class StreamRequestHandler : RequestHandlerBase, IStreamRequestHandler
 
       if (!Debugger.IsAttached)
       {
-        return new NorratecDownloadResult(statusCode, responseStream);
+        return new NorratecDownloadResult(url.ToUri(), statusCode, responseStream);
       }
 
       var rawContent = await response.GetRawContentAsync();
       // The media type is logged where RequestHandler logs the request body, since a GET has no
       // body.
       LogRequest(verb.Method, url, response.ResponseMessage.Content.Headers.ContentType?.MediaType, statusCode, rawContent);
-      return new NorratecDownloadResult(statusCode, responseStream, rawContent);
+      return new NorratecDownloadResult(url.ToUri(), statusCode, responseStream, rawContent);
     }
     catch (FlurlHttpTimeoutException)
     {
-      return new NorratecDownloadResult(HttpResponseStatusCode.RequestTimeout);
+      return new NorratecDownloadResult(url.ToUri(), HttpResponseStatusCode.RequestTimeout);
     }
     catch (Exception) when (cancellationToken.IsCancellationRequested)
     {
-      return new NorratecDownloadResult(HttpResponseStatusCode.SuccessOk);
+      return new NorratecDownloadResult(url.ToUri(), HttpResponseStatusCode.SuccessOk);
     }
     catch (Exception ex)
     {
       HandlePotentialSslIssue(ex);
-      return new NorratecDownloadResult(statusCode, ex);
+      return new NorratecDownloadResult(url.ToUri(), statusCode, ex);
     }
   }
 }

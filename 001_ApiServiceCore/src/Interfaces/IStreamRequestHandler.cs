@@ -14,7 +14,7 @@ namespace ApiService.Core.Interfaces
     /// </summary>
     public interface IStreamRequestHandler
     {
-        Task<NorratecDownloadResult> GetAsync(Uri url, CancellationToken cancellationToken);
+        Task<NorratecDownloadResult> GetAsync(Uri url, CancellationToken cancellationToken = default);
 
         Task<NorratecDownloadResult> GetAsync(Url url, CancellationToken cancellationToken);
     }

@@ -8,6 +8,10 @@ namespace NORRATEC.Interfaces.Enums
         Unavailable,
         Passcode,
         Fingerprint,
-        Face
+        Face,
+        /// <summary>
+        /// Another name for Passcode.
+        /// </summary>
+        Password = Passcode
     }
 }

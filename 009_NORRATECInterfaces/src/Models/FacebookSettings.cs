@@ -9,5 +9,10 @@ namespace NORRATEC.Interfaces.Models
         public int? AppId { get; }
 
         public FacebookSettings(int appId) => AppId = appId;
+
+        /// <summary>
+        /// Facebook sign-in can be used only with an app id.
+        /// </summary>
+        public bool CanUse => AppId.HasValue;
     }
 }

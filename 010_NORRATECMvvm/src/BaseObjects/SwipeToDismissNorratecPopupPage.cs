@@ -1,5 +1,6 @@
 using NORRATEC.Mvvm.Enums;
 using NORRATEC.Mvvm.Implementations;
+using NORRATEC.Mvvm.Interfaces.Abstractions;
 using System;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Interfaces.Animations;
@@ -12,7 +13,7 @@ namespace NORRATEC.Mvvm.BaseObjects
     /// Represents base type for swipe to dismiss NORRATEC popup pages.
     /// </summary>
     /// <typeparam name="T">Optional result that is returned when popup is closed.</typeparam>
-    public abstract class SwipeToDismissNorratecPopupPage<T> : NorratecPopupPage<T>
+    public abstract class SwipeToDismissNorratecPopupPage<T> : NorratecPopupPageBase<T>
     {
         #region Private Members
 

@@ -15,6 +15,13 @@ namespace NORRATEC.Mvvm.Controls
         /// Init reads back to decide what to restyle.
         /// </summary>
         private readonly StackLayout _indicators;
+
+        public CarouselIndicators()
+        {
+            _indicators = new StackLayout { Orientation = StackOrientation.Horizontal };
+            Children.Add(_indicators);
+        }
+
         #region colors
         public static BindableProperty SelectedBorderColorProperty =
             BindableProperty.CreateAttached("SelectedBorderColor", typeof(Color), typeof(CarouselIndicators),
@@ -100,7 +107,7 @@ namespace NORRATEC.Mvvm.Controls
         /// is stored; it passes newValue on rather than reading Position.
         /// </summary>
         public static readonly BindableProperty PositionProperty =
-            BindableProperty.CreateAttached("Position", typeof(int), typeof(int), 0,  BindingMode.TwoWay, null, null, PositionChanging);
+            BindableProperty.CreateAttached("Position", typeof(int), typeof(CarouselIndicators), 0,  BindingMode.TwoWay, null, null, PositionChanging);
 
         /// <summary>
         /// Replacing the list discards all buttons and rebuilds them with index 0 selected.
@@ -114,7 +121,7 @@ namespace NORRATEC.Mvvm.Controls
         /// </summary>
         public static readonly BindableProperty IndicatorWidthProperty = BindableProperty.Create(nameof(IndicatorWidth), typeof(double), typeof(CarouselIndicators), (double)12, BindingMode.OneWay);
         public static readonly BindableProperty IndicatorHeightProperty = BindableProperty.Create(nameof(IndicatorHeight), typeof(double), typeof(CarouselIndicators), (double)12, BindingMode.OneWay);
-        public static readonly BindableProperty BorderWidthProperty = BindableProperty.Create(nameof(Position), typeof(double), typeof(double), (double)0, BindingMode.OneWay);
+        public static readonly BindableProperty BorderWidthProperty = BindableProperty.Create(nameof(BorderWidth), typeof(double), typeof(CarouselIndicators), (double)0, BindingMode.OneWay);
 
         #endregion
 

@@ -17,7 +17,7 @@ namespace NORRATEC.Mvvm.Controls
         public bool HasCustomShadow
         {
             get => (bool)GetValue(HasCustomShadowProperty);
-            set => SetValue(HasShadowProperty, value);
+            set => SetValue(HasCustomShadowProperty, value);
         }
         /// <summary>
         /// Defaults to false.

@@ -82,22 +82,22 @@ namespace NORRATEC.Mvvm.Controls
         public static readonly BindableProperty LabelDefaultColorProperty = BindableProperty.Create(
             propertyName: "LabelDefaultColor",
             returnType: typeof(Color),
-            declaringType: typeof(LineEntry),
+            declaringType: typeof(DayMonthPicker),
             defaultValue: default(Color),
             defaultBindingMode: BindingMode.OneWay);
 
         public static readonly BindableProperty LabelFocusColorProperty = BindableProperty.Create(
             propertyName: "LabelFocusColor",
             returnType: typeof(Color),
-            declaringType: typeof(LineEntry),
+            declaringType: typeof(DayMonthPicker),
             defaultValue: default(Color),
             defaultBindingMode: BindingMode.OneWay);
 
         public static readonly BindableProperty LabelControlProperty = BindableProperty.Create(
             propertyName: "LabelControl",
             returnType: typeof(Label),
-            declaringType: typeof(LineEntry),
-            defaultValue: default(LineEntry),
+            declaringType: typeof(DayMonthPicker),
+            defaultValue: default(Label),
             defaultBindingMode: BindingMode.OneWay);
 
         public static readonly BindableProperty SelectedValueProperty = BindableProperty.Create(

@@ -11,21 +11,17 @@ using Xamarin.Forms.Xaml;
 
 namespace NORRATEC.Mvvm.Controls 
 {
-    [XamlFilePath("Controls/DialingCodePicker.xaml")]
     public partial class DialingCodePicker : ContentView
     {
         /// <summary>
-        /// Loaded once per parent change. _dialingCodes holds the picker items in picker order.
+        /// Loaded once, in the constructor. _dialingCodes holds the picker items in picker order.
         /// </summary>
         IEnumerable<DialingCodeWithFlag> _dialingCodesWithFlags;
         IList<DialingCodeModel> _dialingCodes;
         public DialingCodePicker()
         {
             InitializeComponent();
-        }
 
-        protected override void OnParentSet()
-        {
             _dialingCodesWithFlags = CountryTools.GetSVGCountryFlagsWithDialingCodes(); 
 
             CodePicker.SelectedIndexChanged += (s, e) => {
@@ -53,7 +49,7 @@ namespace NORRATEC.Mvvm.Controls
                 {
                     if (CodePicker.SelectedIndex != -1)
                     {
-                        CountryFlag.Source = _dialingCodes[CodePicker.SelectedIndex].FlagSvgPath;
+                        CountryFlag.Source = SvgImageSource.FromResource(_dialingCodes[CodePicker.SelectedIndex].FlagSvgPath, Assembly.GetAssembly(typeof(DialingCodePicker)));
                     }
                 }
                 else if (e.PropertyName == "Height")
@@ -68,7 +64,6 @@ namespace NORRATEC.Mvvm.Controls
             };
             // Tapping anywhere in the row, including the flag and the arrow, opens the picker.
             RootStack.GestureRecognizers.Add( new TapGestureRecognizer { Command = new Command(() => CodePicker.Focus()) });
-            base.OnParentSet();
         }
 
         public IEnumerable<LoyaltyAppCountryAssignmentModel> CountryCodes
@@ -116,7 +111,7 @@ namespace NORRATEC.Mvvm.Controls
         /// <summary>
         /// Setting this rebuilds the list of rows and selects the first one.
         /// </summary>
-        public static readonly BindableProperty CountryCodesProperty = BindableProperty.CreateAttached(nameof(CountryCodes),
+        public static readonly BindableProperty CountryCodesProperty = BindableProperty.Create(nameof(CountryCodes),
                                                                                                     typeof(IEnumerable<LoyaltyAppCountryAssignmentModel>),
                                                                                                     typeof(DialingCodePicker),
                                                                                                     propertyChanged: OnCountryCodesChanged);
@@ -128,7 +123,7 @@ namespace NORRATEC.Mvvm.Controls
             control.CodePicker.SelectedIndex = -1;
             if(newValue is IEnumerable<LoyaltyAppCountryAssignmentModel> countryCodes)
             {
-                // Relies on _dialingCodesWithFlags having been loaded in OnParentSet. The inner
+                // Relies on _dialingCodesWithFlags having been loaded in the constructor. The inner
                 // join keeps only prefixes that have both a flag entry and an allowed assignment.
                 // A duplicated prefix on either side yields one row per pair.
                 control._dialingCodes = (from dcwf in control._dialingCodesWithFlags
@@ -162,7 +157,7 @@ namespace NORRATEC.Mvvm.Controls
         /// <summary>
         /// Two-way binding lets a picker choice flow back to the bound source.
         /// </summary>
-        public static readonly BindableProperty SelectedCountryIdProperty = BindableProperty.CreateAttached(nameof(SelectedCountryId),
+        public static readonly BindableProperty SelectedCountryIdProperty = BindableProperty.Create(nameof(SelectedCountryId),
                                                                                                             typeof(int),
                                                                                                             typeof(DialingCodePicker),
                                                                                                             propertyChanged: OnSelectedCountryIdChanged,
@@ -188,7 +183,7 @@ namespace NORRATEC.Mvvm.Controls
             }
         }
 
-        public static readonly BindableProperty FontFamilyProperty = BindableProperty.CreateAttached(nameof(FontFamily),
+        public static readonly BindableProperty FontFamilyProperty = BindableProperty.Create(nameof(FontFamily),
                                                                                                      typeof(string),
                                                                                                      typeof(DialingCodePicker),
                                                                                                      propertyChanged: OnFontFamilyChanged);
@@ -198,7 +193,7 @@ namespace NORRATEC.Mvvm.Controls
             control.CodePicker.FontFamily = (string)newValue;
         }
 
-        public static readonly BindableProperty FontSizeProperty = BindableProperty.CreateAttached(nameof(FontSize),
+        public static readonly BindableProperty FontSizeProperty = BindableProperty.Create(nameof(FontSize),
                                                                                                    typeof(double),
                                                                                                    typeof(DialingCodePicker),
                                                                                                    propertyChanged: OnFontSizeChanged);
@@ -208,7 +203,7 @@ namespace NORRATEC.Mvvm.Controls
             control.CodePicker.FontSize = (double)newValue;
         }
 
-        public static readonly BindableProperty ArrowSvgSourceProperty = BindableProperty.CreateAttached(nameof(ArrowSvgSource),
+        public static readonly BindableProperty ArrowSvgSourceProperty = BindableProperty.Create(nameof(ArrowSvgSource),
                                                                                                          typeof(string),
                                                                                                          typeof(DialingCodePicker),
                                                                                                          propertyChanged: OnArrowSvgSourceChanged);
@@ -218,7 +213,7 @@ namespace NORRATEC.Mvvm.Controls
             control.Arrow.Source = newValue as string;
         }
 
-        public static readonly BindableProperty UnderlineColorProperty = BindableProperty.CreateAttached(nameof(UnderlineColor),
+        public static readonly BindableProperty UnderlineColorProperty = BindableProperty.Create(nameof(UnderlineColor),
                                                                                                          typeof(Color),
                                                                                                          typeof(DialingCodePicker),
                                                                                                          propertyChanged: OnUnderlineColorChanged);
@@ -228,7 +223,7 @@ namespace NORRATEC.Mvvm.Controls
             control.Underline.Color = (Color)newValue;
         }
 
-        public static readonly BindableProperty TextColorProperty = BindableProperty.CreateAttached(nameof(TextColor),
+        public static readonly BindableProperty TextColorProperty = BindableProperty.Create(nameof(TextColor),
                                                                                                     typeof(Color),
                                                                                                     typeof(DialingCodePicker),
                                                                                                     propertyChanged: OnTextColorChanged);

@@ -51,7 +51,7 @@ namespace NORRATEC.Mvvm.Controls
 
         public static readonly BindableProperty SelectedCommandParameterProperty =
             BindableProperty.Create(
-                nameof(SelectedCommandProperty),
+                nameof(SelectedCommandParameter),
                 typeof(object),
                 typeof(DynamicScrollView));
 

@@ -1,4 +1,4 @@
-namespace NORRATEC.Mvvm.Enums
+namespace NORRATEC.Mvvm.Interfaces.Enums
 {
 	public enum HapticType
 	{

@@ -32,6 +32,20 @@ namespace NORRATEC.Mvvm.Extensions
                 length,
                 easing);
         }
+        /// <summary>
+        /// Gives an animation step that moves the element's background colour from its colour at
+        /// the time of this call to targetColor, by t from 0 to 1.
+        /// </summary>
+        public static Action<double> GetBackgroundColorToAnimationCallback(this VisualElement self, Color targetColor)
+        {
+            var fromColor = self.BackgroundColor;
+            return t => self.BackgroundColor = Color.FromRgba(
+                fromColor.R + t * (targetColor.R - fromColor.R),
+                fromColor.G + t * (targetColor.G - fromColor.G),
+                fromColor.B + t * (targetColor.B - fromColor.B),
+                fromColor.A + t * (targetColor.A - fromColor.A));
+        }
+
         private static Task<bool> ColorAnimation(
             VisualElement element,
             string name,

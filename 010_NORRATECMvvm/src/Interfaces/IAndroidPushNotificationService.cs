@@ -1,16 +1,13 @@
-using NORRATEC.Mvvm.NorratecEventArgs;
-using NORRATEC.Mvvm.Models;
+using NORRATEC.Mvvm.Interfaces.NorratecEventArgs;
+using NORRATEC.Mvvm.Interfaces.Models;
 using System;
 
 namespace NORRATEC.Mvvm.Interfaces
 {
 	public interface IAndroidPushNotificationService
 	{
-        /// <summary>
-        /// Settable delegate rather than an event, so assigning it replaces every earlier handler.
-        /// </summary>
-        EventHandler<PushNotificationReceivedArgs> RemoteNotificationReceived { get; set; }
-		EventHandler<RegisteredForRemoteNotificationArgs> RegisteredForRemoteNotifications { get; set; }
+        event EventHandler<PushNotificationReceivedArgs> RemoteNotificationReceived;
+		event EventHandler<RegisteredForRemoteNotificationArgs> RegisteredForRemoteNotifications;
         bool IsPushNotificationsEnabled { get; }
 		/// <summary>
 		/// memberId is optional; null registers without a member.

@@ -1,7 +1,7 @@
-using NORRATEC.Interfaces;
-using NORRATEC.Mvvm.Enums;
-using NORRATEC.Mvvm.NorratecEventArgs;
-using NORRATEC.Mvvm.Models;
+using NORRATEC.Logging.Abstractions;
+using NORRATEC.Mvvm.Interfaces.Enums;
+using NORRATEC.Mvvm.Interfaces.NorratecEventArgs;
+using NORRATEC.Mvvm.Interfaces.Models;
 using System;
 using System.Threading.Tasks;
 
@@ -9,11 +9,8 @@ namespace NORRATEC.Mvvm.Interfaces
 {
 	public interface IApplePushNotificationsService
 	{
-        /// <summary>
-        /// Settable delegate, so assigning it replaces any handler already set.
-        /// </summary>
-        EventHandler<PushNotificationReceivedArgs> RemoteNotificationReceived { get; set; }
-		EventHandler<RegisteredForRemoteNotificationArgs> RegisteredForRemoteNotifications { get; set; }
+        event EventHandler<PushNotificationReceivedArgs> RemoteNotificationReceived;
+		event EventHandler<RegisteredForRemoteNotificationArgs> RegisteredForRemoteNotifications;
         bool IsPushNotificationsEnabled { get; }
         /// <summary>
         /// Takes a logger so that registration can record what it does.

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using NORRATEC.Mvvm.Enums;
 using Xamarin.Forms;
 
 namespace NORRATEC.Mvvm.Interfaces
@@ -7,29 +6,44 @@ namespace NORRATEC.Mvvm.Interfaces
     public interface INavigationService
     {
         /// <summary>
-        /// Transitions default to Default going forward and Previous going back.
+        /// Sets the first page as the main page and starts its view model; allowed once.
         /// </summary>
-        Task NavigateByPageAsync<TPage>(object parameter, TransitionType transitionType = TransitionType.Default)
-            where TPage : Page;
+        void InitializeNavigation<TPage, TViewModel>(TPage page)
+            where TPage : Page, INorratecPage<TViewModel>
+            where TViewModel : class, IViewModelBase;
 
-        Task NavigateByPageAsync<TPage>(TransitionType transitionType = TransitionType.Default)
-            where TPage : Page;
+        void InitializeNavigation<TPage, TViewModel, TParam>(TPage page, TParam initializeParameter)
+            where TPage : Page, INorratecPage<TViewModel>
+            where TViewModel : class, IViewModelBase, IInitializeWith<TParam>;
 
         /// <summary>
-        /// Navigates to a page instance already built, rather than one built from a type.
+        /// Resolves the page with its view model and pushes it.
         /// </summary>
-        Task NavigateByPageAsync(Page page, object parameter, TransitionType transitionType = TransitionType.Default);
+        Task NavigateByPageAsync<TPage, TViewModel>()
+            where TPage : Page, INorratecPage<TViewModel>
+            where TViewModel : class, IViewModelBase;
 
-        Task GoBackAsync(object parameter = null, TransitionType transitionType = TransitionType.Previous);
+        Task NavigateByPageAsync<TPage, TViewModel, TParam>(TParam initializeParameter)
+            where TPage : Page, INorratecPage<TViewModel>
+            where TViewModel : class, IViewModelBase, IInitializeWith<TParam>;
 
-        Task GoBackToSpecifiedPageAsync<TPage>(object parameter, TransitionType transitionType = TransitionType.Previous)
-            where TPage : Page;
+        Task GoBackAsync();
+
+        /// <summary>
+        /// Goes back to the page of type TPage, or pushes a new one when none is on the stack.
+        /// </summary>
+        Task GoBackToSpecifiedPageAsync<TPage, TViewModel>()
+            where TPage : Page, INorratecPage<TViewModel>
+            where TViewModel : class, IViewModelBase;
 
         /// <summary>
         /// Returns to the first page on the stack.
         /// </summary>
         Task GoBackToRootAsync();
 
+        /// <summary>
+        /// Removes every page but the current one.
+        /// </summary>
         void ClearStack();
     }
 }

@@ -7,7 +7,7 @@ namespace NORRATEC.Mvvm.Interfaces
     /// <summary>
     /// Check IsAvailable before signing in, since the service may be missing at runtime.
     /// </summary>
-    public interface ISignWithAppleService
+    public interface ISignWithAppleIosService
     {
         /// <summary>
         /// Gets whether or not the Sign In With Apple service is available on the iOS version at runtime.

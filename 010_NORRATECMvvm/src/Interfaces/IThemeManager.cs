@@ -1,5 +1,5 @@
 using System;
-using NORRATEC.Mvvm.Enums;
+using NORRATEC.Mvvm.Interfaces.Enums;
 using NORRATEC.Mvvm.NorratecEventArgs;
 using Xamarin.Forms;
 

@@ -1,4 +1,4 @@
-using NORRATEC.Mvvm.Enums;
+using NORRATEC.Mvvm.Interfaces.Enums;
 
 namespace NORRATEC.Mvvm.Interfaces
 {

@@ -8,5 +8,9 @@ namespace NORRATEC.Mvvm.Validation
 		None,
 		LostFocus,
 		ValueChanged,
+		/// <summary>
+		/// No validation behaviour is attached; the caller validates.
+		/// </summary>
+		Manual,
 	}
 }

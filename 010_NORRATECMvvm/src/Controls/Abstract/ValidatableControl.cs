@@ -2,8 +2,6 @@ using System.Linq;
 using System.Timers;
 using System.Windows.Input;
 using NORRATEC.Mvvm.Behaviors;
-using NORRATEC.Mvvm.Converter;
-using NORRATEC.Mvvm.Helpers;
 using NORRATEC.Mvvm.Interfaces;
 using NORRATEC.Mvvm.Services;
 using NORRATEC.Mvvm.Validation;
@@ -17,11 +15,11 @@ namespace NORRATEC.Mvvm.Controls.Abstract
 	/// </summary>
 	public abstract class ValidatableControl : StackLayout,IFocusableControl
     {
-        public static readonly BindableProperty ValidationCommandProperty = BindableProperty.Create("ValidationCommand", typeof(ICommand), typeof(ValidatableEntry), default(ICommand), propertyChanged: OnValidationCommandPropertyChanged);
-        public static readonly BindableProperty TitleProperty = BindableProperty.Create("Title", typeof(string), typeof(ValidatableEntry), propertyChanged: OnTitleChanging);
-        public static BindableProperty ErrorColorProperty = BindableProperty.CreateAttached("ErrorColor", typeof(Color), typeof(ValidatableEntry), Color.Red);
-        public static BindableProperty SuccessColorProperty = BindableProperty.CreateAttached("SuccessColor", typeof(Color), typeof(ValidatableEntry), Color.Green);
-        public static BindableProperty FocusColorProperty = BindableProperty.CreateAttached("FocusColor", typeof(Color), typeof(ValidatableEntry), Color.Orange);
+        public static readonly BindableProperty ValidationCommandProperty = BindableProperty.Create("ValidationCommand", typeof(ICommand), typeof(ValidatableControl), default(ICommand), propertyChanged: OnValidationCommandPropertyChanged);
+        public static readonly BindableProperty TitleProperty = BindableProperty.Create("Title", typeof(string), typeof(ValidatableControl), propertyChanged: OnTitleChanging);
+        public static BindableProperty ErrorColorProperty = BindableProperty.CreateAttached("ErrorColor", typeof(Color), typeof(ValidatableControl), Color.Red);
+        public static BindableProperty SuccessColorProperty = BindableProperty.CreateAttached("SuccessColor", typeof(Color), typeof(ValidatableControl), Color.Green);
+        public static BindableProperty FocusColorProperty = BindableProperty.CreateAttached("FocusColor", typeof(Color), typeof(ValidatableControl), Color.Orange);
 
         public static readonly BindableProperty ValidatableObjectProperty = BindableProperty.Create(
             "ValidatableObject", typeof(IValidatableObject), typeof(ValidatableControl), null,

@@ -1,0 +1,7 @@
+namespace ApiService.DTO.CreditCard
+{
+    public class CreditCardRemoveResponse
+    {
+        public bool IsSuccess { get; set; }
+    }
+}
