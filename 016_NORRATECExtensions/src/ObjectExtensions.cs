@@ -25,7 +25,15 @@ namespace NORRATEC.Extensions
                 case ICollection collection:
                     return collection.Count == 0;
                 case IEnumerable enumerable:
-                    return !enumerable.GetEnumerator().MoveNext();
+                    var enumerator = enumerable.GetEnumerator();
+                    try
+                    {
+                        return !enumerator.MoveNext();
+                    }
+                    finally
+                    {
+                        (enumerator as IDisposable)?.Dispose();
+                    }
                 default:
                     return EqualityComparer<T>.Default.Equals(value, default);
             }

@@ -1,8 +1,10 @@
 // Stand-in for Rg.Plugins.Popup (Rg.Plugins.Popup.Services.PopupNavigation): the app-wide popup
-// stack. Headless, a shown popup is laid out over the device screen under the current
-// Application and gets the page lifecycle (appearing, disappearing) and its animation steps.
+// stack. Headless, showing a popup does the platform's part: its elements are marked as rendered
+// (so they measure and lay out), it is laid out over the device screen under the current
+// Application, and it gets the page lifecycle (appearing, disappearing) and its animation steps.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Pages;
@@ -61,6 +63,9 @@ namespace Rg.Plugins.Popup.Services
                 page.Parent = Application.Current;
             }
 
+            SetRendered(page, true);
+            page.DescendantAdded += OnDescendantAdded;
+
             var screen = Device.Info.ScaledScreenSize;
             page.Layout(new Rectangle(0, 0, screen.Width, screen.Height));
             page.SendAppearing();
@@ -85,10 +90,23 @@ namespace Rg.Plugins.Popup.Services
             page.SendDisappearing();
             page.DisposingAnimation(animate);
 
+            page.DescendantAdded -= OnDescendantAdded;
+            SetRendered(page, false);
+
             if (page.Parent == Application.Current)
             {
                 page.Parent = null;
             }
         }
+
+        private static void SetRendered(Element element, bool rendered)
+        {
+            foreach (var visualElement in new[] { element }.Concat(element.Descendants()).OfType<VisualElement>())
+            {
+                visualElement.IsPlatformEnabled = rendered;
+            }
+        }
+
+        private static void OnDescendantAdded(object sender, ElementEventArgs e) => SetRendered(e.Element, true);
     }
 }

@@ -1,0 +1,14 @@
+using System;
+
+namespace ApiService.Interfaces.Models
+{
+    /// <summary>
+    /// The image of one product.
+    /// </summary>
+    public class ProductImage
+    {
+        public int ProductId { get; set; }
+
+        public Uri ImageUrl { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BusinessLogic.Interfaces.Enums
+{
+    public enum LocationStatus
+    {
+        Open,
+        ClosingSoon,
+        Closed
+    }
+}

@@ -1,0 +1,9 @@
+using BusinessLogic.Shared.FutureOrdering;
+
+namespace BusinessLogic.Interfaces.FutureOrdering
+{
+    public interface IFutureOrderingBusinessLogic
+    {
+        FutureOrderingPickUpTimesModel? GetFutureOrderingTimes(IFutureOrderingLocation location);
+    }
+}
