@@ -12,7 +12,6 @@ using ApiService.Services.Assignments;
 using ApiService.Services.Subjects;
 using NORRATEC.Extensions.Enums;
 using NORRATEC.Extensions.Helpers;
-using NORRATEC.Logging.Abstractions.Logging;
 using Symbol = ApiService.DTO.Enums.BarcodeImageSymbology;
 
 namespace ApiService.Services

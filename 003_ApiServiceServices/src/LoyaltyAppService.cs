@@ -112,25 +112,24 @@ namespace ApiService.Services
         public async Task<ServiceResult<LoyaltyAppSettingsModel>> GetAppSettingsAsync(CancellationToken cancellationToken)
         {
             var res = await GetLoyaltyAppAsync(cancellationToken);
-            // AppSettings is read straight off the response without a null check, so when the
-            // request fails and the response is empty this line throws instead of returning the
-            // failed result. The response code, message and exception are passed through so
-            // callers see the same outcome as the underlying call.
-            return new ServiceResult<LoyaltyAppSettingsModel>(res.Response.AppSettings, res.ResponseCode, res.Message, res.Exception);
+            // A failed request has no response, so its settings are null. The response code,
+            // message and exception are passed through so callers see the same outcome as the
+            // underlying call.
+            return new ServiceResult<LoyaltyAppSettingsModel>(res.Response?.AppSettings, res.ResponseCode, res.Message, res.Exception);
         }
 
         public async Task<ServiceResult<IEnumerable<LoyaltyAppCountryAssignmentModel>>> GetSupportedCountriesAsync(CancellationToken cancellationToken)
         {
             var res = await GetLoyaltyAppAsync(cancellationToken);
             // Same pattern as the settings accessor: only the country assignments are projected,
-            // and a missing response throws here.
-            return new ServiceResult<IEnumerable<LoyaltyAppCountryAssignmentModel>>(res.Response.CountryAssignments, res.ResponseCode, res.Message, res.Exception);
+            // and a missing response gives null.
+            return new ServiceResult<IEnumerable<LoyaltyAppCountryAssignmentModel>>(res.Response?.CountryAssignments, res.ResponseCode, res.Message, res.Exception);
         }
 
         public async Task<ServiceResult<IEnumerable<LoyaltyAppSocialMediaSettingsModel>>> GetSocialMediaSettingsAsync(CancellationToken cancellationToken)
         {
             var res = await GetLoyaltyAppAsync(cancellationToken);
-            return new ServiceResult<IEnumerable<LoyaltyAppSocialMediaSettingsModel>>(res.Response.SocialMediaSettings, res.ResponseCode, res.Message, res.Exception);
+            return new ServiceResult<IEnumerable<LoyaltyAppSocialMediaSettingsModel>>(res.Response?.SocialMediaSettings, res.ResponseCode, res.Message, res.Exception);
         }
 
         public async Task<ServiceResult<PaginatedList<LoyaltyAppIntroductionPageModel>>> GetIntroductionPagesAsync(CancellationToken cancellationToken, LoyaltyAppContentStatusType? status = LoyaltyAppContentStatusType.Enabled,

@@ -238,8 +238,7 @@ namespace ApiService.Services
 
         /// <summary>
         /// This returns only the first match from the list, or null when the list is empty or Items
-        /// is null. It reads result.Response without a null check, so it depends on the handler
-        /// always supplying a Response object, even on failure. The response code, message and
+        /// is null; a failed request (no Response) gives null too. The response code, message and
         /// exception are carried over unchanged.
         /// </summary>
         public async Task<ServiceResult<MemberModel>> GetMemberByEmailAsync(string email, CancellationToken cancellationToken)
@@ -247,7 +246,7 @@ namespace ApiService.Services
             var result = await _requestHandler.ExecuteAsync(GetMemberByEmailRequestInfo(email),
                 cancellationToken);
 
-            return new ServiceResult<MemberModel>(result.Response.Items?.FirstOrDefault(),
+            return new ServiceResult<MemberModel>(result.Response?.Items?.FirstOrDefault(),
                 result.ResponseCode, result.Message, result.Exception);
         }
 
@@ -276,15 +275,15 @@ namespace ApiService.Services
         }
 
         /// <summary>
-        /// This has the same first-match behaviour and the same dependence on a non-null Response
-        /// as the email lookup.
+        /// This has the same first-match behaviour and the same handling of a failed request as the
+        /// email lookup.
         /// </summary>
         public async Task<ServiceResult<MemberModel>> GetMemberByCardNumberAsync(string cardNumber, CancellationToken cancellationToken)
         {
             var result = await _requestHandler.ExecuteAsync(GetMemberByCardNumberRequestInfo(cardNumber),
                 cancellationToken);
              
-            return new ServiceResult<MemberModel>(result.Response.Items?.FirstOrDefault(),
+            return new ServiceResult<MemberModel>(result.Response?.Items?.FirstOrDefault(),
                 result.ResponseCode, result.Message, result.Exception);
         }
 

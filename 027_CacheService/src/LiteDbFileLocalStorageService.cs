@@ -35,9 +35,12 @@ namespace CacheService
         public INorratecCachedFile Save(INorratecDownloadResult downloadResult)
         {
             var storage = GetStorage();
+            var id = downloadResult.Url.ToString();
+            // LiteDB needs a file name; a URL without a last path segment is named by itself.
+            var fileName = string.IsNullOrEmpty(downloadResult.FileName) ? id : downloadResult.FileName;
             var fileInfo = downloadResult.UseDataStream(stream => stream.Length == 0
                 ? null
-                : storage.Upload(downloadResult.Url.ToString(), downloadResult.FileName, stream));
+                : storage.Upload(id, fileName, stream));
 
             return fileInfo == null ? null : new CachedFile(storage, fileInfo);
         }

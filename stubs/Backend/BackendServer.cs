@@ -124,7 +124,7 @@ namespace Backend
             foreach (var name in names)
             {
                 var n = o?[name];
-                if (n is JsonValue v && v.GetValueKind() == JsonValueKind.String) return v.GetValue<string>();
+                if (n is JsonValue v && v.GetValueKind() == JsonValueKind.String) return v.TryGetValue<string>(out var text) ? text : v.ToJsonString().Trim('"');
                 if (n != null && n.GetValueKind() != JsonValueKind.Null) return n.ToJsonString();
             }
 

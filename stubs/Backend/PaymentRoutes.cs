@@ -134,7 +134,7 @@ namespace Backend
                 {
                     if (!s.Orders.TryGetValue(onlineOrderId, out var order)) return NotFound("order");
                     if (Int(order, "Status") is Finalized or Canceled) return Fail(409, "order is " + OrderStatuses[Int(order, "Status")]);
-                    var amount = b["Amount"] != null ? Dec(b, "Amount") : Dec(order, "TotalLeftToPay");
+                    var amount = Dec(b, "Amount") > 0 ? Dec(b, "Amount") : Dec(order, "TotalLeftToPay");
                     Paid(order, amount, Bool(b, "SetOrderAsValidatedOnSuccess"));
                     return Ok(new { TransactionId = Transaction(s, amount, PaymentSuccess, onlineOrderId) });
                 }

@@ -15,7 +15,7 @@ namespace NORRATEC.Mvvm.Extensions
         {
             if (source is ICollection collection)
                 return collection.Count;
-            return source.Cast<object>().Count();
+            return Enumerable.Count(source.Cast<object>());
         }
 
         public static IEnumerable<IEnumerable<T>> BatchBy<T>(this IEnumerable<T> source, int batchSize)

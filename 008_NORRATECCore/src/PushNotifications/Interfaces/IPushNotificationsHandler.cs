@@ -1,10 +1,11 @@
 using NORRATEC.Interfaces;
 using System;
+using System.Threading;
 using System.Threading.Tasks;
-using NORRATEC.Mvvm.Enums;
-using NORRATEC.Mvvm.NorratecEventArgs;
+using NORRATEC.Mvvm.Interfaces.Enums;
+using NORRATEC.Mvvm.Interfaces.NorratecEventArgs;
 
-namespace NORRATEC.Core.PushNotifications.Interfaces
+namespace NORRATEC.Mvvm.Interfaces
 {
     /// <summary>
     /// Platform push-notification contract: registering the device, authorization, and raising
@@ -12,11 +13,13 @@ namespace NORRATEC.Core.PushNotifications.Interfaces
     /// </summary>
     public interface IPushNotificationsHandler
     {
-        EventHandler<PushNotificationReceivedArgs> PushNotificationReceived { get; set; }
+        event EventHandler<PushNotificationReceivedArgs> PushNotificationReceived;
 
-        EventHandler<PushNotificationTappedArgs> PushNotificationTapped { get; set; }
+        event EventHandler<PushNotificationTappedArgs> PushNotificationTapped;
 
-        EventHandler<RegisteredForRemoteNotificationArgs> RegisteredForPushNotifications { get; set; }
+        event EventHandler<RegisteredForRemoteNotificationArgs> RegisteredForPushNotifications;
+
+        bool IsInitialized { get; }
 
         /// <summary>
         /// Must be called before registering, with the notification hub connection and the app
@@ -45,13 +48,13 @@ namespace NORRATEC.Core.PushNotifications.Interfaces
 
         Task<bool> RequestAuthorizationAsync();
 
-        Task<bool> ArePushNotificationsEnabled();
+        Task<bool> ArePushNotificationsEnabledAsync();
 
         Task<PushNotificationAuthorizationStatus> GetNotificationAuthorizationStatusAsync();
 
         /// <summary>
         /// Clears notification tracking for the given member.
         /// </summary>
-        Task ClearPushNotificationTracking(long memberId);
+        Task ClearPushNotificationTrackingAsync(long memberId, CancellationToken cancellationToken);
     }
 }

@@ -3,7 +3,6 @@ using ApiService.DTO.Enums;
 using ApiService.DTO.MenuFlow;
 using Cart.Interfaces;
 using NORRATEC.Extensions.Collections;
-using NORRATEC.Extensions.System;
 using System.Collections.Generic;
 using System.Linq;
 

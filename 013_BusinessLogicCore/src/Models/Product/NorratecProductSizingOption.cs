@@ -4,10 +4,7 @@ namespace BusinessLogic.Core.Models.Product
     using System.Linq;
     using ApiService.DTO.Enums;
     using ApiService.DTO.Product;
-    using ApiService.DTO.Product.CallCenter;
-    using ApiService.DTO.Product.Interfaces;
     using BusinessLogic.Core.Extensions;
-    using BusinessLogic.Core.Services.ManageOrder;
     using NORRATEC.Extensions.BaseObjects;
     using NORRATEC.Extensions.Collections;
 

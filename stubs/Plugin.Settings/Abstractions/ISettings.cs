@@ -1,0 +1,24 @@
+// Stand-in for Plugin.Settings.Abstractions.ISettings: the app's key/value settings store, with the
+// members the app calls (bool, string and int values), plus Clear for the host and tests.
+namespace Plugin.Settings.Abstractions
+{
+    public interface ISettings
+    {
+        bool GetValueOrDefault(string key, bool defaultValue);
+
+        string GetValueOrDefault(string key, string defaultValue);
+
+        int GetValueOrDefault(string key, int defaultValue);
+
+        bool AddOrUpdateValue(string key, bool value);
+
+        bool AddOrUpdateValue(string key, string value);
+
+        bool AddOrUpdateValue(string key, int value);
+
+        /// <summary>
+        /// Removes every saved value, as uninstalling the app would.
+        /// </summary>
+        void Clear();
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Plugin.Settings.CrossSettings: the entry point to the app's settings store. The
+// in-memory store works on every host, so it is always supported.
+using Plugin.Settings.Abstractions;
+
+namespace Plugin.Settings
+{
+    public static class CrossSettings
+    {
+        public static bool IsSupported => true;
+
+        public static ISettings Current { get; } = new Settings();
+    }
+}
