@@ -17,7 +17,6 @@ using ApiService.DTO.Location;
 using System.Threading.Tasks;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using ApiService.DTO.BlemishModel;
 using NORRATEC.Logging.Abstractions;
 using System.Collections;
 using ApiService.Core.DTO;

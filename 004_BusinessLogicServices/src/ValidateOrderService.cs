@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using ApiService.Common.DTO;
 using ApiService.Common.Extensions;
 using ApiService.Interfaces;
-using BusinessLogic.Core.Models.OnlineMenu;
 using BusinessLogic.Interfaces;
 using Cart.Interfaces;
 using DTO = ApiService.DTO;
@@ -48,8 +47,7 @@ namespace BusinessLogic.Services
                 var response = await _onlineMenuService.GetOnlineMenuAsync(location.LocationNo,
                    selectedPickUpTime.HasValue
                         ? selectedPickUpTime.Value.ConvertDateBetweenTimeZones(TimeZoneInfo.Local, locationTimeZone)
-                        : DateTime.Now.ConvertDateBetweenTimeZones(TimeZoneInfo.Local, locationTimeZone), cancellationToken,
-                    isPickupScenario: true);
+                        : DateTime.Now.ConvertDateBetweenTimeZones(TimeZoneInfo.Local, locationTimeZone), cancellationToken);
 
                 if (response.Exception != null)
                 {

@@ -6,6 +6,8 @@ namespace NORRATEC.Interfaces
 
         string GoogleAppKey { get; set; }
 
+        string FacebookAppKey { get; set; }
+
         bool ShowTips { get; set; }
 
         /// <summary>

@@ -11,6 +11,7 @@ using Plugin.FacebookClient;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using AuthData = ApiService.Core.Authentication.AuthData;
 
 namespace NORRATEC.Services
 {

@@ -1,5 +1,5 @@
 using System;
-using NORRATEC.Extensions.Fundamentals;
+using static NORRATEC.Extensions.Fundamentals;
 using NORRATEC.Interfaces;
 
 namespace NORRATEC.Services

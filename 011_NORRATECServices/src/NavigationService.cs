@@ -94,9 +94,8 @@ namespace NORRATEC.Services
                 // and D is popped.
                 for (int i = indexOfPage + 1; i < navigationStack.Count - 1; i++)
                 {
-                    // Indexes the live stack, not the snapshot; each removal shifts later pages
-                    // down, so this index can point past the page the snapshot meant.
-                    var page = Application.Current.MainPage.Navigation.NavigationStack[i];
+                    // Indexes the snapshot, which removals from the live stack leave in place.
+                    var page = navigationStack[i];
                     Application.Current.MainPage.Navigation.RemovePage(page);
                     DisposePageViewModel(page);
                 }

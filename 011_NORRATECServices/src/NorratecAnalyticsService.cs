@@ -61,12 +61,13 @@ namespace NORRATEC.Services
                 if (_isAnalyticsEnabled == false || _isScreenTrackingStarted || _appInstanceSettings.IsFirebaseAnalyticsInitialized == false)
                     return;
 
-                // Only the newest change in each navigation batch is used, and only pops, with the
-                // sender name used for both screen fields; empty batches are skipped.
+                // Only the newest change in each navigation batch is used, and only a page or popup
+                // being shown, with the sender name used for both screen fields; empty batches are
+                // skipped.
                 _navigationFlowSubject
                     .Where(flowChanges => flowChanges.IsNullOrEmpty() == false)
                     .Select(flowChanges => flowChanges.Last())
-                    .Where(flowChange => flowChange.Flow == Flow.Popping)
+                    .Where(flowChange => flowChange.Flow == Flow.Push || flowChange.Flow == Flow.Pushed)
                     .AsyncSubscribe(flowChange => LogEvent(new ScreenViewNorratecAnalyticsEvent(flowChange.SenderName, flowChange.SenderName)), _disposable);
 
                 _isScreenTrackingStarted = true;

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using NORRATEC.DependencyInjection.Abstractions;
 using NORRATEC.Extensions.Flow;
 using NORRATEC.Logging.Abstractions;
+using NORRATEC.Mvvm.BaseObjects;
 using NORRATEC.Mvvm.Interfaces;
 using NORRATEC.Mvvm.Interfaces.Abstractions;
 using NORRATEC.Services.Helpers;
@@ -64,7 +65,7 @@ namespace NORRATEC.Services
 		{
 			// The caller's page already exists, so the factory runs on the current thread instead
 			// of being dispatched to the main thread.
-			return await InternalShowPopupAsync<TPopup, TParam, TOutput>(initializeParameter, default, true, () => popupPage, false);
+			return await InternalShowPopupAsync<TPopup, TParam, TOutput>(initializeParameter, default, true, () => popupPage, false, popup => popup.ViewModel);
 		}
 
 		/// <summary>

@@ -9,6 +9,7 @@ using ApiService.Core.Interfaces;
 using ApiService.Core.Authentication;
 using ApiService.Core.Authentication.Users;
 using ApiService.DTO.Auth;
+using AuthData = ApiService.Core.Authentication.AuthData;
 
 namespace NORRATEC.Services
 {

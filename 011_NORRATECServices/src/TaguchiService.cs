@@ -6,6 +6,7 @@ using NORRATEC.Logging.Abstractions;
 using ApiService.Core.Interfaces;
 using System.Threading.Tasks;
 using Flurl;
+using ApiService.Common.Enums;
 using NORRATEC.Interfaces.Models.TaguchiModels;
 using Newtonsoft.Json;
 
@@ -55,7 +56,7 @@ namespace NORRATEC.Services
             // Asks the backend to sync; events are sent only if it answers 201 Created with true.
             var serviceResult = await _requestHandler.PostAsync<bool>("v3".AppendPathSegments("integrations", "taguchi", "sync"));
 
-            if (serviceResult.Exception == null && serviceResult.ResponseCode == System.Net.HttpStatusCode.Created)
+            if (serviceResult.Exception == null && serviceResult.ResponseCode == HttpResponseStatusCode.Created)
             {
                 _isInitialized = serviceResult.Response;
                 return _isInitialized;
@@ -128,7 +129,10 @@ namespace NORRATEC.Services
 
         private async Task SendEventAsync(string querySuffix)
         {
-            var url = $"https://{_domain}.taguchimail.com/t/?organization_id={_organizationId}&email_hash={_subscribedEmailHash}{querySuffix}";
+            // A domain given as an absolute address names the tracker host itself; a plain name is
+            // the organization's taguchimail.com subdomain.
+            var trackerUrl = Uri.IsWellFormedUriString(_domain, UriKind.Absolute) ? _domain.TrimEnd('/') : $"https://{_domain}.taguchimail.com";
+            var url = $"{trackerUrl}/t/?organization_id={_organizationId}&email_hash={_subscribedEmailHash}{querySuffix}";
             var serviceResult = await _serviceCaller.GetAsync<object>(url, null);
 
             // Failures are only logged, so a tracking error never reaches the caller.

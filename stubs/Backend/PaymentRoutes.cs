@@ -207,6 +207,15 @@ namespace Backend
                     return Ok(new { });
                 }
             });
+
+            // What the tracker recorded, as its reports would show it.
+            app.MapGet("/taguchi/events", () =>
+            {
+                lock (s.Gate)
+                {
+                    return Ok(s.TaguchiEvents.Select(x => x.DeepClone()).ToList());
+                }
+            });
         }
 
         private static JsonObject GiftCard(Store s, JsonObject request) =>

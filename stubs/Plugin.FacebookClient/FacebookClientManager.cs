@@ -1,6 +1,7 @@
 // Stand-in for Plugin.FacebookClient (FacebookClientManager): there is no Facebook app or account
-// on this machine, so a login answers Unauthorized and nobody is signed in, unless a test has set
+// on this machine, so a login is cancelled and nobody is signed in, unless a test has set
 // TestLoginToken; then the login completes and that token is active until TestTokenLifetime ends.
+// A test may set TestLoginFails to make the login answer an error.
 using System;
 using System.Threading.Tasks;
 
@@ -15,6 +16,8 @@ namespace Plugin.FacebookClient
 
         public TimeSpan TestTokenLifetime { get; set; } = TimeSpan.FromHours(1);
 
+        public bool TestLoginFails { get; set; }
+
         public bool IsLoginSupported => true;
 
         public string ActiveToken { get; private set; }
@@ -23,9 +26,14 @@ namespace Plugin.FacebookClient
 
         public Task<FacebookResponse<bool>> LoginAsync(string[] permissions, FacebookPermissionType permissionType)
         {
+            if (TestLoginFails)
+            {
+                return Task.FromResult(new FacebookResponse<bool>(FacebookActionStatus.Error, false));
+            }
+
             if (string.IsNullOrEmpty(TestLoginToken))
             {
-                return Task.FromResult(new FacebookResponse<bool>(FacebookActionStatus.Unauthorized, false));
+                return Task.FromResult(new FacebookResponse<bool>(FacebookActionStatus.Canceled, false));
             }
 
             ActiveToken = TestLoginToken;

@@ -9,6 +9,7 @@ namespace ApiService.DTO.Enums
         Code11WithChecksum,
         Code11WithoutChecksum,
         Code39WithChecksum,
-        Code39WithoutChecksum
+        Code39WithoutChecksum,
+        BarcodeQR = CodeQR
     }
 }

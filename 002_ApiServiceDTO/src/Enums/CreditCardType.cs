@@ -13,6 +13,7 @@ namespace ApiService.DTO.Enums
         Discover,
         JCB,
         ApplePay,
-        GooglePay
+        GooglePay,
+        Unidentificated = Unknown
     }
 }

@@ -11,6 +11,11 @@ namespace ApiService.DTO.Enums
         TagsSingleRow,
         TagsMultipleRows,
         ListNoPic,
-        RadioButtonsList
+        RadioButtonsList,
+        /// <summary>
+        /// Single-choice styles: one product selected at a time.
+        /// </summary>
+        Grid,
+        CardSelect
     }
 }

@@ -8,5 +8,6 @@ namespace ApiService.DTO.Enums
         Day,
         Week,
         Month,
+        Default = Day,
     }
 }

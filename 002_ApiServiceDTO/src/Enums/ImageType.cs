@@ -9,6 +9,19 @@ namespace ApiService.DTO.Enums
         ForList,
         ForDetails,
         ForWeb,
-        ForMobile
+        ForMobile,
+        /// <summary>
+        /// Names the image API and the reward images use for the same kinds.
+        /// </summary>
+        DetailsScreen = ForDetails,
+        ListScreen = ForList,
+        /// <summary>
+        /// Sizes and kinds the image API serves.
+        /// </summary>
+        TypeOriginal = 6,
+        TypeD115X115,
+        PromotionImageBig,
+        Location,
+        Menu
     }
 }

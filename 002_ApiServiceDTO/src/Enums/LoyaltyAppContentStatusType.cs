@@ -8,6 +8,7 @@ namespace ApiService.DTO.Enums
         WorkingCopy,
         Active,
         Inactive,
-        Deleted
+        Deleted,
+        Enabled = Active
     }
 }

@@ -7,6 +7,7 @@ namespace ApiService.DTO.Enums
         /// </summary>
         Available = 0,
         Disabled = 1,
-        TemporarilyDisabled = 2
+        TemporarilyDisabled = 2,
+        Open = Available
     }
 }

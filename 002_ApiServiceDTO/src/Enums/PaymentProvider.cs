@@ -9,6 +9,7 @@ namespace ApiService.DTO.Enums
 
         Converge = 2,
 
-        PaymentExpress = 3
+        PaymentExpress = 3,
+        TrsCheckoutV2 = 4
     }
 }

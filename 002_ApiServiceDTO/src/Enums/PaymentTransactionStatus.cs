@@ -11,6 +11,11 @@ namespace ApiService.DTO.Enums
 
         Failed = 2,
 
-        Ambigious = 3
+        Ambigious = 3,
+        Completed = Success,
+        /// <summary>
+        /// Set by the app when it stops waiting for a pending transaction.
+        /// </summary>
+        TimedOut = 4
     }
 }

@@ -9,5 +9,8 @@ namespace ApiService.DTO.Enums
         Amount = 1,
         Percentage = 2,
         SetPrice = 3,
+        NoChange = None,
+        Dollar = Amount,
+        NewDollar = SetPrice,
     }
 }

@@ -8,5 +8,8 @@ namespace ApiService.DTO.Enums
         Available = default(int),
         Unavailable = 1,
         SoldOut = 2,
+        None = Available,
+        Enabled = Available,
+        InStock = Available,
     }
 }

@@ -7,5 +7,6 @@ namespace ApiService.DTO.Product
         /// </summary>
         NoLimitations,
         AvailableOnlyForClerks,
+        Available = NoLimitations,
     }
 }

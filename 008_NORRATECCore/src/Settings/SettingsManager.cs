@@ -58,6 +58,12 @@ namespace NORRATEC.Core.Settings {
             set => AppSettings.AddOrUpdateValue(nameof(GoogleAppKey), value);
         }
 
+        public string FacebookAppKey
+        {
+            get => AppSettings.GetValueOrDefault(nameof(FacebookAppKey), (string)null);
+            set => AppSettings.AddOrUpdateValue(nameof(FacebookAppKey), value);
+        }
+
         /// <summary>
         /// Stored as an int; with nothing saved it reads as Theme.Auto, and reordering the enum
         /// members would change what saved numbers mean.

@@ -13,6 +13,18 @@ namespace NORRATEC.Services.Subjects
         private bool _isDisposed;
 
         /// <summary>
+        /// Publishes every position the geolocator reports while it listens.
+        /// </summary>
+        public PositionChangedSubject(IGeolocator geolocator)
+            : base(null)
+        {
+            _geolocator = geolocator;
+            _positionChangedSubscription = Observable
+                .FromEventPattern<PositionEventArgs>(h => _geolocator.PositionChanged += h, h => _geolocator.PositionChanged -= h)
+                .Subscribe(e => OnNext(e.EventArgs.Position));
+        }
+
+        /// <summary>
         /// Tracking state comes from the geolocator listening, not from this subject.
         /// </summary>
         public bool IsTrackingDevicePosition => _geolocator.IsListening;

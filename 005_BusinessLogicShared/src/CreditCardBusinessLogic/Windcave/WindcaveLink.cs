@@ -6,7 +6,7 @@ namespace BusinessLogic.Shared.CreditCardBusinessLogic.Windcave
     /// One hypermedia link from a gateway response. The JSON names "href" and "rel" must stay as
     /// they are for deserialization to fill these properties.
     /// </summary>
-    public struct WindcaveLink
+    public class WindcaveLink
     {
         [JsonProperty("href")]
         public string Url { get; set; } 

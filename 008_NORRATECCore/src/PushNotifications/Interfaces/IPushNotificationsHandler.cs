@@ -19,8 +19,6 @@ namespace NORRATEC.Mvvm.Interfaces
 
         event EventHandler<RegisteredForRemoteNotificationArgs> RegisteredForPushNotifications;
 
-        bool IsInitialized { get; }
-
         /// <summary>
         /// Must be called before registering, with the notification hub connection and the app
         /// identifier.

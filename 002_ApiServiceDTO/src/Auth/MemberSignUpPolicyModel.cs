@@ -1,0 +1,7 @@
+namespace ApiService.DTO.Auth
+{
+    public class MemberSignUpPolicyModel
+    {
+        public MemberPasswordPolicyModel PasswordPolicy { get; set; }
+    }
+}

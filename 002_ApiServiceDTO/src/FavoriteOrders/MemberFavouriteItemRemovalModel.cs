@@ -1,0 +1,7 @@
+namespace ApiService.DTO.FavoriteOrders
+{
+    public class MemberFavouriteItemRemovalModel
+    {
+        public long IngredientPlu { get; set; }
+    }
+}

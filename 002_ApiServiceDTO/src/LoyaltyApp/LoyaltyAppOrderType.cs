@@ -1,0 +1,9 @@
+namespace ApiService.DTO.LoyaltyApp
+{
+    public class LoyaltyAppOrderType
+    {
+        public int Id { get; set; }
+
+        public string Description { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ApiService.DTO.Member
+{
+    public class CreateSocialMediaMemberResponse
+    {
+        public long MemberId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ApiService.DTO.Member
+{
+    public class MemberForgotPasswordRequestModel
+    {
+        public string MemberEmail { get; set; }
+    }
+}

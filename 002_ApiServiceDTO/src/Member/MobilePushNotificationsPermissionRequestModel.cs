@@ -1,0 +1,7 @@
+namespace ApiService.DTO.Member
+{
+    public class MobilePushNotificationsPermissionRequestModel
+    {
+        public bool IsAllowed { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace ApiService.DTO.NutritionalPreferences
+{
+    public class MemberNutritionalPreferencesUpdateModel
+    {
+        public IEnumerable<long> TagIds { get; set; }
+    }
+}
