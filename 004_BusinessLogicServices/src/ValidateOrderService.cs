@@ -60,22 +60,18 @@ namespace BusinessLogic.Services
                 {
                     foreach (var page in response.Response.Pages)
                     {
-                        // The stock and enabled check binds only to the MenuFlowId match; a
-                        // ProductId match counts regardless of stock.
                         var product = page.Products.FirstOrDefault(x =>
-                           x.ProductId == cartItem.OnlineMenuItemId || cartItem.OnlineMenuItemId == x.MenuFlowId &&
+                           (x.ProductId == cartItem.OnlineMenuItemId || cartItem.OnlineMenuItemId == x.MenuFlowId) &&
                             (x.StockAmount > 0 && x.State == DTO.Enums.ProductExclusionState.Enabled || x.StockAmount == null));
 
                         if (product != null)
                         {
-                            // One cart item can match on several pages and be counted more than
-                            // once, so the count can reach the total even when some item matched
-                            // nothing.
                             itemsForRemovingFromMenu++;
                             // Decrementing stock on the fetched menu lets repeated cart items use
                             // up a limited amount; on a menu flow with 1 in stock, the second copy
                             // no longer matches.
                             product.StockAmount -= 1;
+                            break;
                         }
                     }
                 }

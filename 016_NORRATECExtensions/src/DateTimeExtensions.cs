@@ -1,4 +1,5 @@
 using System;
+using TimeZoneConverter;
 
 namespace NORRATEC.Extensions
 {
@@ -20,6 +21,12 @@ namespace NORRATEC.Extensions
         public static DateTime ConvertDateBetweenTimeZones(this DateTime date, TimeZoneInfo timeZoneFrom, TimeZoneInfo timeZoneTo)
         {
             return TimeZoneInfo.ConvertTime(date, timeZoneFrom, timeZoneTo);
+        }
+
+        public static TimeZoneInfo ConvertWindowsToIanaTimeZone(this string timeZoneToId)
+        {
+            // "001" is the world territory, so the default IANA zone for the Windows id is chosen.
+            return TZConvert.GetTimeZoneInfo(TZConvert.WindowsToIana(timeZoneToId, "001"));
         }
     }
 }

@@ -23,8 +23,7 @@ namespace Backend
         /// <summary>Request field names that carry a MemberModel field under another name.</summary>
         private static readonly Dictionary<string, string> ProfileAliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            ["Name"] = "MemberName", ["FirstName"] = "MemberName", ["Surname"] = "MemberSurname", ["LastName"] = "MemberSurname",
-            ["Email"] = "EmailAddress", ["IsMarketingAccepted"] = "ReceivePromo",
+            ["Name"] = "MemberName", ["Surname"] = "MemberSurname", ["IsMarketingAccepted"] = "ReceivePromo",
         };
 
         private static void MapAuth(RouteGroupBuilder v3, Store s)
@@ -34,10 +33,10 @@ namespace Backend
                 var b = await Body(c);
                 lock (s.Gate)
                 {
-                    var email = Str(b, "EmailAddress", "Email");
+                    var email = Str(b, "EmailAddress");
                     if (string.IsNullOrWhiteSpace(email)) return Fail(400, "email is required");
                     if (MemberByEmail(s, email) != null) return Fail(409, "email already registered");
-                    var error = PolicyError(s, Str(b, "NewPassword", "Password"));
+                    var error = PolicyError(s, Str(b, "NewPassword"));
                     if (error != null) return Fail(400, error);
                     return LoggedIn(s, "member", CreateMember(s, b).Id);
                 }
@@ -114,7 +113,7 @@ namespace Backend
                 lock (s.Gate)
                 {
                     var key = PhoneKey(b);
-                    if (!s.PhoneCodes.TryGetValue(key, out var code) || code != Str(b, "Code", "TemporaryCode")) return Ok(false);
+                    if (!s.PhoneCodes.TryGetValue(key, out var code) || code != Str(b, "Code")) return Ok(false);
                     s.PhoneCodes.Remove(key);
                     foreach (var m in s.Members.Values.Where(x => Str(x.Model, "MobilePhone") == Str(b, "MobilePhone")))
                     {
@@ -160,8 +159,8 @@ namespace Backend
                 }
             });
 
-            v3.MapPost("auth/member/resendEmailConfirmation", async (HttpContext c) => await SendMemberEmail(c, s, "EmailConfirmation"));
-            v3.MapPost("auth/member/resendForgotPasswordEmail", async (HttpContext c) => await SendMemberEmail(c, s, "ForgotPassword"));
+            v3.MapPost("auth/member/resendEmailConfirmation", async (HttpContext c) => { return await SendMemberEmail(c, s, "EmailConfirmation"); });
+            v3.MapPost("auth/member/resendForgotPasswordEmail", async (HttpContext c) => { return await SendMemberEmail(c, s, "ForgotPassword"); });
 
             v3.MapPost("auth/clerk/login", async (HttpContext c) =>
             {
@@ -330,7 +329,7 @@ namespace Backend
             {
                 Id = id,
                 Model = model,
-                Password = Str(request, "NewPassword", "Password"),
+                Password = Str(request, "NewPassword"),
                 FreeProducts = Objects(d["FreeProducts"]).Select(Own).ToList(),
                 Vouchers = Objects(d["Vouchers"]).Select(Own).Select(x => { x["MemberCardNumber"] = model["MemberCardNumber"].DeepClone(); return x; }).ToList(),
                 Rewards = Objects(d["Rewards"]).Select(Own).ToList(),

@@ -83,7 +83,7 @@ namespace Backend
                 var b = await Body(c);
                 lock (s.Gate)
                 {
-                    var reason = Str(b, "ReasonId", "ContactFormReasonId", "LoyaltyAppContactFormReasonId");
+                    var reason = Str(b, "ReasonId");
                     if (reason != null && !s.Objects("ContactReasons").Any(x => Str(x, "Id") == reason)) return Fail(400, "unknown contact reason");
                     b["Id"] = s.NextId();
                     b["AddedDate"] = DateTime.Now;
@@ -98,7 +98,7 @@ namespace Backend
                 var b = await Body(c);
                 lock (s.Gate)
                 {
-                    var survey = Str(b, "CustomerSurveyId", "SurveyId");
+                    var survey = Str(b, "SurveyId");
                     if (survey != null && !s.Objects("CustomerSurveys").Any(x => Str(x, "Id") == survey)) return Fail(400, "unknown survey");
                     b["Id"] = s.NextId();
                     b["MemberId"] = Me(c, s)?.Id;

@@ -64,7 +64,7 @@ namespace Backend
                 lock (s.Gate)
                 {
                     if (Me(c, s) is not Member m) return NoUser();
-                    var email = Str(b, "EmailAddress", "Email");
+                    var email = Str(b, "EmailAddress");
                     if (email != null && MemberByEmail(s, email) is Member other && other != m) return Fail(409, "email already registered");
                     CopyProfile(b, m.Model);
                     m.Model["LastChangedDate"] = DateTime.Now;
@@ -108,7 +108,7 @@ namespace Backend
                 lock (s.Gate)
                 {
                     if (Me(c, s) is not Member m) return NoUser();
-                    if (m.Password != Str(b, "OldPassword", "CurrentPassword", "Password")) return Fail(400, "current password is wrong");
+                    if (m.Password != Str(b, "OldPassword")) return Fail(400, "current password is wrong");
                     var error = PolicyError(s, Str(b, "NewPassword"));
                     if (error != null) return Fail(400, error);
                     m.Password = Str(b, "NewPassword");
@@ -132,11 +132,11 @@ namespace Backend
                 var b = await Body(c);
                 lock (s.Gate)
                 {
-                    var socialId = Str(b, "SocialMediaId", "SocialMediaUserId", "UserId");
+                    var socialId = Str(b, "SocialMediaId");
                     if (string.IsNullOrEmpty(socialId)) return Fail(400, "social media id is required");
                     var key = SocialKey(socialId, Int(b, "AppId"));
                     if (s.SocialLinks.ContainsKey(key)) return Fail(409, "social media user already linked");
-                    var email = Str(b, "EmailAddress", "Email");
+                    var email = Str(b, "EmailAddress");
                     var existing = email == null ? null : MemberByEmail(s, email);
                     var m = existing ?? CreateMember(s, b);
                     s.SocialLinks[key] = m;
@@ -153,7 +153,9 @@ namespace Backend
             MapMine(v3, s, "members/my/Vouchers", (c, m) => Ok(Page(c, m.Vouchers)));
             MapMine(v3, s, "members/my/PoolPoints", (c, m) => Ok(Page(c, new[] { Node(new { PointsPoolId = 1, Description = "Points", Points = m.Points }) })));
             MapMine(v3, s, "members/my/LoyaltyProgramsProducts", (c, m) => Ok(Arr(s.Objects("MemberLoyaltyPrograms"))));
-            MapMine(v3, s, "members/my/nutritionalPreferences", (c, m) => Ok(m.Preferences));
+            // The dietary tags, each marked whether the member chose it.
+            MapMine(v3, s, "members/my/nutritionalPreferences", (c, m) => Ok(Objects(s.Seed["Tags"]["TagGroups"]).Where(g => Str(g, "Name") == "Dietary")
+                .SelectMany(g => Objects(g["Tags"])).Select(t => new { TagId = Lng(t, "Id"), Name = Str(t, "Name"), IsSelected = m.Preferences.Contains(Lng(t, "Id")) })));
 
             // A free product is available where the location's menu sells its product.
             MapMine(v3, s, "members/FreeProducts/BaseAvailabilityCheck/{locationNo:int}", (c, m) =>
@@ -187,15 +189,15 @@ namespace Backend
             v3.MapGet("LoyaltyProductProgram/{programId:long}", (long programId) =>
                 s.Objects("LoyaltyProductPrograms").FirstOrDefault(x => Lng(x, "Id") == programId) is JsonObject p ? Ok(p) : NotFound("loyalty product program"));
 
-            // The preferences sent replace the stored ones: the request's list (its first array
-            // field), or the request itself.
+            // The tag ids sent replace the chosen ones.
             v3.MapPost("members/my/nutritionalPreferences", async (HttpContext c) =>
             {
                 var b = await Body(c);
                 lock (s.Gate)
                 {
                     if (Me(c, s) is not Member m) return NoUser();
-                    m.Preferences = b.Select(x => x.Value).OfType<JsonArray>().FirstOrDefault()?.DeepClone().AsArray() ?? new JsonArray(b.DeepClone());
+                    m.Preferences.Clear();
+                    m.Preferences.UnionWith(Longs(b["TagIds"]));
                     return Ok(true);
                 }
             });
@@ -263,6 +265,8 @@ namespace Backend
                             ["LocationNo"] = Int(order, "PickupLocation"),
                             ["OrderTypeId"] = Int(order, "OrderTypeId"),
                             ["Name"] = Str(order, "SaleName"),
+                            ["Items"] = new JsonArray(Objects(order["Items"]).Select(x => (JsonNode)new JsonObject { ["Plu"] = Lng(x, "PLU") }).ToArray()),
+                            ["Combos"] = new JsonArray(Objects(order["MenuFlowActivations"]).Select(x => (JsonNode)new JsonObject { ["MenuFlowId"] = Lng(x, "MenuFlowId") }).ToArray()),
                             ["AddedDate"] = DateTime.Now,
                         };
                         m.FavouriteOrders.Add(favourite);

@@ -126,8 +126,8 @@ namespace Backend
                 }
             });
 
-            v3.MapPost("onlineOrders/sendOrderConfirmationEmail", async (HttpContext c) => await SendOrderEmail(c, s, "OrderConfirmation"));
-            v3.MapPost("onlineOrders/sendOnlineOrderReceiptEmail", async (HttpContext c) => await SendOrderEmail(c, s, "OrderReceipt"));
+            v3.MapPost("onlineOrders/sendOrderConfirmationEmail", async (HttpContext c) => { return await SendOrderEmail(c, s, "OrderConfirmation"); });
+            v3.MapPost("onlineOrders/sendOnlineOrderReceiptEmail", async (HttpContext c) => { return await SendOrderEmail(c, s, "OrderReceipt"); });
 
             v3.MapGet("onlineOrders/orderTypes", () => Ok(Arr(s.Objects("OrderTypes"))));
             v3.MapGet("onlineOrders/points/{locationNo:int}/redemptionRate", (int locationNo) =>

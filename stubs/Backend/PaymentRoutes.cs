@@ -154,7 +154,7 @@ namespace Backend
             v3.MapGet("payments/paymentExpress/settings/ajaxPost", (HttpContext c) => WindcaveSession(c, s, null));
             v3.MapGet("payments/paymentExpress/settings/{locationNo:int}/ajaxPost", (int locationNo, HttpContext c) =>
                 s.Location(locationNo) == null ? NotFound("location") : WindcaveSession(c, s, null));
-            v3.MapPost("payments/paymentExpress/session", async (HttpContext c) => WindcaveSession(c, s, await Body(c)));
+            v3.MapPost("payments/paymentExpress/session", async (HttpContext c) => { return WindcaveSession(c, s, await Body(c)); });
 
             v3.MapGet("payments/paymentExpress/session", (HttpContext c) =>
             {

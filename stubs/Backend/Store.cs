@@ -23,7 +23,7 @@ namespace Backend
         public readonly List<JsonObject> FavouriteOrders = new List<JsonObject>();
         public readonly List<JsonObject> FavouriteCombos = new List<JsonObject>();
         public readonly List<JsonObject> FavouriteItems = new List<JsonObject>();
-        public JsonArray Preferences = new JsonArray();
+        public readonly HashSet<long> Preferences = new HashSet<long>();
         public List<JsonObject> FreeProducts, Vouchers, Rewards, LoyaltyProducts, Transactions;
         public bool PushAllowed;
         public int PushTracking;

@@ -11,7 +11,7 @@ namespace ApiService.DTO.Enums
         ForWeb,
         ForMobile,
         /// <summary>
-        /// Names the image API and the reward images use for the same kinds.
+        /// Names the reward images use for the list and details kinds.
         /// </summary>
         DetailsScreen = ForDetails,
         ListScreen = ForList,

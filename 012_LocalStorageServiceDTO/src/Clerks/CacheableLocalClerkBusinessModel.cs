@@ -1,4 +1,3 @@
-using ApiService.DTO.Employee;
 using BusinessLogic.Shared.ClerkBusinessLogic;
 using CacheService.Abstraction;
 using System;

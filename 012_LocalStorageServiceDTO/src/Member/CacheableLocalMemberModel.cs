@@ -69,6 +69,8 @@ namespace LocalStorageService.DTO.Member
             ReceivePromo = model.ReceivePromo;
             AppleUserId = model.AppleUserId;
             MobilePhoneCountryId = model.MobilePhoneCountryId;
+            PercentageDiscount = model.PercentageDiscount;
+            VerificationCode = model.VerificationCode;
         }
     }
 

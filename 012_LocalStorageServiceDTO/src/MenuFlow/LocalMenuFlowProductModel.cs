@@ -37,11 +37,9 @@ namespace LocalStorageService.DTO.MenuFlow
             // This is a field-by-field copy of the server product. ProductFamilyIds,
             // TerminalsAssignedToSchedule, DietaryTags and UniversalTags are reference
             // assignments, so they share their instances with the source model and stay null when
-            // the source is null. Members spelled SchdeduleId, MenuFlowID and OverridedPrice must
-            // keep those names to match the base type. Any field not listed here keeps its default
-            // after caching.
+            // the source is null. Any field not listed here keeps its default after caching.
             PageProductIdentifier       = model.PageProductIdentifier;
-            MenuFlowID                  = model.MenuFlowID;
+            MenuFlowId                  = model.MenuFlowId;
             ProductId                   = model.ProductId;
             ProductCategoryId           = model.ProductCategoryId;
             ProductFamilyIds            = model.ProductFamilyIds;
@@ -49,12 +47,12 @@ namespace LocalStorageService.DTO.MenuFlow
             ProductName                 = model.ProductName;
             ProductDescription          = model.ProductDescription;
             OriginalPrice               = model.OriginalPrice;
-            OverridedPrice              = model.OverridedPrice;
+            OverridenPrice              = model.OverridenPrice;
             ExcludeFromSpecialPricing   = model.ExcludeFromSpecialPricing;
             LinksToPage                 = model.LinksToPage;
             Quantity                    = model.Quantity;
             PageNo                      = model.PageNo;
-            SchdeduleId                 = model.SchdeduleId;
+            ScheduleId                  = model.ScheduleId;
             TerminalsAssignedToSchedule = model.TerminalsAssignedToSchedule;
             Plu                         = model.Plu;
             IsInstruction               = model.IsInstruction;
@@ -70,7 +68,7 @@ namespace LocalStorageService.DTO.MenuFlow
             Kilojoules                  = model.Kilojoules;
             DietaryTags                 = model.DietaryTags;
             UniversalTags               = model.UniversalTags;
-            TemplateMenuflowDataOnlyId  = model.TemplateMenuflowDataOnlyId;
+            TemplateMenuFlowDataOnlyId  = model.TemplateMenuFlowDataOnlyId;
         }
         #endregion
     }

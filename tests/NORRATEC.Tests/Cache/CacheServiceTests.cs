@@ -21,9 +21,12 @@ namespace NORRATEC.Tests.Cache
             using (var app = folder.Start())
             {
                 app.Cache.Add(profile);
-                app.Cache.Add(new List<CachedNoteRow> { new CachedNoteRow { Text = "a" }, new CachedNoteRow { Text = "b" } });
+                var rows = new List<CachedNoteRow> { new CachedNoteRow { Text = "a" }, new CachedNoteRow { Text = "b" } };
+                app.Cache.Add(rows);
                 profile.Number = 2;
                 app.Cache.Update(profile);
+                rows[1].Text = "b2";
+                app.Cache.Update(rows[1]);
             }
 
             using (var app = folder.Start())
@@ -32,7 +35,7 @@ namespace NORRATEC.Tests.Cache
                 Assert.Equal((profile.LocalStorageId, "me", 2), (stored.LocalStorageId, stored.Text, stored.Number));
                 Assert.Equal(new[] { "me", "tag" }, stored.Tags);
                 Assert.Single(app.Cache.Get<CachedProfile>());
-                Assert.Equal(new[] { "a", "b" }, app.Cache.Get<CachedNoteRow>().Select(n => n.Text));
+                Assert.Equal(new[] { "a", "b2" }, app.Cache.Get<CachedNoteRow>().Select(n => n.Text));
 
                 app.Cache.Delete<CachedNoteRow>();
 

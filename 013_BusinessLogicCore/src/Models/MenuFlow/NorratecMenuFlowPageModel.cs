@@ -4,6 +4,7 @@ namespace BusinessLogic.Core.Models.MenuFlow
     using ApiService.DTO.MenuFlow;
     using BusinessLogic.Core.Extensions;
     using NORRATEC.Extensions.BaseObjects;
+    using NORRATEC.Extensions.Collections;
     using NORRATEC.Extensions.Collections.Concurrent;
     using System;
     using System.Collections.Generic;
@@ -210,10 +211,9 @@ namespace BusinessLogic.Core.Models.MenuFlow
                 return false;
             }
 
-            // For customisable products the quantity is raised twice: once on the page's own
-            // instance found by id, then on the passed instance. When both are the same object it
-            // gets the increase twice, each subject to its own maximum check.
-            if (product.CanCustomize)
+            // For a customised copy of a product the page's own instance, found by id, is raised
+            // too, so the page counts it.
+            if (product.CanCustomize && GetProductById(product.Id) != product)
             {
                 IncreaseProductQuantity(product.Id, additionalQuantity);
             }
@@ -235,9 +235,9 @@ namespace BusinessLogic.Core.Models.MenuFlow
                 return;
             }
 
-            if (product.CanCustomize)
+            if (product.CanCustomize && GetProductById(product.Id) != product)
             {
-                DecreaseProductQuantity(product.Id, product.Quantity);
+                DecreaseProductQuantity(product.Id);
             }
 
             product.DecreaseQuantity();

@@ -384,11 +384,9 @@ namespace BusinessLogic.Core.Models.Product
                             new List<NorratecProductSizingOption>();
             SpecialInstructions = product.SpecialInstructions;
 
-            // Re-selects the source's selected option, but that is an instance from the source's
-            // list, not one of the copies. Because selection compares references, no copy is
-            // flagged as selected, yet SelectedSizingOption and the copied state still point at
-            // the source's option.
-            SelectSizingOption(product.SelectedSizingOption);
+            // Re-selects the copy of the source's selected option.
+            SelectSizingOption(SizingOptions.FirstOrDefault(sizingOption =>
+                sizingOption.ProductId == product.SelectedSizingOption?.ProductId));
 
             OnSectionSelectedCountChanged();
         }
@@ -402,8 +400,8 @@ namespace BusinessLogic.Core.Models.Product
             Sections = new List<NorratecProductSection>(selectedSizingOption.Sections).ToReadOnlyList();
             Kilojoules = selectedSizingOption.Kilojoules;
             Price = selectedSizingOption.Price;
-            // Only submittability is refreshed here. The total price is refreshed by the later
-            // call to OnSectionSelectedCountChanged.
+            // Only submittability is refreshed here. The total price is refreshed by the call to
+            // OnSectionSelectedCountChanged that follows in SelectSizingOption.
             IsSubmittable = EnsureIsSubmittable();
         }
 
@@ -523,6 +521,8 @@ namespace BusinessLogic.Core.Models.Product
             SelectedSizingOption = selectedSizingOption;
 
             OnSizingOptionSelected(selectedSizingOption);
+
+            OnSectionSelectedCountChanged();
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace BusinessLogic.Core.Models.Product
             this.Plu = productSizingOption.Plu;
             this.Name = productSizingOption.Name;
             // Reads Price, not the original price, so an overridden source passes on 0.
-            this._originalPrice = productSizingOption.Price;
+            this._originalPrice = isFree ? decimal.Zero : productSizingOption.Price;
             this.Kilojoules = productSizingOption.Kilojoules;
             this.Size = productSizingOption.Size;
             this.AvailabilityState = productSizingOption.AvailabilityState;

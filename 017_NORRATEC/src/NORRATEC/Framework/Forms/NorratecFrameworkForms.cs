@@ -67,8 +67,8 @@ namespace NORRATEC.Framework.Forms
 
     // StrongInject reads these attributes at compile time; a registration with no Scope argument
     // falls back to StrongInject's default scope, which builds a new instance on each resolution.
-    [Register(typeof(Logger), typeof(ILogger))]
-    [Register(typeof(NorratecDispatcher), typeof(INorratecDispatcher), Scope.InstancePerResolution)]
+    [Register(typeof(Logger), typeof(NORRATEC.Logging.Abstractions.ILogger))]
+    [Register(typeof(NorratecDispatcher), Scope.InstancePerResolution, typeof(INorratecDispatcher))]
     [Register(typeof(AsyncHelper))]
     [Register(typeof(DeviceHelper))]
     [Register(typeof(RouteService), Scope.SingleInstance, typeof(IRouteService))]
@@ -163,7 +163,7 @@ namespace NORRATEC.Framework.Forms
     [Register(typeof(StreamRequestHandler), typeof(IStreamRequestHandler))]
     [Register(typeof(UrlSemaphoreProvider), Scope.SingleInstance)]
     [Register(typeof(ImagesMemoryCache), Scope.SingleInstance)]
-    [Register(typeof(LocalStorageService), typeof(ILocalStorageService))]
+    [Register(typeof(CacheService.LocalStorageService), typeof(ILocalStorageService))]
     public class NorratecFrameworkFormsModule
     {
         // AsEverythingPossible exposes the shared provider as every type and interface it
@@ -171,14 +171,14 @@ namespace NORRATEC.Framework.Forms
         [Instance(Options.AsEverythingPossible)]
         public static NorratecServiceProvider ServiceProviderInstance => NorratecServiceProvider.Instance;
 
-        // Options.None registers the Rg.Plugins.Popup singleton only under the declared
+        // The default options register the Rg.Plugins.Popup singleton only under the declared
         // IPopupNavigation type.
-        [Instance(Options.None)]
+        [Instance]
         public static IPopupNavigation PopupNavigationInstance => global::Rg.Plugins.Popup.Services.PopupNavigation.Instance;
 
         // CrossGeolocator.Current is read each time the container needs an IGeolocator, so the
         // plugin's current instance is the one handed out.
-        [Instance(Options.None)]
+        [Instance]
         public static IGeolocator GeolocatorInstance => CrossGeolocator.Current;
 
         // Platform implementations come from the Xamarin.Forms DependencyService and must be
