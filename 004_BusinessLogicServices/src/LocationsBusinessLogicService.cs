@@ -93,7 +93,7 @@ namespace BusinessLogic.Services
                     {
                         // Waits for the first position from the observable; cancelling the token
                         // abandons the whole enrichment.
-                        var currentPosition = await _geoLocationService.ObserveCurrentLocation().ToTask(cancellationToken);
+                        var currentPosition = await _geoLocationService.ObserveCurrentLocation().FirstAsync().ToTask(cancellationToken);
 
                         foreach (var location in locations.Response)
                         {

@@ -35,8 +35,8 @@ namespace NORRATEC.Android.Shared
 
         protected NorratecFormsAppCompatActivity()
         {
-            // Handlers are attached per instance, so each new activity instance adds another
-            // subscription.
+            // Handlers are attached per instance and detached in OnDestroy, so a destroyed
+            // activity no longer logs.
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainOnUnhandledException;
             TaskScheduler.UnobservedTaskException += TaskSchedulerOnUnobservedTaskException;
             AndroidEnvironment.UnhandledExceptionRaiser += AndroidEnvironmentOnUnhandledException;
@@ -93,6 +93,9 @@ namespace NORRATEC.Android.Shared
             // Releases the shared service provider, so settings resolved later come from a fresh
             // provider.
             NORRATEC.Extensions.Fundamentals.ServiceProvider.Release();
+            AppDomain.CurrentDomain.UnhandledException -= CurrentDomainOnUnhandledException;
+            TaskScheduler.UnobservedTaskException -= TaskSchedulerOnUnobservedTaskException;
+            AndroidEnvironment.UnhandledExceptionRaiser -= AndroidEnvironmentOnUnhandledException;
             base.OnDestroy();
         }
 

@@ -63,6 +63,7 @@ namespace Backend
                     if (Me(c, s) is not Member m) return NoUser();
                     var amount = Dec(b, "Amount");
                     if (amount <= 0) return Fail(400, "amount must be positive");
+                    if (WalletTokenMissing(b["PaymentRequest"])) return Fail(400, "wallet payment without a wallet token");
                     m.Balances[Provider(b["Provider"])] = m.Balances.GetValueOrDefault(Provider(b["Provider"])) + amount;
                     return Ok(new { TransactionId = Transaction(s, amount, PaymentSuccess, null) });
                 }
@@ -134,6 +135,7 @@ namespace Backend
                 {
                     if (!s.Orders.TryGetValue(onlineOrderId, out var order)) return NotFound("order");
                     if (Int(order, "Status") is Finalized or Canceled) return Fail(409, "order is " + OrderStatuses[Int(order, "Status")]);
+                    if (WalletTokenMissing(b)) return Fail(400, "wallet payment without a wallet token");
                     var amount = Dec(b, "Amount") > 0 ? Dec(b, "Amount") : Dec(order, "TotalLeftToPay");
                     Paid(order, amount, Bool(b, "SetOrderAsValidatedOnSuccess"));
                     return Ok(new { TransactionId = Transaction(s, amount, PaymentSuccess, onlineOrderId) });
@@ -225,6 +227,15 @@ namespace Backend
         /// <summary>An AccountProviderType sent as its number or its name, as its name.</summary>
         private static string Provider(JsonNode value) =>
             value == null ? Providers[0] : int.TryParse(value.ToJsonString(), out var n) ? Providers[n] : value.GetValue<string>();
+
+        /// <summary>
+        /// A wallet checkout (TrsCheckoutV2) charges the Apple Pay or Google Pay token it carries;
+        /// without one there is nothing to charge.
+        /// </summary>
+        private static bool WalletTokenMissing(JsonNode payment) =>
+            Str(payment, "PaymentProvider") is "4" or "TrsCheckoutV2" &&
+            Str(payment?["GooglePayToken"]?["PaymentData"], "signedMessage") == null &&
+            payment?["ApplePayToken"] is not JsonObject;
 
         private static Guid Transaction(Store s, decimal amount, int status, long? orderId)
         {

@@ -61,6 +61,7 @@ namespace Backend
         public Store(JsonObject seed)
         {
             Seed = seed;
+            Materialize(seed);
             _nextMemberId = (long)seed["StartMemberId"];
             foreach (var clerk in Objects("Clerks"))
             {
@@ -68,6 +69,18 @@ namespace Backend
             }
 
             GiftCards = Objects("GiftCards").Select(x => (JsonObject)x.DeepClone()).ToList();
+        }
+
+        /// <summary>
+        /// Parsed nodes build their children on first read; doing it once here lets requests read
+        /// the catalogue at the same time.
+        /// </summary>
+        private static void Materialize(JsonNode node)
+        {
+            foreach (var child in node switch { JsonObject o => o.Select(x => x.Value), JsonArray a => a, _ => Enumerable.Empty<JsonNode>() })
+            {
+                if (child != null) Materialize(child);
+            }
         }
 
         public IEnumerable<JsonObject> Objects(string seedKey) => ((JsonArray)Seed[seedKey]).OfType<JsonObject>();

@@ -28,6 +28,9 @@ namespace NORRATEC.Android.Shared.Services
             switch (eventType)
             {
                 case FacebookEventType.CompletedRegistration:
+                case FacebookEventType.Contact:
+                case FacebookEventType.FindLocation:
+                case FacebookEventType.SubscribeMarketing:
                 case FacebookEventType.AddToWishList:
                 case FacebookEventType.ViewContent:
                 case FacebookEventType.Login:

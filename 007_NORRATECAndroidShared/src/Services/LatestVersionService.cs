@@ -99,7 +99,8 @@ namespace NORRATEC.Android.Shared.Services
                 var uri = global::Android.Net.Uri.Parse("https://play.google.com/store/apps/details?id=" + _packageName);
 
                 var intent = new Intent(Intent.ActionView, uri);
-                // This fallback intent has no NewTask flag.
+                // NewTask here too: it is started from the application context.
+                intent.SetFlags(ActivityFlags.NewTask);
                 Application.Context.StartActivity(intent);
             }
             catch (Exception e)

@@ -17,6 +17,12 @@ namespace NORRATEC.Interfaces.Enums
         [Description("ViewContent")]
         ViewContent,
         [Description("SubscribeMarketing")]
-        SubscribeMarketing
+        SubscribeMarketing,
+        [Description("AddToWishList")]
+        AddToWishList,
+        [Description("Login")]
+        Login,
+        [Description("SearchPage")]
+        SearchPage
     }
 }

@@ -30,9 +30,9 @@ namespace NORRATEC.Tests.BusinessLogic
             return product;
         }
 
-        internal static ShopMenuFlow ComboWithFlatWhiteAndMuffin()
+        internal static ShopCombo ComboWithFlatWhiteAndMuffin()
         {
-            var combo = new ShopMenuFlow(Combo(), ComboItem());
+            var combo = new ShopCombo(Combo(), ComboItem());
             foreach (var (page, productId) in new[] { ("Pick a coffee", 101L), ("Pick a snack", 201L) })
             {
                 var pageModel = combo.Pages.Single(p => p.PageTitle == page);

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using ApiService.DTO.Location;
+using ApiService.DTO.OnlineOrder;
+using BusinessLogic.Core.Models;
 using BusinessLogic.Core.Extensions;
 using BusinessLogic.Interfaces.Enums;
 using BusinessLogic.Interfaces.FutureOrdering;
@@ -57,6 +59,8 @@ namespace NORRATEC.Tests.BusinessLogic
 
             Assert.Equal(DateTime.Today.Add(closing).AddMinutes(-15), times.LastPickUpTime);
             Assert.True(times.FirstPickUpTime <= times.LastPickUpTime);
+            // closing 18 minutes from now leaves no slot after the preparation time
+            Assert.Null(BusinessLogic().GetFutureOrderingTimes(Venue(TimeSpan.Zero, FromNow(0.3))));
         }
 
         [Fact]
@@ -77,12 +81,6 @@ namespace NORRATEC.Tests.BusinessLogic
             Assert.Null(BusinessLogic().GetFutureOrderingTimes(Venue(TimeSpan.FromHours(openingHour), TimeSpan.FromHours(closingHour), minDays, maxDays)));
 
         [Fact]
-        public void No_pickup_times_when_the_venue_closes_before_the_first_slot()
-        {
-            Assert.Null(BusinessLogic().GetFutureOrderingTimes(Venue(TimeSpan.Zero, FromNow(0.3))));
-        }
-
-        [Fact]
         public void Status_is_open_closing_soon_or_closed_and_ordering_ahead_opens_within_its_buffer()
         {
             Assert.Equal(LocationStatus.Open, Venue(TimeSpan.Zero, FromNow(1), closingTimeBuffer: TimeSpan.FromMinutes(30)).Status);
@@ -99,8 +97,8 @@ namespace NORRATEC.Tests.BusinessLogic
         public void An_order_type_needs_its_own_window_or_the_venues()
         {
             var venue = Venue(TimeSpan.Zero, FromNow(1));
-            var pickup = new global::BusinessLogic.Core.Models.NorratecOrderTypeModel(new ApiService.DTO.OnlineOrder.TerminalLocationOrderTypeModel { Id = 1, IsEnabledForFutureOrdering = true });
-            var dineIn = new global::BusinessLogic.Core.Models.NorratecOrderTypeModel(new ApiService.DTO.OnlineOrder.TerminalLocationOrderTypeModel { Id = 2, FutureOrderingMinDaysAhead = 0, FutureOrderingMaxDaysAhead = 7 });
+            var pickup = new NorratecOrderTypeModel(new TerminalLocationOrderTypeModel { Id = 1, IsEnabledForFutureOrdering = true });
+            var dineIn = new NorratecOrderTypeModel(new TerminalLocationOrderTypeModel { Id = 2, FutureOrderingMinDaysAhead = 0, FutureOrderingMaxDaysAhead = 7 });
 
             Assert.True(venue.IsFutureOrderingAvailableForSelectedOrderType(pickup));
             Assert.False(venue.IsFutureOrderingAvailableForSelectedOrderType(dineIn));

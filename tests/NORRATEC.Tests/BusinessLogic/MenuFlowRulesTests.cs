@@ -12,7 +12,7 @@ namespace NORRATEC.Tests.BusinessLogic
         [Fact]
         public void Pages_are_ordered_required_first_then_by_number_and_limit_their_choices()
         {
-            var combo = new ShopMenuFlow(Combo(overridePrice: null), ComboItem());
+            var combo = new ShopCombo(Combo(overridePrice: null), ComboItem());
             Assert.Equal(new[] { "Pick a coffee", "Pick a snack" }, combo.Pages.Select(p => p.PageTitle));
             var coffee = combo.Pages[0];
             Assert.False(combo.IsCompleted);
@@ -36,7 +36,7 @@ namespace NORRATEC.Tests.BusinessLogic
         [Fact]
         public void A_customisable_product_is_counted_once_per_selection()
         {
-            var combo = new ShopMenuFlow(Combo(snackMax: 3, hasIngredients: true), ComboItem());
+            var combo = new ShopCombo(Combo(snackMax: 3, hasIngredients: true), ComboItem());
             var coffee = combo.Pages.Single(p => p.PageTitle == "Pick a coffee");
             var flatWhite = coffee.Products.Single(p => p.Id == 101);
             Assert.True(flatWhite.CanCustomize);
@@ -58,7 +58,7 @@ namespace NORRATEC.Tests.BusinessLogic
         [Fact]
         public void Products_of_another_page_and_empty_quantities_are_refused()
         {
-            var combo = new ShopMenuFlow(Combo(), ComboItem());
+            var combo = new ShopCombo(Combo(), ComboItem());
             var coffee = combo.Pages[0];
             var muffin = combo.Pages[1].Products[0];
 

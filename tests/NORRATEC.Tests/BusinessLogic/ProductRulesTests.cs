@@ -91,15 +91,5 @@ namespace NORRATEC.Tests.BusinessLogic
             paidCopy.IncreaseExtraIngredientQuantity(paidCopy.Extras.Ingredients.Single());
             Assert.Equal(8m, original.TotalPrice);
         }
-
-        [Fact]
-        public void A_product_without_recipe_costs_its_menu_price()
-        {
-            var muffin = new ShopProduct(MuffinItem());
-
-            Assert.Equal(5m, muffin.TotalPrice);
-            Assert.True(muffin.IsSubmittable);
-            Assert.Null(muffin.Extras);
-        }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using ApiService.DTO.Enums;
 using ApiService.DTO.MenuFlow;
 using ApiService.DTO.OnlineMenu;
@@ -8,114 +7,65 @@ using ApiService.DTO.Product;
 namespace NORRATEC.Tests.BusinessLogic
 {
     /// <summary>
-    /// Menu data as the services hand it over: a flat white in two sizes (milk choice, optional
-    /// sugar, syrups, paid extra shots), a muffin without a recipe and a breakfast combo.
+    /// Menu data as the services hand it over: a flat white in two sizes (milk choice, sugar,
+    /// syrups, paid extra shots), a muffin without a recipe and a breakfast combo.
     /// </summary>
     internal static class ShopMenu
     {
-        public const long FullCreamPlu = 9002, OatPlu = 9003, SugarPlu = 9010, VanillaPlu = 9021, CaramelPlu = 9022, ShotPlu = 9001;
+        public const long FullCreamPlu = 9002, OatPlu = 9003, SugarPlu = 9010, VanillaPlu = 9021, ShotPlu = 9001;
 
-        public static ProductSizeOption[] Sizes() => new[]
+        private static ProductSizeOption[] Sizes() => new[]
         {
-            new ProductSizeOption { SizeName = "Regular", ProductId = 101, Plu = 1001, Price = 4.5m, SizingOptionAvailability = ProductSizingOptionAvailability.Available },
-            new ProductSizeOption { SizeName = "Large", ProductId = 104, Plu = 1004, Price = 5.5m, SizingOptionAvailability = ProductSizingOptionAvailability.Available },
+            new ProductSizeOption { SizeName = "Regular", ProductId = 101, Plu = 1001, Price = 4.5m },
+            new ProductSizeOption { SizeName = "Large", ProductId = 104, Plu = 1004, Price = 5.5m },
         };
 
-        public static ProductRecipeModel FlatWhiteRecipe(long productId = 101, long plu = 1001, decimal price = 4.5m, int extrasMax = 3) => new ProductRecipeModel
+        private static ProductRecipeDefaultIngredientOptionModel Default(long plu, string name, decimal price, bool isDefault = false) =>
+            new ProductRecipeDefaultIngredientOptionModel { IsDefault = isDefault, IngredientPlu = plu, IngredientName = name, ExtraPrice = price };
+
+        private static ProductRecipeOptionalIngredientGroupOptionModel Option(long plu, string name, decimal price, ProductExclusionState state = ProductExclusionState.InStock) =>
+            new ProductRecipeOptionalIngredientGroupOptionModel { IngredientPlu = plu, IngredientName = name, ExtraPrice = price, ExclusionState = state };
+
+        private static ProductRecipeModel FlatWhiteRecipe(long productId, long plu, decimal price) => new ProductRecipeModel
         {
-            ProductId = productId,
-            Plu = plu,
-            ProductName = "Flat White",
-            Price = price,
-            ProductSizeOptions = Sizes(),
+            ProductId = productId, Plu = plu, ProductName = "Flat White", Price = price, ProductSizeOptions = Sizes(),
             DefaultIngredients = new[]
             {
-                new ProductRecipeDefaultIngredientModel
-                {
-                    IsRequired = true,
-                    DisplayName = "Milk",
-                    Options = new[]
-                    {
-                        new ProductRecipeDefaultIngredientOptionModel { IsDefault = true, IngredientPlu = FullCreamPlu, IngredientName = "Full cream", ExtraPrice = 0m },
-                        new ProductRecipeDefaultIngredientOptionModel { IngredientPlu = OatPlu, IngredientName = "Oat", ExtraPrice = 0.8m },
-                    },
-                },
-                new ProductRecipeDefaultIngredientModel
-                {
-                    DisplayName = "Sugar",
-                    Options = new[] { new ProductRecipeDefaultIngredientOptionModel { IsDefault = true, IngredientPlu = SugarPlu, IngredientName = "Sugar", ExtraPrice = 0m } },
-                },
+                new ProductRecipeDefaultIngredientModel { IsRequired = true, DisplayName = "Milk", Options = new[] { Default(FullCreamPlu, "Full cream", 0m, true), Default(OatPlu, "Oat", 0.8m) } },
+                new ProductRecipeDefaultIngredientModel { DisplayName = "Sugar", Options = new[] { Default(SugarPlu, "Sugar", 0m, true) } },
             },
             OptionalIngredientsGroups = new[]
             {
-                new ProductRecipeOptionalIngredientGroupModel
-                {
-                    DisplayName = "Syrups",
-                    MaxCount = 2,
-                    Options = new[]
-                    {
-                        new ProductRecipeOptionalIngredientGroupOptionModel { IngredientPlu = VanillaPlu, IngredientName = "Vanilla", ExtraPrice = 0.5m },
-                        new ProductRecipeOptionalIngredientGroupOptionModel { IngredientPlu = CaramelPlu, IngredientName = "Caramel", ExtraPrice = 0.5m },
-                    },
-                },
-                new ProductRecipeOptionalIngredientGroupModel
-                {
-                    DisplayName = "",
-                    MaxCount = extrasMax,
-                    Options = new[]
-                    {
-                        new ProductRecipeOptionalIngredientGroupOptionModel { IngredientPlu = ShotPlu, IngredientName = "Extra shot", ExtraPrice = 0.6m },
-                        new ProductRecipeOptionalIngredientGroupOptionModel { IngredientPlu = 9030, IngredientName = "Marshmallow", ExtraPrice = 0.3m, ExclusionState = ProductExclusionState.SoldOut },
-                    },
-                },
+                new ProductRecipeOptionalIngredientGroupModel { DisplayName = "Syrups", MaxCount = 2, Options = new[] { Option(VanillaPlu, "Vanilla", 0.5m), Option(9022, "Caramel", 0.5m) } },
+                // the unnamed group holds the paid extras
+                new ProductRecipeOptionalIngredientGroupModel { DisplayName = "", MaxCount = 3, Options = new[] { Option(ShotPlu, "Extra shot", 0.6m), Option(9030, "Marshmallow", 0.3m, ProductExclusionState.SoldOut) } },
             },
         };
 
-        public static IEnumerable<ProductRecipeModel> FlatWhiteRecipes() => new[] { FlatWhiteRecipe(), FlatWhiteRecipe(104, 1004, 5.5m) };
+        public static IEnumerable<ProductRecipeModel> FlatWhiteRecipes() => new[] { FlatWhiteRecipe(101, 1001, 4.5m), FlatWhiteRecipe(104, 1004, 5.5m) };
 
         public static ShopMenuItem FlatWhiteItem() => new ShopMenuItem(new OnlineMenuProductResponseModel
-        {
-            Id = 111, DisplayName = "Flat White", ProductId = 101, Plu = 1001, Price = 4.5m, HasSizeOptions = true, ProductSizeOptions = Sizes(),
-        });
+            { Id = 111, DisplayName = "Flat White", ProductId = 101, Plu = 1001, Price = 4.5m, HasSizeOptions = true, ProductSizeOptions = Sizes() });
 
         public static ShopMenuItem MuffinItem() => new ShopMenuItem(new OnlineMenuProductResponseModel
-        {
-            Id = 121, DisplayName = "Blueberry Muffin", ProductId = 201, Plu = 2001, Price = 5m,
-        });
+            { Id = 121, DisplayName = "Blueberry Muffin", ProductId = 201, Plu = 2001, Price = 5m });
 
-        public static ShopMenuItem ComboItem() => new ShopMenuItem(new OnlineMenuProductResponseModel
-        {
-            Id = 123, DisplayName = "Breakfast combo", MenuFlowId = 7, Price = 8m,
-        });
+        public static ShopMenuItem ComboItem() => new ShopMenuItem(new OnlineMenuProductResponseModel { Id = 123, DisplayName = "Breakfast combo", MenuFlowId = 7, Price = 8m });
 
+        private static MenuFlowProduct ComboProduct(long productId, long plu, decimal price, int displayIndex, bool hasIngredients) =>
+            new MenuFlowProduct { MenuFlowId = 7, ProductId = productId, Plu = plu, OriginalPrice = price, DisplayIndex = displayIndex, HasIngredients = hasIngredients };
+
+        /// <summary>The snack page comes first in the service's list, the coffee page has the lower page number.</summary>
         public static MenuFlowDetailsModel Combo(decimal? overridePrice = 8m, int? snackMax = 1, bool hasIngredients = false) => new MenuFlowDetailsModel
         {
-            MenuFlowId = 7,
-            MenuFlowName = "Breakfast combo",
-            OverridePrice = overridePrice,
+            MenuFlowId = 7, MenuFlowName = "Breakfast combo", OverridePrice = overridePrice,
             Pages = new[]
             {
-                new MenuFlowPage
-                {
-                    PageIdentifier = 2, PageNo = 2, PageName = "Pick a snack", PageMinQuantity = 1, PageMaxQuantity = snackMax,
-                    Products = new[]
-                    {
-                        new MenuFlowProduct { MenuFlowId = 7, ProductId = 201, ProductName = "Blueberry Muffin", Plu = 2001, OriginalPrice = 5m, DisplayIndex = 0, HasIngredients = hasIngredients },
-                        new MenuFlowProduct { MenuFlowId = 7, ProductId = 202, ProductName = "Ham Toastie", Plu = 2002, OriginalPrice = 9.5m, DisplayIndex = 1 },
-                    },
-                },
-                new MenuFlowPage
-                {
-                    PageIdentifier = 1, PageNo = 1, PageName = "Pick a coffee", PageMinQuantity = 1, PageMaxQuantity = 1,
-                    Products = new[]
-                    {
-                        new MenuFlowProduct { MenuFlowId = 7, ProductId = 102, ProductName = "Latte", Plu = 1002, OriginalPrice = 4.8m, DisplayIndex = 1, HasIngredients = hasIngredients },
-                        new MenuFlowProduct { MenuFlowId = 7, ProductId = 101, ProductName = "Flat White", Plu = 1001, OriginalPrice = 4.5m, DisplayIndex = 0, HasIngredients = hasIngredients },
-                    },
-                },
+                new MenuFlowPage { PageIdentifier = 2, PageNo = 2, PageName = "Pick a snack", PageMinQuantity = 1, PageMaxQuantity = snackMax,
+                    Products = new[] { ComboProduct(201, 2001, 5m, 0, hasIngredients), ComboProduct(202, 2002, 9.5m, 1, false) } },
+                new MenuFlowPage { PageIdentifier = 1, PageNo = 1, PageName = "Pick a coffee", PageMinQuantity = 1, PageMaxQuantity = 1,
+                    Products = new[] { ComboProduct(102, 1002, 4.8m, 1, hasIngredients), ComboProduct(101, 1001, 4.5m, 0, hasIngredients) } },
             },
         };
-
-        public static T Ingredient<T>(IEnumerable<T> items, System.Func<T, long> plu, long wanted) => items.Single(x => plu(x) == wanted);
     }
 }

@@ -10,9 +10,9 @@ namespace ApiService.Core.Authentication.Users
     {
         public ClerkLoginType LoginType { get; }
 
-        public TaskClerk(string login, string password, ClerkLoginType clerkLoginType) : base(login, password)
+        public TaskClerk(string login, string password, ClerkLoginType loginType) : base(login, password)
         {
-            LoginType = clerkLoginType;
+            LoginType = loginType;
         }
     }
 }

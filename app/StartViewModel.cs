@@ -1,0 +1,8 @@
+using NORRATEC.Mvvm.BaseObjects;
+
+namespace NORRATEC.Start
+{
+    public sealed class StartViewModel : ViewModelCommonBase
+    {
+    }
+}

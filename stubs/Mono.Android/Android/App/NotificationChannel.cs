@@ -1,0 +1,20 @@
+// Stand-in for Mono.Android (Android.App.NotificationChannel): a category of the app's
+// notifications (from Android 8 every notification needs one).
+namespace Android.App
+{
+    public class NotificationChannel : Java.Lang.Object
+    {
+        public NotificationChannel(string id, string name, NotificationImportance importance)
+        {
+            Id = id;
+            Name = name;
+            Importance = importance;
+        }
+
+        public string Id { get; }
+
+        public string Name { get; }
+
+        public NotificationImportance Importance { get; }
+    }
+}

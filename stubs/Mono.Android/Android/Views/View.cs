@@ -1,0 +1,18 @@
+// Stand-in for Mono.Android (Android.Views.View): a native view; its elevation is the depth the
+// platform draws its shadow for.
+using Android.Content;
+
+namespace Android.Views
+{
+    public class View : Java.Lang.Object
+    {
+        public View(Context context)
+        {
+            Context = context;
+        }
+
+        public Context Context { get; }
+
+        public float Elevation { get; set; }
+    }
+}

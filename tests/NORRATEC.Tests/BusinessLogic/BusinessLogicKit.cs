@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using ApiService.Core.Interfaces;
+using ApiService.DTO.Auth;
+using ApiService.DTO.Clerks;
+using ApiService.Interfaces;
+using ApiService.Services;
+using BusinessLogic.Interfaces;
+using BusinessLogic.Interfaces.FutureOrdering;
+using BusinessLogic.Services;
+using BusinessLogic.Services.FutureOrdering;
+using CacheService;
+using CacheService.Abstraction;
+using NORRATEC.Interfaces;
+using NORRATEC.Logging.Abstractions;
+using NORRATEC.Tests.Cache;
+using NORRATEC.Tests.Services;
+using StrongInject;
+using Xunit;
+
+namespace NORRATEC.Tests.BusinessLogic
+{
+    /// <summary>Where the device would show the card issuer's 3-D Secure page: records the page asked for.</summary>
+    internal sealed class SecurePageRecorder : ICreditCardSecureHandler
+    {
+        public ConcurrentQueue<string> Urls { get; } = new ConcurrentQueue<string>();
+
+        public Task HandleAsync(string url, CancellationToken cancellationToken)
+        {
+            Urls.Enqueue(url);
+            return Task.CompletedTask;
+        }
+    }
+
+    /// <summary>
+    /// The business logic, REST service and cache registrations of NorratecFrameworkFormsModule
+    /// (017), plus the order check an app registers, over one session with the backend stand-in.
+    /// </summary>
+    [Register(typeof(CreditCardService), typeof(ICreditCardService))]
+    [Register(typeof(CreditCardBusinessLogic), typeof(ICreditCardBusinessLogic))]
+    [Register(typeof(AccountProviderBusinessLogic), typeof(IAccountProviderBusinessLogic))]
+    [Register(typeof(AccountProviderService), typeof(IAccountProviderService))]
+    [Register(typeof(FutureOrderingBusinessLogic), typeof(IFutureOrderingBusinessLogic))]
+    [Register(typeof(ClerkService), typeof(IClerkService))]
+    [Register(typeof(ClerkBusinessLogic), typeof(IClerkBusinessLogic))]
+    [Register(typeof(ProductService), typeof(IProductService))]
+    [Register(typeof(ProductBusinessLogic), typeof(IProductBusinessLogic))]
+    [Register(typeof(OnlineMenuService), typeof(IOnlineMenuService))]
+    [Register(typeof(ValidateOrderService), typeof(IValidateOrderService))]
+    [Register(typeof(DatabaseProvider), Scope.SingleInstance, typeof(IDatabaseProvider))]
+    [Register(typeof(CacheService.CacheService), typeof(ICacheService))]
+    [Register(typeof(LiteDbFileLocalStorageService), typeof(IFileLocalStorageService))]
+    [Register(typeof(CacheService.LocalStorageService), typeof(ILocalStorageService))]
+    internal partial class BusinessLogicContainer : IContainer<ICreditCardBusinessLogic>, IContainer<IAccountProviderBusinessLogic>,
+        IContainer<IClerkBusinessLogic>, IContainer<IProductBusinessLogic>, IContainer<IValidateOrderService>,
+        IContainer<IFutureOrderingBusinessLogic>, IContainer<ICacheService>
+    {
+        [Instance] private readonly IRequestHandler _requestHandler;
+        [Instance] private readonly ILogger _logger;
+        [Instance] private readonly ICreditCardSecureHandler _secureHandler;
+        [Instance] private readonly IFutureOrderingConfiguration _futureOrderingConfiguration = new PickupSettings();
+        [Instance] private readonly IDatabaseFilePathResolver _databaseFilePathResolver;
+        // no cached subjects take part here
+        [Instance] private readonly Func<IClearCache[]> _clearCaches = Array.Empty<IClearCache>;
+
+        public BusinessLogicContainer(IRequestHandler requestHandler, ILogger logger, ICreditCardSecureHandler secureHandler, IDatabaseFilePathResolver databaseFilePathResolver)
+        {
+            _requestHandler = requestHandler;
+            _logger = logger;
+            _secureHandler = secureHandler;
+            _databaseFilePathResolver = databaseFilePathResolver;
+        }
+
+        public T Get<T>() => ((IContainer<T>)this).Resolve().Value;
+    }
+
+    /// <summary>A session with the backend stand-in, its cache folder and the business logic over both.</summary>
+    internal sealed class Shop : IDisposable
+    {
+        public Shop(string apiUrl = null, CacheFolder cache = null)
+        {
+            Api = new Api(apiUrl);
+            _ownsCache = cache == null;
+            Cache = cache ?? new CacheFolder();
+            Container = new BusinessLogicContainer(Api.Handler, Api.Pipeline.Logger, SecurePages, Cache);
+        }
+
+        private readonly bool _ownsCache;
+
+        public Api Api { get; }
+        public CacheFolder Cache { get; }
+        public SecurePageRecorder SecurePages { get; } = new SecurePageRecorder();
+        public BusinessLogicContainer Container { get; }
+
+        public ICreditCardBusinessLogic Cards => Container.Get<ICreditCardBusinessLogic>();
+        public IAccountProviderBusinessLogic Accounts => Container.Get<IAccountProviderBusinessLogic>();
+        public IClerkBusinessLogic Clerks => Container.Get<IClerkBusinessLogic>();
+        public IProductBusinessLogic Products => Container.Get<IProductBusinessLogic>();
+        public IValidateOrderService OrderCheck => Container.Get<IValidateOrderService>();
+
+        /// <summary>Logs the barista in and keeps the tokens, as the clerk app does.</summary>
+        public async Task LogClerkInAsync()
+        {
+            var login = await Api.Auth.LoginClerkAsync(new LoginClerkRequest { Login = "ana@store.test", Password = "Clerk#2024", LoginType = ClerkLoginType.Email });
+            Assert.True(login.IsSuccess, login.ResponseCode.ToString());
+            await Api.Pipeline.AuthManager.SaveAuthDataAsync(new ApiService.Core.Authentication.AuthData(login.Response.AccessToken, login.Response.RefreshToken));
+        }
+
+        public void Dispose()
+        {
+            Container.Dispose();
+            if (_ownsCache) Cache.Dispose();
+        }
+    }
+}

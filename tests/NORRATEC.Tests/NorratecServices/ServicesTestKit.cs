@@ -1,0 +1,429 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Android.Content;
+using ApiService.Common.Interfaces;
+using ApiService.Common.Services;
+using ApiService.Core.Authentication;
+using ApiService.Core.Authentication.Abstraction;
+using ApiService.Core.Handlers;
+using ApiService.Core.Interfaces;
+using ApiService.Interfaces;
+using ApiService.Services;
+using ApiService.Services.ApiServices;
+using ApiService.Services.Assignments;
+using ApiService.Services.Subjects;
+using BusinessLogic.Interfaces;
+using BusinessLogic.Services;
+using CacheService;
+using CacheService.Abstraction;
+using Flurl.Http.Configuration;
+using NORRATEC.Core.Auth;
+using NORRATEC.Core.Settings;
+using NORRATEC.DependencyInjection;
+using NORRATEC.Extensions;
+using NORRATEC.Extensions.Helpers;
+using NORRATEC.Extensions.Interfaces;
+using NORRATEC.Interfaces;
+using NORRATEC.Interfaces.Enums;
+using NORRATEC.Interfaces.Models;
+using NORRATEC.Interfaces.Models.Analytics.Abstractions;
+using NORRATEC.Logging;
+using NORRATEC.Logging.Abstractions;
+using NORRATEC.Logging.Subjects;
+using NORRATEC.Mvvm.BaseObjects;
+using NORRATEC.Mvvm.Interfaces;
+using NORRATEC.Mvvm.Interfaces.Abstractions;
+using NORRATEC.Mvvm.Services;
+using NORRATEC.Mvvm.Subjects;
+using NORRATEC.Services;
+using NORRATEC.Services.Helpers;
+using NORRATEC.Services.Subjects;
+using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
+using Rg.Plugins.Popup.Contracts;
+using Rg.Plugins.Popup.Services;
+using StrongInject;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace NORRATEC.Tests.NorratecServices
+{
+    /// <summary>
+    /// The registrations NorratecFrameworkFormsModule (017) makes for the services and what they
+    /// use, the app-provided pieces as small test implementations, and the app's screens.
+    /// </summary>
+    [Register(typeof(Logger), typeof(ILogger))]
+    [Register(typeof(AsyncHelper))]
+    [Register(typeof(LoggingConfiguration), Scope.SingleInstance, typeof(ILoggingConfiguration))]
+    [Register(typeof(AppCenterCrashSink), typeof(IErrorSink))]
+    [Register(typeof(LoggerHelper), typeof(ILoggerHelper))]
+    [Register(typeof(NorratecContextProvider), typeof(IAppContextProvider))]
+    [Register(typeof(DeviceHelper), typeof(IDeviceHelper))]
+    [Register(typeof(Fundamentals), Scope.SingleInstance)]
+    [Register(typeof(NavigationFlowSubject), Scope.SingleInstance, typeof(INavigationFlowSubject), typeof(NavigationFlowSubject))]
+    [Register(typeof(ConnectivityInfoProvider), Scope.SingleInstance, typeof(IConnectivityInfoProvider))]
+    [Register(typeof(NorratecDispatcher), Scope.InstancePerResolution, typeof(INorratecDispatcher))]
+    [Register(typeof(RouteService), Scope.SingleInstance, typeof(IRouteService))]
+    [Register(typeof(ShellNavigationService), Scope.SingleInstance, typeof(IShellNavigationService))]
+    [Register(typeof(ViewModelService), Scope.SingleInstance, typeof(IViewModelService))]
+    [Register(typeof(NavigationService), Scope.SingleInstance, typeof(INavigationService))]
+    [Register(typeof(PopupService), Scope.InstancePerResolution, typeof(IPopupService))]
+    [Register(typeof(PopupSemaphoresProvider), Scope.SingleInstance)]
+    [Register(typeof(GeoLocationService), Scope.SingleInstance, typeof(IGeoLocationService))]
+    [Register(typeof(ShellViewModelCreatedSubject), Scope.SingleInstance)]
+    [Register(typeof(PositionChangedSubject), Scope.SingleInstance)]
+    [Register(typeof(LocationPermissionGrantedSubject), Scope.SingleInstance)]
+    [Register(typeof(BiometricAuthenticationFinishedSubject), Scope.SingleInstance)]
+    [Register(typeof(FacebookEventLogger), Scope.SingleInstance, typeof(IFacebookEventLogger))]
+    [Register(typeof(NorratecAnalyticsService), Scope.SingleInstance, typeof(INorratecAnalyticsService))]
+    [Register(typeof(FacebookLoginService), typeof(IFacebookLoginService))]
+    [Register(typeof(ExternalBrowserService), typeof(IExternalBrowserService))]
+    [Register(typeof(ApplicationService), typeof(IApplicationService))]
+    [Register(typeof(UIInjectionService), typeof(IUIInjectionService))]
+    [Register(typeof(SignWithAppleService), typeof(ISignWithAppleService))]
+    [Register(typeof(BiometricAuthenticationManager), Scope.SingleInstance, typeof(IBiometricAuthenticationManager))]
+    [Register(typeof(AppInstanceSettings), Scope.SingleInstance, typeof(IAppInstanceSettings))]
+    [Register(typeof(ImageCacheService), typeof(IImageCacheService))]
+    [Register(typeof(UrlSemaphoreProvider), Scope.SingleInstance)]
+    [Register(typeof(LocalFileService), Scope.SingleInstance, typeof(IDatabaseFilePathResolver), typeof(ILocalFileService))]
+    [Register(typeof(TaguchiService), typeof(ITaguchiService))]
+    [Register(typeof(AuthManager), Scope.SingleInstance, typeof(IAuthManager))]
+    [Register(typeof(SettingsManager), Scope.SingleInstance, typeof(ISettingsManager))]
+    [Register(typeof(RequestHandler), typeof(IRequestHandler))]
+    [Register(typeof(StreamRequestHandler), typeof(IStreamRequestHandler))]
+    [Register(typeof(ServiceCaller), typeof(IServiceCaller))]
+    [Register(typeof(Authenticator), Scope.SingleInstance, typeof(IAuthenticator))]
+    [Register(typeof(PerBaseUrlFlurlClientFactory), Scope.SingleInstance, typeof(IFlurlClientFactory))]
+    [Register(typeof(AuthService), typeof(IAuthService))]
+    [Register(typeof(MemberService), typeof(IMemberService))]
+    [Register(typeof(LoyaltyAppService), typeof(ILoyaltyAppService))]
+    [Register(typeof(LocationService), typeof(ILocationService))]
+    [Register(typeof(ImageService), typeof(IImageService))]
+    [Register(typeof(ImageApiService), typeof(IImageApiService))]
+    [Register(typeof(ServiceAssignmentSemaphoreProvider), Scope.SingleInstance, typeof(IServiceAssignmentSemaphoreProvider))]
+    [Register(typeof(LocationImageAssignment))]
+    [Register(typeof(ProductImageAssignment))]
+    [Register(typeof(PromotionImageAssignment))]
+    [Register(typeof(OnlineMenuPageImageAssignment))]
+    [Register(typeof(LocationImageSubject), Scope.SingleInstance)]
+    [Register(typeof(PromotionImageSubject), Scope.SingleInstance)]
+    [Register(typeof(ProductImageSubject), Scope.SingleInstance)]
+    [Register(typeof(OnlineMenuItemImageSubject), Scope.SingleInstance)]
+    [Register(typeof(OnlineMenuPageImageSubject), Scope.SingleInstance)]
+    [Register(typeof(LocationsBusinessLogicService), typeof(ILocationsBusinessLogicService))]
+    [Register(typeof(DatabaseProvider), Scope.SingleInstance, typeof(IDatabaseProvider))]
+    [Register(typeof(CacheService.CacheService), typeof(ICacheService))]
+    [Register(typeof(LiteDbFileLocalStorageService), typeof(IFileLocalStorageService))]
+    [Register(typeof(CacheService.LocalStorageService), typeof(ILocalStorageService))]
+    [Register(typeof(TestAppSecrets), Scope.SingleInstance, typeof(IAppSecrets), typeof(IAppAuthModel))]
+    [Register(typeof(SslErrors), Scope.SingleInstance, typeof(ISslCertificateErrorHandler))]
+    [Register(typeof(FacebookSettingsStore), Scope.SingleInstance, typeof(IFacebookSettingsProvider), typeof(FacebookSettingsStore))]
+    [Register(typeof(RecordingFirebase), Scope.SingleInstance, typeof(IFirebaseAnalyticsService), typeof(RecordingFirebase))]
+    [Register(typeof(RecordingFacebookEvents), Scope.SingleInstance, typeof(INativeFacebookEventLogger), typeof(RecordingFacebookEvents))]
+    [Register(typeof(BiometricConfig), Scope.SingleInstance, typeof(IBiometricAuthenticationManagerConfig), typeof(BiometricConfig))]
+    [Register(typeof(AuthenticationServices.AppleSignInService), Scope.SingleInstance, typeof(ISignWithAppleIosService), typeof(AuthenticationServices.AppleSignInService))]
+    [Register(typeof(HomePage))]
+    [Register(typeof(MenuPage))]
+    [Register(typeof(OrderPage))]
+    [Register(typeof(ScreenViewModel))]
+    [Register(typeof(ChoicePopup))]
+    [Register(typeof(ChoiceViewModel))]
+    [Register(typeof(DetailViewModel))]
+    public partial class ServicesContainer :
+        IContainer<ILogger>, IContainer<Fundamentals>, IContainer<INavigationService>, IContainer<NavigationFlowSubject>,
+        IContainer<IShellNavigationService>, IContainer<IRouteService>, IContainer<IPopupService>, IContainer<IUIInjectionService>,
+        IContainer<IApplicationService>, IContainer<IGeoLocationService>, IContainer<IBiometricAuthenticationManager>,
+        IContainer<IFacebookLoginService>, IContainer<ISignWithAppleService>, IContainer<INorratecAnalyticsService>,
+        IContainer<IFacebookEventLogger>, IContainer<ITaguchiService>, IContainer<IExternalBrowserService>,
+        IContainer<IImageCacheService>, IContainer<ICacheService>, IContainer<ILocalFileService>, IContainer<IAppInstanceSettings>,
+        IContainer<ILocationsBusinessLogicService>, IContainer<IMemberService>, IContainer<ISettingsManager>, IContainer<IAuthManager>,
+        IContainer<FacebookSettingsStore>, IContainer<RecordingFirebase>, IContainer<RecordingFacebookEvents>,
+        IContainer<BiometricConfig>, IContainer<IPlatformLatestVersion>, IContainer<StoreVersion>, IContainer<AuthenticationServices.AppleSignInService>,
+        IContainer<ShellViewModelCreatedSubject>, IContainer<HomePage>, IContainer<MenuPage>, IContainer<OrderPage>,
+        IContainer<ChoicePopup>, IContainer<DetailViewModel>
+    {
+        [Instance(Options.AsEverythingPossible)]
+        public static NorratecServiceProvider ServiceProviderInstance => NorratecServiceProvider.Instance;
+
+        [Instance]
+        public static IPopupNavigation PopupNavigationInstance => PopupNavigation.Instance;
+
+        [Instance]
+        public static IGeolocator GeolocatorInstance => CrossGeolocator.Current;
+
+        /// <summary>
+        /// The services read it once per process, as the platform hands out one.
+        /// </summary>
+        [Instance(Options.AsEverythingPossible)]
+        public static StoreVersion StoreVersionInstance => StoreVersion.Device;
+    }
+
+    /// <summary>
+    /// Starts the headless Forms platform as the app's activity does, the backend stand-in once on
+    /// a free loopback port, and the services over a fresh Application and a private data folder;
+    /// records the errors the Logger reports and releases everything afterwards.
+    /// </summary>
+    public abstract class ServicesTestBase : IDisposable
+    {
+        private static readonly Lazy<string> Backend = new Lazy<string>(() =>
+            global::Backend.BackendServer.Address(global::Backend.BackendServer.Start("http://127.0.0.1:0")));
+
+        protected readonly ConcurrentQueue<Exception> LoggedErrors = new ConcurrentQueue<Exception>();
+        private readonly string _dataFolder = Path.Combine(Path.GetTempPath(), "norratec-services-" + Guid.NewGuid().ToString("N"));
+
+        protected ServicesTestBase()
+        {
+            var activity = new HostActivity();
+            Forms.Init(activity, null);
+            Rg.Plugins.Popup.Popup.Init(activity);
+            Xamarin.Essentials.FileSystem.AppDataDirectory = _dataFolder;
+            NorratecServiceProvider.Instance.Release();
+            Logger.ErrorLogged += OnErrorLogged;
+            Fundamentals.Init<ServicesContainer>(NorratecServiceProvider.Instance);
+            Application.Current = new Application();
+        }
+
+        public static string BackendUrl => Backend.Value;
+
+        protected static T Resolve<T>() => NorratecServiceProvider.Instance.ResolveService<T>();
+
+        /// <summary>
+        /// Shows the page as the platform shows the app's main page.
+        /// </summary>
+        protected static void ShowMainPage(Page page)
+        {
+            Application.Current.MainPage = page;
+            page.IsPlatformEnabled = true;
+        }
+
+        /// <summary>
+        /// Plays the user at the alerts the app shows: each is recorded, and the first ones (up to
+        /// answers) are answered with the answer; later ones stay open.
+        /// </summary>
+        protected List<AlertArguments> AnswerAlerts(bool answer, int answers = int.MaxValue)
+        {
+            var alerts = new List<AlertArguments>();
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (_, args) =>
+            {
+                lock (alerts)
+                {
+                    alerts.Add(args);
+                    if (alerts.Count > answers)
+                        return;
+                }
+
+                args.SetResult(answer);
+            });
+            return alerts;
+        }
+
+        protected static async Task<bool> EventuallyAsync(Func<bool> condition)
+        {
+            var stopwatch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (stopwatch.ElapsedMilliseconds > 5000)
+                    return false;
+
+                await Task.Delay(10);
+            }
+
+            return true;
+        }
+
+        private void OnErrorLogged(object sender, ErrorEventArgs e) => LoggedErrors.Enqueue(e.GetException());
+
+        public void Dispose()
+        {
+            Logger.ErrorLogged -= OnErrorLogged;
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            foreach (var popup in PopupNavigation.Instance.PopupStack.Reverse())
+            {
+                PopupNavigation.Instance.RemovePageAsync(popup, false).Wait();
+            }
+
+            NorratecServiceProvider.Instance.Release();
+            try
+            {
+                Directory.Delete(_dataFolder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        private sealed class HostActivity : Context
+        {
+        }
+    }
+
+    public sealed class TestAppSecrets : IAppSecrets
+    {
+        public string ApiUrl => ServicesTestBase.BackendUrl + "/api/";
+        public string ApiKey => "test-client-app-key";
+        public string ApiSslPublicKey => null;
+        public string FallbackApiSslPublicKey => null;
+        public string ProxyHost => null;
+        public string ProxyPort => null;
+        public string NotificationHubConnectionString => null;
+        public string NotificationHubAppIdentifier => null;
+        public string AppCenterAndroidSecretKey => null;
+        public string AppCenterIOSSecretKey => null;
+        public bool IsAnalyticsEnabled => true;
+    }
+
+    public sealed class SslErrors : ISslCertificateErrorHandler
+    {
+        public Task HandleAsync() => Task.CompletedTask;
+    }
+
+    public sealed class FacebookSettingsStore : IFacebookSettingsProvider
+    {
+        public FacebookSettings Settings { get; set; } = new FacebookSettings(4711);
+
+        public Task<FacebookSettings> GetSettingsAsync(CancellationToken cancellationToken) => Task.FromResult(Settings);
+    }
+
+    public sealed class RecordingFirebase : IFirebaseAnalyticsService
+    {
+        public ConcurrentQueue<(string Name, List<FirebaseAnalyticsParameter> Parameters)> Events { get; } = new();
+        public long? UserId { get; private set; }
+
+        public void LogEvent(string eventId, IEnumerable<FirebaseAnalyticsParameter> parameters) => Events.Enqueue((eventId, parameters.ToList()));
+        public void SetUserId(long userId) => UserId = userId;
+        public void ClearUserId() => UserId = null;
+    }
+
+    public sealed class RecordingFacebookEvents : INativeFacebookEventLogger
+    {
+        public List<(FacebookEventType Type, string Payload)> Events { get; } = new();
+
+        public void LogEvent(FacebookEventType eventType, string payload = null) => Events.Add((eventType, payload));
+    }
+
+    public sealed class BiometricConfig : IBiometricAuthenticationManagerConfig
+    {
+        public int Lockouts;
+        public TimeSpan AuthenticationTimeout => TimeSpan.FromMinutes(1);
+        public string AuthenticationPromptTitle => "Unlock";
+        public string AuthenticationPromptReason => "Confirm it is you";
+
+        public Task TurnLockoutOnAsync()
+        {
+            Interlocked.Increment(ref Lockouts);
+            return Task.CompletedTask;
+        }
+    }
+
+    /// <summary>
+    /// The app store's view of the app; opening the store is counted.
+    /// </summary>
+    public sealed class StoreVersion : IPlatformLatestVersion
+    {
+        public static StoreVersion Device { get; } = new StoreVersion();
+
+        public string InstalledVersion { get; set; }
+        public string LatestVersion { get; set; }
+        public int StoreOpened { get; set; }
+        public string StoreCountryIso2Code { get; set; }
+
+        public Task<bool> IsUsingLatestVersionAsync() => Task.FromResult(new Version(InstalledVersion) >= new Version(LatestVersion));
+        public Task<string> GetLatestStoreVersionAsync() => Task.FromResult(LatestVersion);
+        public Task OpenStoreAsync() => Task.FromResult(StoreOpened++);
+    }
+
+    /// <summary>
+    /// A screen's view model: records how it was initialised and told about navigation.
+    /// </summary>
+    public class ScreenViewModel : ViewModelCommonBase, IInitialize, IInitializeWith<string>
+    {
+        public List<string> Calls { get; } = new List<string>();
+        public bool IsDisposed { get; private set; }
+
+        public Task InitializeAsync() => Record("init");
+        public Task InitializeAsync(string parameter) => Record("init:" + parameter);
+        public override Task OnNavigatedAsync() => Record("navigated");
+        public override Task OnBackNavigatedAsync() => Record("back");
+
+        private Task Record(string call)
+        {
+            Calls.Add(call);
+            return Task.CompletedTask;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            IsDisposed = true;
+            base.Dispose(disposing);
+        }
+    }
+
+    public class ScreenPage : ContentPage, INorratecPage<ScreenViewModel>
+    {
+        public ScreenPage(ScreenViewModel viewModel) => BindingContext = ViewModel = viewModel;
+
+        public ScreenViewModel ViewModel { get; }
+        public Color BarTextColor => Color.White;
+    }
+
+    public sealed class MenuPage : ScreenPage
+    {
+        public MenuPage(ScreenViewModel viewModel) : base(viewModel) { }
+    }
+
+    public sealed class OrderPage : ScreenPage
+    {
+        public OrderPage(ScreenViewModel viewModel) : base(viewModel) { }
+    }
+
+    /// <summary>
+    /// The app's first page: the navigation stack, started on a content page.
+    /// </summary>
+    public sealed class HomePage : NavigationPage, INorratecPage<ScreenViewModel>
+    {
+        public HomePage(ScreenViewModel viewModel) : base(new ContentPage()) => ViewModel = viewModel;
+
+        public ScreenViewModel ViewModel { get; }
+    }
+
+    public sealed class ChoiceViewModel : ScreenViewModel, INorratecPopupViewModel<string>
+    {
+        public bool IsPopupClosing { get; set; }
+        public Action<string> ClosePopup { get; set; }
+    }
+
+    public sealed class ChoicePopup : NorratecPopupPageBase<ChoiceViewModel, string>
+    {
+        public ChoicePopup(ChoiceViewModel viewModel) : base(viewModel) { }
+    }
+
+    public sealed class DetailViewModel : ScreenViewModel
+    {
+    }
+
+    /// <summary>
+    /// A Shell page, created by Shell routing: it takes its view model from the app's services and
+    /// says it created it.
+    /// </summary>
+    public sealed class DetailShellPage : ContentPage, INorratecShellPage<DetailViewModel>
+    {
+        public DetailShellPage()
+        {
+            BindingContext = ViewModel = Fundamentals.ServiceProvider.ResolveService<DetailViewModel>();
+            Fundamentals.ServiceProvider.ResolveService<ShellViewModelCreatedSubject>().OnNext(ViewModel);
+        }
+
+        public DetailViewModel ViewModel { get; }
+    }
+
+    public sealed class AppShell : Shell
+    {
+        public AppShell() => Items.Add(new ShellContent { Route = "home", Content = new ContentPage() });
+    }
+}
