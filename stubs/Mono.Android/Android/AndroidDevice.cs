@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android: the state of the phone the app runs on, which on a device the OS
 // keeps (API level, the app's package, granted permissions, the user's answers at permission
-// prompts, the app's notification switch, the other installed apps). The host or a test changes it
+// prompts, the other installed apps). The host or a test changes it
 // through Android.App.Instrumentation.
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,6 @@ namespace Android
         private static readonly Dictionary<string, Permission> RequestAnswers = new Dictionary<string, Permission>();
         private static readonly List<InstalledApp> InstalledApps = new List<InstalledApp>();
         private static readonly List<(string PackageName, Intent Intent)> ExternalIntents = new List<(string, Intent)>();
-        private static bool _notificationsSwitchedOn;
 
         static AndroidDevice()
         {
@@ -33,7 +32,7 @@ namespace Android
 
         /// <summary>
         /// A fresh phone: Android 14, the app installed as com.norratec.app 1.0.0 and nothing
-        /// granted, its notification switch on, a browser as the only other app.
+        /// granted, a browser as the only other app.
         /// </summary>
         public static void Reset()
         {
@@ -47,7 +46,6 @@ namespace Android
                 InstalledApps.Clear();
                 InstalledApps.Add(new InstalledApp("com.android.chrome", null, new[] { "http", "https" }));
                 ExternalIntents.Clear();
-                _notificationsSwitchedOn = true;
             }
         }
 
@@ -69,21 +67,13 @@ namespace Android
             }
         }
 
-        public static void UninstallApp(string packageName)
-        {
-            lock (SyncRoot)
-            {
-                InstalledApps.RemoveAll(a => a.PackageName == packageName);
-            }
-        }
-
         public static PackageInfo GetPackageInfo(string packageName)
         {
             lock (SyncRoot)
             {
                 if (packageName == PackageName)
                 {
-                    return new PackageInfo(PackageName, VersionName);
+                    return new PackageInfo(VersionName);
                 }
 
                 var app = InstalledApps.FirstOrDefault(a => a.PackageName == packageName);
@@ -92,7 +82,7 @@ namespace Android
                     throw new PackageManager.NameNotFoundException(packageName);
                 }
 
-                return new PackageInfo(app.PackageName, app.VersionName);
+                return new PackageInfo(app.VersionName);
             }
         }
 
@@ -169,25 +159,11 @@ namespace Android
             }
         }
 
-        public static void SetNotificationsSwitchedOn(bool on)
-        {
-            lock (SyncRoot)
-            {
-                _notificationsSwitchedOn = on;
-            }
-        }
-
         /// <summary>
-        /// The app's notification switch, and from Android 13 the POST_NOTIFICATIONS permission.
+        /// From Android 13 the app may notify only with the POST_NOTIFICATIONS permission.
         /// </summary>
-        public static bool AreNotificationsEnabled()
-        {
-            lock (SyncRoot)
-            {
-                return _notificationsSwitchedOn &&
-                       ((int)SdkInt < 33 || CheckPermission(Manifest.Permission.PostNotifications) == Permission.Granted);
-            }
-        }
+        public static bool AreNotificationsEnabled() =>
+            (int)SdkInt < 33 || CheckPermission(Manifest.Permission.PostNotifications) == Permission.Granted;
 
         private sealed class InstalledApp
         {

@@ -44,6 +44,8 @@ using NORRATEC.Mvvm.Subjects;
 using NORRATEC.Services;
 using NORRATEC.Services.Helpers;
 using NORRATEC.Services.Subjects;
+using Plugin.Fingerprint;
+using Plugin.Fingerprint.Abstractions;
 using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 using Rg.Plugins.Popup.Contracts;
@@ -176,6 +178,7 @@ namespace NORRATEC.Tests.NorratecServices
 
         protected readonly ConcurrentQueue<Exception> LoggedErrors = new ConcurrentQueue<Exception>();
         private readonly string _dataFolder = Path.Combine(Path.GetTempPath(), "norratec-services-" + Guid.NewGuid().ToString("N"));
+        private readonly string _appDataFolder = Xamarin.Essentials.FileSystem.AppDataDirectory;
 
         protected ServicesTestBase()
         {
@@ -249,6 +252,17 @@ namespace NORRATEC.Tests.NorratecServices
             }
 
             NorratecServiceProvider.Instance.Release();
+
+            // The device goes back to how the stand-ins start: no fix, nothing asked, nothing enrolled.
+            var gps = (DeviceGeolocator)CrossGeolocator.Current;
+            gps.StopListeningAsync().Wait();
+            gps.SetDevicePosition(null);
+            Xamarin.Essentials.Permissions.SetStatus<Xamarin.Essentials.Permissions.LocationWhenInUse>(Xamarin.Essentials.PermissionStatus.Unknown);
+            Xamarin.Essentials.Permissions.SetRequestAnswer<Xamarin.Essentials.Permissions.LocationWhenInUse>(Xamarin.Essentials.PermissionStatus.Denied);
+            var fingerprint = (DeviceFingerprint)CrossFingerprint.Current;
+            (fingerprint.EnrolledType, fingerprint.HasPasscode, fingerprint.PromptAnswer) = (AuthenticationType.None, false, FingerprintAuthenticationResultStatus.Canceled);
+            Xamarin.Essentials.FileSystem.AppDataDirectory = _appDataFolder;
+            (StoreVersion.Device.InstalledVersion, StoreVersion.Device.LatestVersion) = ("1.0.0", "1.0.0");
             try
             {
                 Directory.Delete(_dataFolder, true);
@@ -322,14 +336,15 @@ namespace NORRATEC.Tests.NorratecServices
     }
 
     /// <summary>
-    /// The app store's view of the app; opening the store is counted.
+    /// The app store's view of the app (installed and published at the backend's minimum unless a
+    /// test says otherwise); opening the store is counted.
     /// </summary>
     public sealed class StoreVersion : IPlatformLatestVersion
     {
         public static StoreVersion Device { get; } = new StoreVersion();
 
-        public string InstalledVersion { get; set; }
-        public string LatestVersion { get; set; }
+        public string InstalledVersion { get; set; } = "1.0.0";
+        public string LatestVersion { get; set; } = "1.0.0";
         public int StoreOpened { get; set; }
         public string StoreCountryIso2Code { get; set; }
 

@@ -90,15 +90,6 @@ namespace NORRATEC.Tests.Start
             Assert.Equal(1, resumed);
         }
 
-        public class StartNote : CacheableItem
-        {
-            public string Text { get; set; }
-        }
-    }
-
-    [Collection(ProcessWideStateCollection.Name)]
-    public class AppStartWithBackendDownTests : AppStartTestBase
-    {
         [Fact]
         public async Task With_the_backend_down_the_app_shows_its_start_page_and_the_version_check_gives_up_quietly()
         {
@@ -125,6 +116,11 @@ namespace NORRATEC.Tests.Start
             Assert.Empty(LoggedErrors);
             Assert.IsType<StartPage>(app.MainPage);
             Assert.Same(app, Xamarin.Forms.Application.Current);
+        }
+
+        public class StartNote : CacheableItem
+        {
+            public string Text { get; set; }
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Mono.Android (Android.App.Instrumentation): the host's handle on an activity's
 // life-cycle; it makes the calls the Android framework makes on a device. Its static members are
 // the host's (or a test's) hand on the phone itself: API level, the app's package, permissions
-// and prompt answers, the notification switch, other installed apps, tapping a notification.
+// and prompt answers, other installed apps, tapping a notification.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Content.PM;
@@ -37,9 +37,8 @@ namespace Android.App
             ActivityThread.Post(() => activity.PerformActivityResult(requestCode, resultCode, data));
 
         /// <summary>
-        /// A fresh phone: Android 14, the app as com.norratec.app 1.0.0 with nothing granted, its
-        /// notifications switched on and none shown, a browser as the only other app, no
-        /// activities and no web storage.
+        /// A fresh phone: Android 14, the app as com.norratec.app 1.0.0 with nothing granted, no
+        /// notification shown, a browser as the only other app, no activities and no web storage.
         /// </summary>
         public static void ResetDevice()
         {
@@ -65,17 +64,10 @@ namespace Android.App
             AndroidDevice.SetPermissionRequestAnswer(permission, answer);
 
         /// <summary>
-        /// The app's notification switch in the device settings.
-        /// </summary>
-        public static void SetNotificationsSwitchedOn(bool on) => AndroidDevice.SetNotificationsSwitchedOn(on);
-
-        /// <summary>
         /// Another app on the phone, opening addresses of the given schemes.
         /// </summary>
         public static void InstallApp(string packageName, string versionName, params string[] uriSchemes) =>
             AndroidDevice.InstallApp(packageName, versionName, uriSchemes);
-
-        public static void UninstallApp(string packageName) => AndroidDevice.UninstallApp(packageName);
 
         /// <summary>
         /// The user taps a shown notification: its content intent is sent, and an auto-cancel

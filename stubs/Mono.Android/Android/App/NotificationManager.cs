@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android (Android.App.NotificationManager): the phone's status bar for the
-// app. A notification is shown only while the app may notify (its switch, and from Android 13 the
+// app. A notification is shown only while the app may notify (from Android 13: with the
 // POST_NOTIFICATIONS permission) and, from Android 8, only on a channel the app created; otherwise
 // it is dropped, as on a device. Posting under a shown id replaces that notification.
 using System.Collections.Generic;

@@ -3,13 +3,10 @@ namespace Android.Content.PM
 {
     public class PackageInfo : Java.Lang.Object
     {
-        internal PackageInfo(string packageName, string versionName)
+        internal PackageInfo(string versionName)
         {
-            PackageName = packageName;
             VersionName = versionName;
         }
-
-        public string PackageName { get; }
 
         public string VersionName { get; }
     }

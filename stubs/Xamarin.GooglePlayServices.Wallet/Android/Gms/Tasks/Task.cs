@@ -12,8 +12,6 @@ namespace Android.Gms.Tasks
             Exception = exception;
         }
 
-        public bool IsComplete => true;
-
         public bool IsCanceled { get; }
 
         public bool IsSuccessful => !IsCanceled && Exception == null;
