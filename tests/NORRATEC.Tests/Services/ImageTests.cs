@@ -43,8 +43,12 @@ namespace NORRATEC.Tests.Services
             var locations = (await images.GetLocationsImageAsync(new[] { 1, 2, 42 }, None)).ToList();
             var pages = await images.GetOnlineMenuPageImagesAsync(new[] { 11, 12 }, ImageType.Menu, None);
             var promotions = await images.GetPromotionImagesAsync(new[] { 1, 2 }, None, new[] { new ImageTypeModel(ImageType.PromotionImageBig), new ImageTypeModel(ImageType.TypeOriginal, 100, 100) });
+            // The streams are hot and replay nothing, so a fetch may publish before FirstAsync
+            // subscribes: ask again once subscribed, so that one fetch surely publishes after.
             var product = images.GetProductsImages(new long[] { 101 }, None).FirstAsync().ToTask();
             var menuItem = images.GetOnlineMenuProductDetailedImage(111, None).FirstAsync().ToTask();
+            images.GetProductsImages(new long[] { 101 }, None);
+            images.GetOnlineMenuProductDetailedImage(111, None);
 
             Assert.Equal(new[] { 1, 2 }, locations.Select(x => x.LocationNo).OrderBy(x => x));
             Assert.All(locations, x => Assert.EndsWith($"/images/locations/{x.LocationNo}.png", x.Image.ImageUrl.ToString()));
