@@ -43,6 +43,7 @@ namespace NORRATEC.Start
     [Register(typeof(FacebookSettingsProvider), typeof(IFacebookSettingsProvider))]
     [Register(typeof(BiometricAuthenticationConfig), typeof(IBiometricAuthenticationManagerConfig))]
     [Register(typeof(FutureOrderingConfiguration), Scope.SingleInstance, typeof(IFutureOrderingConfiguration))]
+    [Register(typeof(GooglePayConfiguration), Scope.SingleInstance, typeof(IGooglePayConfiguration))]
     [Register(typeof(StartViewModel))]
     [Register(typeof(StartPage))]
     public partial class AppContainer : NorratecFrameworkFormsModule,
@@ -163,7 +164,9 @@ namespace NORRATEC.Start
         IContainer<ISignWithAppleIosService>,
         IContainer<IiOSWidgetService>,
         IContainer<IPlatformLatestVersion>,
-        IContainer<IFirebaseAnalyticsService>
+        IContainer<IFirebaseAnalyticsService>,
+        // what the Android services resolve through the service locator
+        IContainer<IGooglePayConfiguration>
     {
         // The Android part registers the native Facebook event logger with the DependencyService,
         // as it does the module's platform services.

@@ -7,7 +7,8 @@ namespace NORRATEC.Start
     /// <summary>
     /// The host's part of the Android start: creates the app's activity and runs its OnCreate,
     /// which loads and starts the App, and shows it; says which page is shown and keeps the app
-    /// running until standard input closes. Errors the app logs are written to standard error.
+    /// running until standard input closes, then leaves and destroys the activity. Errors the app
+    /// logs are written to standard error.
     /// </summary>
     public static class Program
     {
@@ -26,6 +27,9 @@ namespace NORRATEC.Start
             while (Console.ReadLine() != null)
             {
             }
+
+            instrumentation.CallActivityOnPause(activity);
+            instrumentation.CallActivityOnDestroy(activity);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace NORRATEC.Tests.Foundation
             logger.Log(second);
 
             Assert.Single(AppContextOf(second)["CausalityChain"]);
-            Assert.Equal(JTokenType.Null, AppContextOf(second)["AdditionalMessage"].Type);
+            Assert.Null((string)AppContextOf(second)["AdditionalMessage"]);
         }
 
         [Theory]

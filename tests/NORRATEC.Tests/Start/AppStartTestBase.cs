@@ -39,12 +39,6 @@ namespace NORRATEC.Tests.Start
 
         protected Instrumentation Host { get; } = new Instrumentation();
 
-        static AppStartTestBase()
-        {
-            // The Android part's place: the store lookup of the version check.
-            DependencyService.Register<IPlatformLatestVersion, InstalledLatestVersion>();
-        }
-
         protected AppStartTestBase()
         {
             NorratecServiceProvider.Instance.Release();
@@ -72,10 +66,13 @@ namespace NORRATEC.Tests.Start
             StopApp();
             _activity = new MainActivity();
             Host.CallActivityOnCreate(_activity, null);
+            // The store lookup of the version check, over the Android part's, which MainActivity
+            // registers and which reads play.google.com (not reachable from here).
+            DependencyService.Register<IPlatformLatestVersion, InstalledLatestVersion>();
             return (App)Xamarin.Forms.Application.Current;
         }
 
-        protected Android.App.Activity StartedActivity => _activity;
+        protected global::Android.App.Activity StartedActivity => _activity;
 
         protected void StopApp()
         {

@@ -110,6 +110,11 @@ namespace Android.App
 
         internal void PerformDestroy()
         {
+            if (IsDestroyed)
+            {
+                return;
+            }
+
             IsFinishing = true;
             IsDestroyed = true;
             ActivityThread.Detach(this);
