@@ -7,28 +7,23 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.Content;
-using ApiService.Common.Interfaces;
 using ApiService.Common.Services;
 using ApiService.Core.Authentication;
 using ApiService.Core.Authentication.Abstraction;
-using ApiService.Core.Handlers;
 using ApiService.Core.Interfaces;
 using ApiService.Interfaces;
-using ApiService.Services;
 using ApiService.Services.ApiServices;
 using ApiService.Services.Assignments;
 using ApiService.Services.Subjects;
 using BusinessLogic.Interfaces;
 using BusinessLogic.Services;
-using CacheService;
 using CacheService.Abstraction;
-using Flurl.Http.Configuration;
 using NORRATEC.Core.Auth;
 using NORRATEC.Core.Settings;
 using NORRATEC.DependencyInjection;
 using NORRATEC.Extensions;
-using NORRATEC.Extensions.Helpers;
 using NORRATEC.Extensions.Interfaces;
+using NORRATEC.Framework.Forms;
 using NORRATEC.Interfaces;
 using NORRATEC.Interfaces.Enums;
 using NORRATEC.Interfaces.Models;
@@ -39,15 +34,12 @@ using NORRATEC.Logging.Subjects;
 using NORRATEC.Mvvm.BaseObjects;
 using NORRATEC.Mvvm.Interfaces;
 using NORRATEC.Mvvm.Interfaces.Abstractions;
-using NORRATEC.Mvvm.Services;
 using NORRATEC.Mvvm.Subjects;
 using NORRATEC.Services;
-using NORRATEC.Services.Helpers;
 using NORRATEC.Services.Subjects;
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
 using Plugin.Geolocator;
-using Plugin.Geolocator.Abstractions;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Services;
 using StrongInject;
@@ -57,72 +49,12 @@ using Xamarin.Forms.Internals;
 namespace NORRATEC.Tests.NorratecServices
 {
     /// <summary>
-    /// The registrations NorratecFrameworkFormsModule (017) makes for the services and what they
-    /// use, the app-provided pieces as small test implementations, and the app's screens.
+    /// The framework module (017) with the app-provided pieces as small test implementations (over
+    /// the module's DependencyService factories), the two services the module does not register,
+    /// and the app's screens.
     /// </summary>
-    [Register(typeof(Logger), typeof(ILogger))]
-    [Register(typeof(AsyncHelper))]
-    [Register(typeof(LoggingConfiguration), Scope.SingleInstance, typeof(ILoggingConfiguration))]
-    [Register(typeof(AppCenterCrashSink), typeof(IErrorSink))]
-    [Register(typeof(LoggerHelper), typeof(ILoggerHelper))]
-    [Register(typeof(NorratecContextProvider), typeof(IAppContextProvider))]
-    [Register(typeof(DeviceHelper), typeof(IDeviceHelper))]
-    [Register(typeof(Fundamentals), Scope.SingleInstance)]
-    [Register(typeof(NavigationFlowSubject), Scope.SingleInstance, typeof(INavigationFlowSubject), typeof(NavigationFlowSubject))]
-    [Register(typeof(ConnectivityInfoProvider), Scope.SingleInstance, typeof(IConnectivityInfoProvider))]
-    [Register(typeof(NorratecDispatcher), Scope.InstancePerResolution, typeof(INorratecDispatcher))]
-    [Register(typeof(RouteService), Scope.SingleInstance, typeof(IRouteService))]
-    [Register(typeof(ShellNavigationService), Scope.SingleInstance, typeof(IShellNavigationService))]
-    [Register(typeof(ViewModelService), Scope.SingleInstance, typeof(IViewModelService))]
-    [Register(typeof(NavigationService), Scope.SingleInstance, typeof(INavigationService))]
-    [Register(typeof(PopupService), Scope.InstancePerResolution, typeof(IPopupService))]
-    [Register(typeof(PopupSemaphoresProvider), Scope.SingleInstance)]
-    [Register(typeof(GeoLocationService), Scope.SingleInstance, typeof(IGeoLocationService))]
-    [Register(typeof(ShellViewModelCreatedSubject), Scope.SingleInstance)]
-    [Register(typeof(PositionChangedSubject), Scope.SingleInstance)]
-    [Register(typeof(LocationPermissionGrantedSubject), Scope.SingleInstance)]
-    [Register(typeof(BiometricAuthenticationFinishedSubject), Scope.SingleInstance)]
-    [Register(typeof(FacebookEventLogger), Scope.SingleInstance, typeof(IFacebookEventLogger))]
-    [Register(typeof(NorratecAnalyticsService), Scope.SingleInstance, typeof(INorratecAnalyticsService))]
-    [Register(typeof(FacebookLoginService), typeof(IFacebookLoginService))]
-    [Register(typeof(ExternalBrowserService), typeof(IExternalBrowserService))]
-    [Register(typeof(ApplicationService), typeof(IApplicationService))]
-    [Register(typeof(UIInjectionService), typeof(IUIInjectionService))]
-    [Register(typeof(SignWithAppleService), typeof(ISignWithAppleService))]
-    [Register(typeof(BiometricAuthenticationManager), Scope.SingleInstance, typeof(IBiometricAuthenticationManager))]
-    [Register(typeof(AppInstanceSettings), Scope.SingleInstance, typeof(IAppInstanceSettings))]
-    [Register(typeof(ImageCacheService), typeof(IImageCacheService))]
-    [Register(typeof(UrlSemaphoreProvider), Scope.SingleInstance)]
-    [Register(typeof(LocalFileService), Scope.SingleInstance, typeof(IDatabaseFilePathResolver), typeof(ILocalFileService))]
     [Register(typeof(TaguchiService), typeof(ITaguchiService))]
-    [Register(typeof(AuthManager), Scope.SingleInstance, typeof(IAuthManager))]
-    [Register(typeof(SettingsManager), Scope.SingleInstance, typeof(ISettingsManager))]
-    [Register(typeof(RequestHandler), typeof(IRequestHandler))]
-    [Register(typeof(StreamRequestHandler), typeof(IStreamRequestHandler))]
-    [Register(typeof(ServiceCaller), typeof(IServiceCaller))]
-    [Register(typeof(Authenticator), Scope.SingleInstance, typeof(IAuthenticator))]
-    [Register(typeof(PerBaseUrlFlurlClientFactory), Scope.SingleInstance, typeof(IFlurlClientFactory))]
-    [Register(typeof(AuthService), typeof(IAuthService))]
-    [Register(typeof(MemberService), typeof(IMemberService))]
-    [Register(typeof(LoyaltyAppService), typeof(ILoyaltyAppService))]
-    [Register(typeof(LocationService), typeof(ILocationService))]
-    [Register(typeof(ImageService), typeof(IImageService))]
-    [Register(typeof(ImageApiService), typeof(IImageApiService))]
-    [Register(typeof(ServiceAssignmentSemaphoreProvider), Scope.SingleInstance, typeof(IServiceAssignmentSemaphoreProvider))]
-    [Register(typeof(LocationImageAssignment))]
-    [Register(typeof(ProductImageAssignment))]
-    [Register(typeof(PromotionImageAssignment))]
-    [Register(typeof(OnlineMenuPageImageAssignment))]
-    [Register(typeof(LocationImageSubject), Scope.SingleInstance)]
-    [Register(typeof(PromotionImageSubject), Scope.SingleInstance)]
-    [Register(typeof(ProductImageSubject), Scope.SingleInstance)]
-    [Register(typeof(OnlineMenuItemImageSubject), Scope.SingleInstance)]
-    [Register(typeof(OnlineMenuPageImageSubject), Scope.SingleInstance)]
     [Register(typeof(LocationsBusinessLogicService), typeof(ILocationsBusinessLogicService))]
-    [Register(typeof(DatabaseProvider), Scope.SingleInstance, typeof(IDatabaseProvider))]
-    [Register(typeof(CacheService.CacheService), typeof(ICacheService))]
-    [Register(typeof(LiteDbFileLocalStorageService), typeof(IFileLocalStorageService))]
-    [Register(typeof(CacheService.LocalStorageService), typeof(ILocalStorageService))]
     [Register(typeof(TestAppSecrets), Scope.SingleInstance, typeof(IAppSecrets), typeof(IAppAuthModel))]
     [Register(typeof(SslErrors), Scope.SingleInstance, typeof(ISslCertificateErrorHandler))]
     [Register(typeof(FacebookSettingsStore), Scope.SingleInstance, typeof(IFacebookSettingsProvider), typeof(FacebookSettingsStore))]
@@ -137,7 +69,7 @@ namespace NORRATEC.Tests.NorratecServices
     [Register(typeof(ChoicePopup))]
     [Register(typeof(ChoiceViewModel))]
     [Register(typeof(DetailViewModel))]
-    public partial class ServicesContainer :
+    public partial class ServicesContainer : NorratecFrameworkFormsModule,
         IContainer<ILogger>, IContainer<Fundamentals>, IContainer<INavigationService>, IContainer<NavigationFlowSubject>,
         IContainer<IShellNavigationService>, IContainer<IRouteService>, IContainer<IPopupService>, IContainer<IUIInjectionService>,
         IContainer<IApplicationService>, IContainer<IGeoLocationService>, IContainer<IBiometricAuthenticationManager>,
@@ -150,15 +82,6 @@ namespace NORRATEC.Tests.NorratecServices
         IContainer<ShellViewModelCreatedSubject>, IContainer<HomePage>, IContainer<MenuPage>, IContainer<OrderPage>,
         IContainer<ChoicePopup>, IContainer<DetailViewModel>
     {
-        [Instance(Options.AsEverythingPossible)]
-        public static NorratecServiceProvider ServiceProviderInstance => NorratecServiceProvider.Instance;
-
-        [Instance]
-        public static IPopupNavigation PopupNavigationInstance => PopupNavigation.Instance;
-
-        [Instance]
-        public static IGeolocator GeolocatorInstance => CrossGeolocator.Current;
-
         /// <summary>
         /// The services read it once per process, as the platform hands out one.
         /// </summary>
