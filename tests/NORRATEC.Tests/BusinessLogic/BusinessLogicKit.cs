@@ -3,19 +3,17 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using ApiService.Core.Authentication;
 using ApiService.Core.Interfaces;
 using ApiService.DTO.Auth;
 using ApiService.DTO.Clerks;
-using ApiService.Interfaces;
-using ApiService.Services;
 using BusinessLogic.Interfaces;
 using BusinessLogic.Interfaces.FutureOrdering;
 using BusinessLogic.Services;
-using BusinessLogic.Services.FutureOrdering;
-using CacheService;
 using CacheService.Abstraction;
+using NORRATEC.Framework.Forms;
 using NORRATEC.Interfaces;
-using NORRATEC.Logging.Abstractions;
+using NORRATEC.Tests.ApiServiceCore;
 using NORRATEC.Tests.Cache;
 using NORRATEC.Tests.Services;
 using StrongInject;
@@ -36,40 +34,26 @@ namespace NORRATEC.Tests.BusinessLogic
     }
 
     /// <summary>
-    /// The business logic, REST service and cache registrations of NorratecFrameworkFormsModule
-    /// (017), plus the order check an app registers, over one session with the backend stand-in.
+    /// The framework module (017) with the order check an app registers, the app's pickup settings,
+    /// and the backend stand-in's URL, session and cache folder in place of the device's.
     /// </summary>
-    [Register(typeof(CreditCardService), typeof(ICreditCardService))]
-    [Register(typeof(CreditCardBusinessLogic), typeof(ICreditCardBusinessLogic))]
-    [Register(typeof(AccountProviderBusinessLogic), typeof(IAccountProviderBusinessLogic))]
-    [Register(typeof(AccountProviderService), typeof(IAccountProviderService))]
-    [Register(typeof(FutureOrderingBusinessLogic), typeof(IFutureOrderingBusinessLogic))]
-    [Register(typeof(ClerkService), typeof(IClerkService))]
-    [Register(typeof(ClerkBusinessLogic), typeof(IClerkBusinessLogic))]
-    [Register(typeof(ProductService), typeof(IProductService))]
-    [Register(typeof(ProductBusinessLogic), typeof(IProductBusinessLogic))]
-    [Register(typeof(OnlineMenuService), typeof(IOnlineMenuService))]
     [Register(typeof(ValidateOrderService), typeof(IValidateOrderService))]
-    [Register(typeof(DatabaseProvider), Scope.SingleInstance, typeof(IDatabaseProvider))]
-    [Register(typeof(CacheService.CacheService), typeof(ICacheService))]
-    [Register(typeof(LiteDbFileLocalStorageService), typeof(IFileLocalStorageService))]
-    [Register(typeof(CacheService.LocalStorageService), typeof(ILocalStorageService))]
-    internal partial class BusinessLogicContainer : IContainer<ICreditCardBusinessLogic>, IContainer<IAccountProviderBusinessLogic>,
+    internal partial class BusinessLogicContainer : NorratecFrameworkFormsModule, IContainer<ICreditCardBusinessLogic>, IContainer<IAccountProviderBusinessLogic>,
         IContainer<IClerkBusinessLogic>, IContainer<IProductBusinessLogic>, IContainer<IValidateOrderService>,
         IContainer<IFutureOrderingBusinessLogic>, IContainer<ICacheService>
     {
-        [Instance] private readonly IRequestHandler _requestHandler;
-        [Instance] private readonly ILogger _logger;
+        [Instance] private readonly IAppAuthModel _settings;
+        [Instance] private readonly IAuthManager _authManager;
+        [Instance] private readonly ISslCertificateErrorHandler _sslErrorHandler;
         [Instance] private readonly ICreditCardSecureHandler _secureHandler;
         [Instance] private readonly IFutureOrderingConfiguration _futureOrderingConfiguration = new PickupSettings();
         [Instance] private readonly IDatabaseFilePathResolver _databaseFilePathResolver;
-        // no cached subjects take part here
-        [Instance] private readonly Func<IClearCache[]> _clearCaches = Array.Empty<IClearCache>;
 
-        public BusinessLogicContainer(IRequestHandler requestHandler, ILogger logger, ICreditCardSecureHandler secureHandler, IDatabaseFilePathResolver databaseFilePathResolver)
+        public BusinessLogicContainer(ApiPipeline pipeline, ICreditCardSecureHandler secureHandler, IDatabaseFilePathResolver databaseFilePathResolver)
         {
-            _requestHandler = requestHandler;
-            _logger = logger;
+            _settings = pipeline.Settings;
+            _authManager = pipeline.AuthManager;
+            _sslErrorHandler = pipeline.SslErrorHandler;
             _secureHandler = secureHandler;
             _databaseFilePathResolver = databaseFilePathResolver;
         }
@@ -85,7 +69,7 @@ namespace NORRATEC.Tests.BusinessLogic
             Api = new Api(apiUrl);
             _ownsCache = cache == null;
             Cache = cache ?? new CacheFolder();
-            Container = new BusinessLogicContainer(Api.Handler, Api.Pipeline.Logger, SecurePages, Cache);
+            Container = new BusinessLogicContainer(Api.Pipeline, SecurePages, Cache);
         }
 
         private readonly bool _ownsCache;

@@ -1,20 +1,13 @@
 using System;
 using ApiService.Core.Authentication;
-using ApiService.Core.Handlers;
 using ApiService.Core.Interfaces;
 using ApiService.Interfaces;
-using ApiService.Services;
 using BusinessLogic.Interfaces;
 using BusinessLogic.Services;
-using CacheService;
 using CacheService.Abstraction;
-using Flurl.Http.Configuration;
-using NORRATEC.Core.Auth;
-using NORRATEC.Core.Payments;
 using NORRATEC.Core.Payments.Abstraction;
-using NORRATEC.Core.Settings;
 using NORRATEC.Core.Subjects;
-using NORRATEC.Extensions.Helpers;
+using NORRATEC.Framework.Forms;
 using NORRATEC.Interfaces;
 using NORRATEC.Logging.Abstractions;
 using NORRATEC.Mvvm.Interfaces;
@@ -27,26 +20,11 @@ using Xamarin.Essentials;
 namespace NORRATEC.Tests.Core
 {
     /// <summary>
-    /// The registrations NorratecFrameworkFormsModule (017) makes for the core parts, the request
-    /// pipeline, the auth services and the cache, plus the auth business logic.
+    /// The framework module (017) with the app's auth settings, the test logger and cache folder in
+    /// place of the device ones, plus the auth business logic the module does not register.
     /// </summary>
-    [Register(typeof(AsyncHelper))]
-    [Register(typeof(AuthManager), Scope.SingleInstance, typeof(IAuthManager))]
-    [Register(typeof(PaymentMethodsManager), Scope.SingleInstance, typeof(IPaymentMethodsManager))]
-    [Register(typeof(SettingsManager), Scope.SingleInstance, typeof(ISettingsManager), typeof(IThemeSettings))]
-    [Register(typeof(PerBaseUrlFlurlClientFactory), Scope.SingleInstance, typeof(IFlurlClientFactory))]
-    [Register(typeof(RequestHandler), typeof(IRequestHandler))]
-    [Register(typeof(Authenticator), Scope.SingleInstance, typeof(IAuthenticator))]
-    [Register(typeof(AuthService), typeof(IAuthService))]
-    [Register(typeof(MemberService), typeof(IMemberService))]
-    [Register(typeof(ClerkService), typeof(IClerkService))]
     [Register(typeof(AuthBusinessLogic), typeof(IAuthBusinessLogic))]
-    [Register(typeof(DatabaseProvider), Scope.SingleInstance, typeof(IDatabaseProvider))]
-    [Register(typeof(CacheService.CacheService), typeof(ICacheService))]
-    [Register(typeof(LiteDbFileLocalStorageService), typeof(IFileLocalStorageService))]
-    [Register(typeof(CacheService.LocalStorageService), typeof(ILocalStorageService))]
-    [Register(typeof(MemberSubject), Scope.SingleInstance, typeof(MemberSubject), typeof(IClearCache))]
-    internal partial class CoreContainer : IContainer<IAuthManager>, IContainer<IPaymentMethodsManager>,
+    internal partial class CoreContainer : NorratecFrameworkFormsModule, IContainer<IAuthManager>, IContainer<IPaymentMethodsManager>,
         IContainer<ISettingsManager>, IContainer<IThemeSettings>, IContainer<IAuthBusinessLogic>,
         IContainer<IMemberService>, IContainer<IClerkService>, IContainer<ICacheService>, IContainer<MemberSubject>
     {
