@@ -1,5 +1,4 @@
 using System;
-using TimeZoneConverter;
 
 namespace NORRATEC.Mvvm.Extensions
 {
@@ -43,13 +42,12 @@ namespace NORRATEC.Mvvm.Extensions
 
         public static DateTime ConvertDateBetweenTimeZones(this DateTime date, TimeZoneInfo timeZoneFrom, TimeZoneInfo timeZoneTo)
         {
-            return TimeZoneInfo.ConvertTime(date, timeZoneFrom, timeZoneTo);
+            return NORRATEC.Extensions.DateTimeExtensions.ConvertDateBetweenTimeZones(date, timeZoneFrom, timeZoneTo);
         }
 
         public static TimeZoneInfo ConvertWindowsToIanaTimeZone(this string timeZoneToId)
         {
-            // "001" is the world territory, so the default IANA zone for the Windows id is chosen.
-            return TZConvert.GetTimeZoneInfo(TZConvert.WindowsToIana(timeZoneToId, "001"));
+            return NORRATEC.Extensions.DateTimeExtensions.ConvertWindowsToIanaTimeZone(timeZoneToId);
         }
 
         public static DateTime ConvertLocalToTimeZone(this DateTime dateTime, TimeZoneInfo timeZone)
