@@ -165,6 +165,13 @@ namespace NORRATEC.Start
         IContainer<IiOSWidgetService>,
         IContainer<IPlatformLatestVersion>,
         IContainer<IFirebaseAnalyticsService>,
+        IContainer<IAuthBusinessLogic>,
+        IContainer<IValidateOrderService>,
+        IContainer<ILocationsBusinessLogicService>,
+        IContainer<ITaguchiService>,
+        IContainer<ICalendarService>,
+        IContainer<IHapticFeedbackService>,
+        IContainer<IWidgetService>,
         // what the Android services resolve through the service locator
         IContainer<IGooglePayConfiguration>
     {

@@ -33,6 +33,6 @@ namespace NORRATEC.Start
 
         public string AppCenterIOSSecretKey => string.Empty;
 
-        public bool IsAnalyticsEnabled => false;
+        public bool IsAnalyticsEnabled => true;
     }
 }

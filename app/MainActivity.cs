@@ -17,7 +17,8 @@ namespace NORRATEC.Start
     /// <summary>
     /// The app's Android screen. The framework's base activity starts the framework and the
     /// platform; this registers the Android services the framework module takes from the
-    /// DependencyService, loads the App, then starts the Facebook client and Firebase analytics.
+    /// DependencyService (and the haptics the feedback service takes from it), loads the App, then
+    /// starts the Facebook client, Firebase analytics and the Facebook app events.
     /// </summary>
     [Activity(MainLauncher = true)]
     public class MainActivity : NorratecFormsAppCompatActivity
@@ -34,11 +35,13 @@ namespace NORRATEC.Start
             DependencyService.Register<IStatusBarService, StatusBarService>();
             DependencyService.Register<IFirebaseAnalyticsService, FirebaseAnalyticsService>();
             DependencyService.Register<INativeFacebookEventLogger, AndroidFacebookEventLogger>();
+            DependencyService.Register<IHapticService, HapticService>();
 
             LoadApplication(new App());
 
             InitializeFacebookClient();
             InitializeFirebaseAnalytics();
+            Fundamentals.ServiceProvider.ResolveService<IFacebookEventLogger>().Init();
         }
 
         /// <summary>

@@ -4,20 +4,23 @@ using Xamarin.Forms;
 namespace NORRATEC.Start
 {
     /// <summary>
-    /// The page the app opens on.
+    /// The page the app opens on: the navigation root the framework's navigation pushes onto, with
+    /// the welcome content at the bottom of its stack.
     /// </summary>
-    public sealed class StartPage : ContentPage, INorratecPage<StartViewModel>
+    public sealed class StartPage : NavigationPage, INorratecPage<StartViewModel>
     {
         public StartPage(StartViewModel viewModel)
+            : base(new ContentPage
+            {
+                Title = "Welcome",
+                Content = new Label { Text = "Welcome", HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center },
+            })
         {
             ViewModel = viewModel;
             BindingContext = viewModel;
             Title = "Welcome";
-            Content = new Label { Text = "Welcome", HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
         }
 
         public StartViewModel ViewModel { get; }
-
-        public Color BarTextColor => Color.Default;
     }
 }

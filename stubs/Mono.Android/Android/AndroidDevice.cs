@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android: the state of the phone the app runs on, which on a device the OS
 // keeps (API level, the app's package, granted permissions, the user's answers at permission
-// prompts, the other installed apps). The host or a test changes it
+// prompts, the other installed apps, the haptic feedback it was asked for). The host or a test changes it
 // through Android.App.Instrumentation.
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,7 @@ namespace Android
         private static readonly Dictionary<string, Permission> RequestAnswers = new Dictionary<string, Permission>();
         private static readonly List<InstalledApp> InstalledApps = new List<InstalledApp>();
         private static readonly List<(string PackageName, Intent Intent)> ExternalIntents = new List<(string, Intent)>();
+        private static readonly List<Views.FeedbackConstants> HapticFeedbacks = new List<Views.FeedbackConstants>();
 
         static AndroidDevice()
         {
@@ -46,6 +47,7 @@ namespace Android
                 InstalledApps.Clear();
                 InstalledApps.Add(new InstalledApp("com.android.chrome", null, new[] { "http", "https" }));
                 ExternalIntents.Clear();
+                HapticFeedbacks.Clear();
             }
         }
 
@@ -113,6 +115,22 @@ namespace Android
             lock (SyncRoot)
             {
                 return ExternalIntents.ToList();
+            }
+        }
+
+        public static void PerformHapticFeedback(Views.FeedbackConstants feedbackConstant)
+        {
+            lock (SyncRoot)
+            {
+                HapticFeedbacks.Add(feedbackConstant);
+            }
+        }
+
+        public static IReadOnlyList<Views.FeedbackConstants> GetHapticFeedbacks()
+        {
+            lock (SyncRoot)
+            {
+                return HapticFeedbacks.ToList();
             }
         }
 

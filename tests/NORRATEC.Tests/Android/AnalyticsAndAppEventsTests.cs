@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Android.App;
 using Android.OS;
 using CrossGeeks.Facebook.AppEvents;
@@ -8,6 +9,8 @@ using NORRATEC.Interfaces;
 using NORRATEC.Interfaces.Enums;
 using NORRATEC.Interfaces.Models.Analytics;
 using NORRATEC.Interfaces.Models.Analytics.Abstractions;
+using NORRATEC.Mvvm.Interfaces;
+using NORRATEC.Start;
 using Xunit;
 
 namespace NORRATEC.Tests.AndroidShared
@@ -42,6 +45,19 @@ namespace NORRATEC.Tests.AndroidShared
         }
 
         [Fact]
+        public async Task A_page_pushed_from_the_running_app_is_on_the_navigation_stack_and_its_screen_view_reaches_Firebase()
+        {
+            StartOnPhone();
+
+            await Resolve<INavigationService>().NavigateByPageAsync<StartPage, StartViewModel>();
+
+            var stack = Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack;
+            Assert.Equal(2, stack.Count);
+            Assert.IsType<StartPage>(stack[1]);
+            Assert.True(await EventuallyAsync(() => Firebase.LoggedEvents.Any(e => e.Name == "screen_view" && (string)e.Parameters.Get("screen_name") == nameof(StartPage))));
+        }
+
+        [Fact]
         public void An_event_without_parameters_is_logged_without_a_bundle()
         {
             StartOnPhone();
@@ -61,7 +77,6 @@ namespace NORRATEC.Tests.AndroidShared
         {
             StartOnPhone();
             var logger = Resolve<IFacebookEventLogger>();
-            logger.Init();
 
             logger.LogEvent(eventType, payload);
 
@@ -74,7 +89,6 @@ namespace NORRATEC.Tests.AndroidShared
         {
             StartOnPhone();
             var logger = Resolve<IFacebookEventLogger>();
-            logger.Init();
 
             Assert.Throws<ArgumentOutOfRangeException>(() => logger.LogEvent((FacebookEventType)99, null));
         }

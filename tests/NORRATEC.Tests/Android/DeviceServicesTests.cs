@@ -5,6 +5,7 @@ using Android;
 using Android.App;
 using Android.Content.PM;
 using Android.Text;
+using Android.Views;
 using Android.Webkit;
 using NORRATEC.Android.Shared.Renderers;
 using NORRATEC.Android.Shared.TextStyle;
@@ -13,6 +14,8 @@ using NORRATEC.Framework.Forms.Interfaces;
 using NORRATEC.Interfaces;
 using NORRATEC.Mvvm.Controls;
 using NORRATEC.Mvvm.Effects;
+using NORRATEC.Mvvm.Interfaces;
+using NORRATEC.Mvvm.Interfaces.Enums;
 using NORRATEC.Start;
 using Xamarin.Forms;
 using Xunit;
@@ -79,6 +82,19 @@ namespace NORRATEC.Tests.AndroidShared
                     ("com.android.vending", "market://details?id=com.norratec.coffee")
                 },
                 Instrumentation.ExternalIntents.Select(i => (i.PackageName, i.Intent.Data.ToString())));
+        }
+
+        [Fact]
+        public void Haptic_feedback_of_the_app_is_performed_by_the_phone()
+        {
+            StartOnPhone();
+            var haptics = Resolve<IHapticFeedbackService>();
+
+            haptics.RunFeedback(HapticType.Success);
+            haptics.RunFeedback(HapticType.Warning);
+            haptics.RunFeedback(HapticType.Error);
+
+            Assert.Equal(new[] { FeedbackConstants.Confirm, FeedbackConstants.LongPress, FeedbackConstants.Reject }, Instrumentation.HapticFeedbacks);
         }
 
         [Theory]

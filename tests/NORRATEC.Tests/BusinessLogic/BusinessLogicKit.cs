@@ -34,10 +34,9 @@ namespace NORRATEC.Tests.BusinessLogic
     }
 
     /// <summary>
-    /// The framework module (017) with the order check an app registers, the app's pickup settings,
-    /// and the backend stand-in's URL, session and cache folder in place of the device's.
+    /// The framework module (017) with the app's pickup settings, and the backend stand-in's URL,
+    /// session and cache folder in place of the device's.
     /// </summary>
-    [Register(typeof(ValidateOrderService), typeof(IValidateOrderService))]
     internal partial class BusinessLogicContainer : NorratecFrameworkFormsModule, IContainer<ICreditCardBusinessLogic>, IContainer<IAccountProviderBusinessLogic>,
         IContainer<IClerkBusinessLogic>, IContainer<IProductBusinessLogic>, IContainer<IValidateOrderService>,
         IContainer<IFutureOrderingBusinessLogic>, IContainer<ICacheService>

@@ -21,9 +21,8 @@ namespace NORRATEC.Tests.Core
 {
     /// <summary>
     /// The framework module (017) with the app's auth settings, the test logger and cache folder in
-    /// place of the device ones, plus the auth business logic the module does not register.
+    /// place of the device ones.
     /// </summary>
-    [Register(typeof(AuthBusinessLogic), typeof(IAuthBusinessLogic))]
     internal partial class CoreContainer : NorratecFrameworkFormsModule, IContainer<IAuthManager>, IContainer<IPaymentMethodsManager>,
         IContainer<ISettingsManager>, IContainer<IThemeSettings>, IContainer<IAuthBusinessLogic>,
         IContainer<IMemberService>, IContainer<IClerkService>, IContainer<ICacheService>, IContainer<MemberSubject>

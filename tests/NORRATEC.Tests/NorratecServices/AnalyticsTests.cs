@@ -1,14 +1,9 @@
 using System;
 using System.Linq;
-using System.Net.Http;
-using System.Security.Cryptography;
-using System.Text;
-using System.Text.Json;
 using System.Threading.Tasks;
 using NORRATEC.Interfaces;
 using NORRATEC.Interfaces.Enums;
 using NORRATEC.Interfaces.Models.Analytics;
-using NORRATEC.Interfaces.Models.TaguchiModels;
 using NORRATEC.Mvvm.Interfaces;
 using Xunit;
 
@@ -73,31 +68,6 @@ namespace NORRATEC.Tests.NorratecServices
             logger.LogEvent(FacebookEventType.CompletedRegistration, "member 5");
 
             Assert.Equal(new[] { (FacebookEventType.CompletedRegistration, "member 5") }, Resolve<RecordingFacebookEvents>().Events);
-        }
-
-        [Fact]
-        public async Task Taguchi_events_reach_the_tracker_once_the_backend_has_synced()
-        {
-            var taguchi = Resolve<ITaguchiService>();
-            var email = "Tag." + Guid.NewGuid().ToString("N") + "@Example.com";
-            var emailHash = string.Concat(SHA256.HashData(Encoding.UTF8.GetBytes(email.ToLower())).Select(b => b.ToString("x2")));
-
-            await taguchi.LogAppOpenedEventAsync();
-            Assert.True(await taguchi.InitAsync(77, BackendUrl + "/taguchi", email));
-            await taguchi.LogAppOpenedEventAsync();
-            await taguchi.LogEventAsync(new TaguchiLocationViewOpenedEventModel(3, "Harbour"));
-
-            using var http = new HttpClient();
-            var recorded = JsonDocument.Parse(await http.GetStringAsync(BackendUrl + "/taguchi/events")).RootElement
-                .EnumerateArray().Select(e => Uri.UnescapeDataString(e.GetProperty("Query").GetString()))
-                .Where(query => query.Contains("email_hash=" + emailHash)).ToList();
-            Assert.Equal(2, recorded.Count);
-            Assert.Contains("organization_id=77", recorded[0]);
-            Assert.Contains("event=o", recorded[0]);
-            Assert.Contains("Application", recorded[0]);
-            Assert.Contains("event=v", recorded[1]);
-            Assert.Contains("Harbour", recorded[1]);
-            Assert.Empty(LoggedErrors);
         }
     }
 }

@@ -172,14 +172,15 @@ namespace NORRATEC.Tests.NorratecServices
         {
             var platform = new PlatformServices();
             DependencyService.RegisterSingleton<IHapticService>(platform);
-            new HapticFeedbackService().RunFeedback(HapticType.Success);
+            Resolve<IHapticFeedbackService>().RunFeedback(HapticType.Success);
 
-            var widget = new WidgetService(Resolve<ILogger>(), platform);
-            await widget.SaveMemberDataAsync("https://example.com/qr/5");
-            widget.RemoveMemberData();
-            var noWidget = new WidgetService(Resolve<ILogger>(), null);
+            var noWidget = Resolve<IWidgetService>();
             await noWidget.SaveMemberDataAsync("https://example.com/qr/5");
             noWidget.RemoveMemberData();
+            DependencyService.RegisterSingleton<IiOSWidgetService>(platform);
+            var widget = Resolve<IWidgetService>();
+            await widget.SaveMemberDataAsync("https://example.com/qr/5");
+            widget.RemoveMemberData();
 
             Assert.Equal(new[] { "haptic Success", "save https://example.com/qr/5", "remove" }, platform.Calls);
         }

@@ -50,11 +50,8 @@ namespace NORRATEC.Tests.NorratecServices
 {
     /// <summary>
     /// The framework module (017) with the app-provided pieces as small test implementations (over
-    /// the module's DependencyService factories), the two services the module does not register,
-    /// and the app's screens.
+    /// the module's DependencyService factories) and the app's screens.
     /// </summary>
-    [Register(typeof(TaguchiService), typeof(ITaguchiService))]
-    [Register(typeof(LocationsBusinessLogicService), typeof(ILocationsBusinessLogicService))]
     [Register(typeof(TestAppSecrets), Scope.SingleInstance, typeof(IAppSecrets), typeof(IAppAuthModel))]
     [Register(typeof(SslErrors), Scope.SingleInstance, typeof(ISslCertificateErrorHandler))]
     [Register(typeof(FacebookSettingsStore), Scope.SingleInstance, typeof(IFacebookSettingsProvider), typeof(FacebookSettingsStore))]
@@ -80,7 +77,7 @@ namespace NORRATEC.Tests.NorratecServices
         IContainer<FacebookSettingsStore>, IContainer<RecordingFirebase>, IContainer<RecordingFacebookEvents>,
         IContainer<BiometricConfig>, IContainer<IPlatformLatestVersion>, IContainer<StoreVersion>, IContainer<AuthenticationServices.AppleSignInService>,
         IContainer<ShellViewModelCreatedSubject>, IContainer<HomePage>, IContainer<MenuPage>, IContainer<OrderPage>,
-        IContainer<ChoicePopup>, IContainer<DetailViewModel>
+        IContainer<ChoicePopup>, IContainer<DetailViewModel>, IContainer<IHapticFeedbackService>, IContainer<IWidgetService>
     {
         /// <summary>
         /// The services read it once per process, as the platform hands out one.

@@ -1,19 +1,32 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using ApiService.Core.Authentication;
-using ApiService.Core.Authentication.Users;
 using ApiService.Core.Interfaces;
 using ApiService.DTO.Auth;
 using AuthData = ApiService.Core.Authentication.AuthData;
 using ApiService.DTO.Enums;
 using ApiService.DTO.Member;
 using ApiService.Interfaces;
+using BusinessLogic.Interfaces;
+using Cart.Interfaces;
+using LocalStorageService.DTO.Location;
 using NORRATEC.DependencyInjection;
 using NORRATEC.Framework.Forms;
+using NORRATEC.Interfaces;
+using NORRATEC.Interfaces.Models.TaguchiModels;
+using NORRATEC.Start;
+using NORRATEC.Tests.BusinessLogic;
+using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
+using static NORRATEC.Tests.BusinessLogic.ShopMenu;
 using NORRATEC.Tests.Foundation;
 using StrongInject;
 using Xunit;
@@ -71,20 +84,82 @@ namespace NORRATEC.Tests.Start
                 EmailAddress = email, Name = "Ann", Surname = "Lee", NewPassword = "Coffee123", MobilePhoneCountryId = 13,
             });
             Assert.True(signUp.IsSuccess);
+            var auth = Resolve<IAuthBusinessLogic>();
+            var request = new MemberLoginRequest { Login = email, Password = "Wrong123", LoginType = MemberLoginType.EmailBasedLogin, MobilePhoneCountryId = 13 };
 
-            var login = await Resolve<IAuthService>().LoginMemberAsync(new MemberLoginRequest
-            {
-                Login = email, Password = "Coffee123", LoginType = MemberLoginType.EmailBasedLogin, MobilePhoneCountryId = 13,
-            });
-            await Resolve<IAuthManager>().SaveLoggedUserAsync(
-                new TaskMember(email, "Coffee123", MemberLoginType.EmailBasedLogin, 13),
-                new AuthData(login.Response.AccessToken, login.Response.RefreshToken));
-            await Resolve<IAuthenticator>().SetJwtTokenAsync();
+            Assert.False((await auth.LoginMemberAsync(request)).IsSuccess);
+            Assert.Equal(default, await Resolve<IAuthManager>().GetAuthDataAsync());
+            request.Password = "Coffee123";
+            var login = await auth.LoginMemberAsync(request);
             var member = await Resolve<IMemberService>().GetCurrentUserAsync(CancellationToken.None);
 
-            Assert.True(member.IsSuccess);
+            Assert.Equal(new AuthData(login.Response.AccessToken, login.Response.RefreshToken), await Resolve<IAuthManager>().GetAuthDataAsync());
             Assert.True(member.Response.IsAuthenticated);
             Assert.Equal(email, member.Response.Email);
+        }
+    
+        [Fact]
+        public async Task The_order_check_passes_a_good_order_and_fails_a_sold_out_product()
+        {
+            StartApp();
+            var harbour = (await Resolve<ILocationService>().GetLocationsAsync(CancellationToken.None)).Response.Single(x => x.LocationNo == 2);
+            var venue = new ShopLocation(harbour.LocationNo, harbour.TimeZoneId, harbour.OrderingTimeInfo);
+            var check = Resolve<IValidateOrderService>();
+
+            Assert.True((await check.ValidateAsync(new ICartItem[] { new ShopProduct(FlatWhiteItem()) }, venue, null, CancellationToken.None)).Response);
+            Assert.False((await check.ValidateAsync(new ICartItem[] { new ShopProduct(MuffinItem()) }, venue, null, CancellationToken.None)).Response);
+        }
+
+        [Fact]
+        public async Task Locations_come_with_their_distance_from_the_device_images_and_opening_hours()
+        {
+            StartApp();
+            var gps = (DeviceGeolocator)CrossGeolocator.Current;
+            await gps.StopListeningAsync();
+            gps.SetDevicePosition(new Position { Latitude = -33.8688, Longitude = 151.2093 });
+            Xamarin.Essentials.Permissions.SetStatus<Xamarin.Essentials.Permissions.LocationWhenInUse>(Xamarin.Essentials.PermissionStatus.Granted);
+            var geo = Resolve<IGeoLocationService>();
+            await geo.HasGeolocationPermissionsAsync();
+            Assert.True(await geo.StartTrackingPositionAsync());
+
+            var locations = Resolve<ILocationsBusinessLogicService>();
+
+            var result = await locations.GetAllLocationsAsync<CacheableLocalOnlineOrderingLocationModel>(CancellationToken.None, includeImage: true, forceUpdate: true);
+            var hours = await locations.GetLocationOpeningHoursAsync<CacheableLocalOpeningHoursModel>(2, CancellationToken.None, forceUpdate: true);
+
+            var byNo = result.Response.ToDictionary(x => x.LocationNo);
+            Assert.Equal(0, byNo[1].Distance.Value, 2);
+            Assert.InRange(byNo[2].Distance.Value, 1.2, 1.5);
+            Assert.All(byNo.Values, x => Assert.False(string.IsNullOrEmpty(x.Image)));
+            Assert.NotEmpty(hours.Response);
+            Assert.Empty(LoggedErrors);
+        }
+
+        [Fact]
+        public async Task Taguchi_events_reach_the_tracker_once_the_backend_has_synced()
+        {
+            StartApp();
+            var taguchi = Resolve<ITaguchiService>();
+            var backend = Environment.GetEnvironmentVariable(AppSecrets.ApiUrlVariable).Replace("/api/", string.Empty);
+            var email = "Tag." + Guid.NewGuid().ToString("N") + "@Example.com";
+            var emailHash = string.Concat(SHA256.HashData(Encoding.UTF8.GetBytes(email.ToLower())).Select(b => b.ToString("x2")));
+
+            await taguchi.LogAppOpenedEventAsync();
+            Assert.True(await taguchi.InitAsync(77, backend + "/taguchi", email));
+            await taguchi.LogAppOpenedEventAsync();
+            await taguchi.LogEventAsync(new TaguchiLocationViewOpenedEventModel(3, "Harbour"));
+
+            using var http = new HttpClient();
+            var recorded = JsonDocument.Parse(await http.GetStringAsync(backend + "/taguchi/events")).RootElement
+                .EnumerateArray().Select(e => Uri.UnescapeDataString(e.GetProperty("Query").GetString()))
+                .Where(query => query.Contains("email_hash=" + emailHash)).ToList();
+            Assert.Equal(2, recorded.Count);
+            Assert.Contains("organization_id=77", recorded[0]);
+            Assert.Contains("event=o", recorded[0]);
+            Assert.Contains("Application", recorded[0]);
+            Assert.Contains("event=v", recorded[1]);
+            Assert.Contains("Harbour", recorded[1]);
+            Assert.Empty(LoggedErrors);
         }
     }
 }

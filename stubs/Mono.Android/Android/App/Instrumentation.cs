@@ -17,6 +17,11 @@ namespace Android.App
         public static IReadOnlyList<(string PackageName, Intent Intent)> ExternalIntents => AndroidDevice.GetExternalIntents();
 
         /// <summary>
+        /// The haptic feedback the phone was asked to perform, oldest first.
+        /// </summary>
+        public static IReadOnlyList<global::Android.Views.FeedbackConstants> HapticFeedbacks => AndroidDevice.GetHapticFeedbacks();
+
+        /// <summary>
         /// The app's activities, bottom first: the last is the screen shown.
         /// </summary>
         public static IReadOnlyList<Activity> Activities => ActivityThread.GetBackStack();
@@ -38,7 +43,7 @@ namespace Android.App
 
         /// <summary>
         /// A fresh phone: Android 14, the app as com.norratec.app 1.0.0 with nothing granted, no
-        /// notification shown, a browser as the only other app, no activities and no web storage.
+        /// notification shown or haptic feedback felt, a browser as the only other app, no activities and no web storage.
         /// </summary>
         public static void ResetDevice()
         {

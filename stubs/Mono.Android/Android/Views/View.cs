@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android (Android.Views.View): a native view; its elevation is the depth the
-// platform draws its shadow for.
+// platform draws its shadow for, and it asks the phone for haptic feedback.
 using Android.Content;
 
 namespace Android.Views
@@ -14,5 +14,14 @@ namespace Android.Views
         public Context Context { get; }
 
         public float Elevation { get; set; }
+
+        /// <summary>
+        /// The phone performs the feedback (see Instrumentation.HapticFeedbacks).
+        /// </summary>
+        public bool PerformHapticFeedback(FeedbackConstants feedbackConstant)
+        {
+            AndroidDevice.PerformHapticFeedback(feedbackConstant);
+            return true;
+        }
     }
 }

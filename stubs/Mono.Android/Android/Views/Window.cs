@@ -10,6 +10,11 @@ namespace Android.Views
 
         public WindowManagerFlags Flags { get; private set; }
 
+        /// <summary>
+        /// The window's top-level view.
+        /// </summary>
+        public View DecorView { get; } = new View(null);
+
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
 
         public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
