@@ -34,11 +34,12 @@ namespace Backend
 
         /// <summary>
         /// Starts a server listening on url (port 0 takes a free port) and returns it running; its
-        /// address is <see cref="Address"/>.
+        /// address is <see cref="Address"/>. clock: the time it works opening hours out at (the
+        /// system's by default).
         /// </summary>
-        public static WebApplication Start(string url, string dataFile = null)
+        public static WebApplication Start(string url, string dataFile = null, TimeProvider clock = null)
         {
-            var app = Build(new[] { "--urls", url }, dataFile);
+            var app = Build(new[] { "--urls", url }, dataFile, clock);
             app.StartAsync().GetAwaiter().GetResult();
             return app;
         }
@@ -47,13 +48,13 @@ namespace Backend
         public static string Address(WebApplication app) =>
             app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
 
-        public static WebApplication Build(string[] args, string dataFile = null)
+        public static WebApplication Build(string[] args, string dataFile = null, TimeProvider clock = null)
         {
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             builder.Logging.AddFilter("Microsoft.Hosting.Lifetime", LogLevel.Information);
             var app = builder.Build();
-            var store = new Store(JsonNode.Parse(File.ReadAllText(dataFile ?? Path.Combine(AppContext.BaseDirectory, "data.json")), NodeOptions).AsObject());
+            var store = new Store(JsonNode.Parse(File.ReadAllText(dataFile ?? Path.Combine(AppContext.BaseDirectory, "data.json")), NodeOptions).AsObject(), clock ?? TimeProvider.System);
             var v3 = app.MapGroup("/api/v3");
             MapAuth(v3, store);
             MapMembers(v3, store);

@@ -2,11 +2,13 @@
 // online menus, menu flows, products, tags) and the contact form and customer survey answers.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
+using TimeZoneConverter;
 
 namespace Backend
 {
@@ -26,7 +28,7 @@ namespace Backend
 
         private static void MapCatalogue(RouteGroupBuilder v3, Store s)
         {
-            v3.MapGet("terminals/onlineOrderingLocations", () => Ok(Arr(s.Objects("Locations"))));
+            v3.MapGet("terminals/onlineOrderingLocations", () => Ok(new JsonArray(s.Objects("Locations").Select(x => (JsonNode)OpenNow(s, x)).ToArray())));
 
             // One entry per day of the duration (Day 1, Week and Default 7, Month 30) from date on,
             // for the days the location opens.
@@ -144,12 +146,9 @@ namespace Backend
                     ProductName = Str(x.Product, "Name"),
                     x.Price,
                     ExclusionState = x.State,
-                    DefaultIngredients = Objects(x.Product["Ingredients"]).Select(i => new
-                    {
-                        IsRequired = true,
-                        DisplayName = Str(i, "Description"),
-                        Options = new[] { new { IngredientPLU = Lng(i, "IngredientPLU"), IngredientProductID = Lng(i, "IngredientId") } },
-                    }),
+                    ProductSizeOptions = new[] { new { SizeName = Str(x.Product, "SizeName"), ProductName = Str(x.Product, "Name"), PLU = Lng(x.Product, "PLU"), ProductId = Lng(x.Product, "ProductId"), x.Price, ExclusionState = x.State } },
+                    DefaultIngredients = x.Product["DefaultIngredients"],
+                    OptionalIngredientsGroups = x.Product["OptionalIngredientsGroups"],
                 })));
 
             v3.MapGet("products/{productId:long}/ingredients", (long productId, HttpContext c) =>
@@ -212,6 +211,20 @@ namespace Backend
                 var item = menu.FirstOrDefault(p => Lng(p, "ProductId") == Lng(product, "ProductId"));
                 yield return (product, item != null ? Dec(item, "Price") : Dec(product, "Price"), item != null ? Int(item, "State") : 1);
             }
+        }
+
+        /// <summary>
+        /// The location with IsOpenNow worked out from its ordering hours at the store's clock, in the
+        /// location's own time zone (a Windows or IANA id); both ends of a day's hours count as open.
+        /// </summary>
+        private static JsonObject OpenNow(Store s, JsonObject location)
+        {
+            var view = (JsonObject)location.DeepClone();
+            var now = TimeZoneInfo.ConvertTime(s.Clock.GetUtcNow(), TZConvert.GetTimeZoneInfo(Str(location, "TimeZoneId")));
+            view["IsOpenNow"] = Objects(location["OrderingTimeInfo"]).Any(x => Int(x, "DayOfWeek") == (int)now.DayOfWeek
+                && TimeSpan.Parse(Str(x, "OpeningTime"), CultureInfo.InvariantCulture) <= now.TimeOfDay
+                && now.TimeOfDay <= TimeSpan.Parse(Str(x, "ClosingTime"), CultureInfo.InvariantCulture));
+            return view;
         }
 
         private static IEnumerable<JsonNode> Recipe(JsonObject product) => Objects(product["Ingredients"]).Select(i => (JsonNode)Node(new

@@ -265,7 +265,7 @@ namespace Backend
                             ["LocationNo"] = Int(order, "PickupLocation"),
                             ["OrderTypeId"] = Int(order, "OrderTypeId"),
                             ["Name"] = Str(order, "SaleName"),
-                            ["Items"] = new JsonArray(Objects(order["Items"]).Select(x => (JsonNode)new JsonObject { ["Plu"] = Lng(x, "PLU") }).ToArray()),
+                            ["Items"] = new JsonArray(Objects(order["Items"]).Select(x => (JsonNode)FavouriteItem(s, x)).ToArray()),
                             ["Combos"] = new JsonArray(Objects(order["MenuFlowActivations"]).Select(x => (JsonNode)new JsonObject { ["MenuFlowId"] = Lng(x, "MenuFlowId") }).ToArray()),
                             ["AddedDate"] = DateTime.Now,
                         };
@@ -323,6 +323,25 @@ namespace Backend
                     return Ok(list(m).RemoveAll(x => Lng(x, "Id") == id) > 0);
                 }
             });
+        }
+
+        /// <summary>
+        /// MemberFavouriteItemModel: an order item as it was ordered, with its ingredient changes by
+        /// kind (empty lists where there are none).
+        /// </summary>
+        private static JsonObject FavouriteItem(Store s, JsonObject item)
+        {
+            var changes = item["IngredientsChanges"];
+            JsonArray List(string kind, Func<JsonObject, JsonObject> entry) => new JsonArray(Objects(changes?[kind]).Select(x => (JsonNode)entry(x)).ToArray());
+            return new JsonObject
+            {
+                ["Id"] = s.NextId(),
+                ["Plu"] = Lng(item, "PLU"),
+                ["MemberFavouriteItemAdditions"] = List("Additions", x => new JsonObject { ["IngredientPlu"] = Lng(x, "IngredientPlu"), ["Qty"] = Dec(x, "Qty") }),
+                ["MemberFavouriteItemModifications"] = List("Modifications", x => new JsonObject { ["IngredientPlu"] = Lng(x, "IngredientPlu"), ["Qty"] = Dec(x, "Qty") }),
+                ["MemberFavouriteItemRemovals"] = List("Removals", x => new JsonObject { ["IngredientPlu"] = Lng(x, "IngredientPlu") }),
+                ["MemberFavouriteItemSwaps"] = List("Swaps", x => new JsonObject { ["NewPlu"] = Lng(x, "NewPlu"), ["OldPlu"] = Lng(x, "OldPlu") }),
+            };
         }
 
         /// <summary>A GET answered for the member the bearer token names (401 without one).</summary>

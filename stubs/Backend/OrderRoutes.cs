@@ -146,8 +146,9 @@ namespace Backend
         }
 
         /// <summary>
-        /// Prices the order's items (by PLU) and menu flow activations (by MenuFlowId) from the
-        /// pickup location's menu and fills its totals; an error text when something cannot be sold there.
+        /// Prices the order's items (by PLU, with their ingredient changes) and menu flow activations
+        /// (by MenuFlowId) from the pickup location's menu and fills its totals; an error text when
+        /// something cannot be sold there.
         /// </summary>
         private static string Recalculate(Store s, JsonObject order)
         {
@@ -162,7 +163,9 @@ namespace Backend
                 if (item == null) return $"{key} {Lng(line, key)} is not on the menu";
                 if (Int(item, "State") != 0) return $"{Str(item, "DisplayName")} is not available";
                 var price = Dec(item, "Price");
-                var value = price * Math.Max(1, Int(line, "Quantity"));
+                var changes = key == "PLU" ? ChangesPrice(s.Product(Lng(item, "ProductId")), line["IngredientsChanges"]) : 0m;
+                if (changes == null) return $"{Str(item, "DisplayName")} has no such ingredient";
+                var value = (price + changes.Value) * Math.Max(1, Int(line, "Quantity"));
                 line["UnitPrice"] = price;
                 line["Value"] = value;
                 if (key == "MenuFlowId") line["TotalValue"] = value;
@@ -178,6 +181,26 @@ namespace Backend
             order["TotalPaid"] = paid;
             order["TotalLeftToPay"] = Math.Max(0, total - paid);
             return null;
+        }
+
+        /// <summary>
+        /// What an item's ingredient changes add to its unit price, as the app's cart counts them:
+        /// each swap's new ingredient and each addition times its quantity at the extra price of the
+        /// recipe's option; removals cost nothing. Null when a change names an ingredient the recipe
+        /// does not offer.
+        /// </summary>
+        private static decimal? ChangesPrice(JsonObject product, JsonNode changes)
+        {
+            var options = Objects(product?["DefaultIngredients"]).Concat(Objects(product?["OptionalIngredientsGroups"])).SelectMany(g => Objects(g["Options"])).ToList();
+            var total = 0m;
+            foreach (var (plu, quantity) in Objects(changes?["Swaps"]).Select(x => (Lng(x, "NewPlu"), 1m))
+                .Concat(Objects(changes?["Additions"]).Select(x => (Lng(x, "IngredientPlu"), Dec(x, "Qty")))))
+            {
+                if (options.FirstOrDefault(x => Lng(x, "IngredientPLU") == plu) is not JsonObject option) return null;
+                total += Dec(option, "ExtraPrice") * quantity;
+            }
+
+            return total;
         }
 
         private static void Paid(JsonObject order, decimal amount, bool validate)

@@ -63,7 +63,7 @@ namespace Backend
                     if (Me(c, s) is not Member m) return NoUser();
                     var amount = Dec(b, "Amount");
                     if (amount <= 0) return Fail(400, "amount must be positive");
-                    if (WalletTokenMissing(b["PaymentRequest"])) return Fail(400, "wallet payment without a wallet token");
+                    if (ChargeError(m, b["PaymentRequest"]) is string error) return Fail(400, error);
                     m.Balances[Provider(b["Provider"])] = m.Balances.GetValueOrDefault(Provider(b["Provider"])) + amount;
                     return Ok(new { TransactionId = Transaction(s, amount, PaymentSuccess, null) });
                 }
@@ -133,9 +133,10 @@ namespace Backend
                 var b = await Body(c);
                 lock (s.Gate)
                 {
+                    if (Me(c, s) is not Member m) return NoUser();
                     if (!s.Orders.TryGetValue(onlineOrderId, out var order)) return NotFound("order");
                     if (Int(order, "Status") is Finalized or Canceled) return Fail(409, "order is " + OrderStatuses[Int(order, "Status")]);
-                    if (WalletTokenMissing(b)) return Fail(400, "wallet payment without a wallet token");
+                    if (ChargeError(m, b) is string error) return Fail(400, error);
                     var amount = Dec(b, "Amount") > 0 ? Dec(b, "Amount") : Dec(order, "TotalLeftToPay");
                     Paid(order, amount, Bool(b, "SetOrderAsValidatedOnSuccess"));
                     return Ok(new { TransactionId = Transaction(s, amount, PaymentSuccess, onlineOrderId) });
@@ -180,8 +181,8 @@ namespace Backend
                 }
             });
 
-            // Windcave card form post: a full card (Luhn, not expired, cvc2) or the cvc2 of a stored
-            // card authorizes the session.
+            // Windcave card form post: a full card (Luhn, not expired, cvc2) or the cvc2 of a card
+            // the session's member saved authorizes the session.
             app.MapPost("/windcave/sessions/{id}", async (string id, HttpContext c) =>
             {
                 var b = await Body(c);
@@ -193,7 +194,7 @@ namespace Backend
                     var number = Str(card, "number");
                     var expiryOk = number == null || (int.TryParse(Str(card, "expiryMonth"), out var mm) && int.TryParse(Str(card, "expiryYear"), out var yy)
                         && new DateTime(yy < 100 ? 2000 + yy : yy, Math.Clamp(mm, 1, 12), 1).AddMonths(1) > DateTime.Today);
-                    session["Authorized"] = cvcOk && expiryOk && (number == null || Luhn(number));
+                    session["Authorized"] = cvcOk && expiryOk && (number == null ? Bool(session, "SavedCard") : Luhn(number));
                     session["TransactionId"] = Bool(session, "Authorized") ? Guid.NewGuid().ToString("N") : null;
                     return Ok(new { id, links = new[] { new { rel = "done", href = $"{Base(c)}/windcave/sessions/{id}/done" } } });
                 }
@@ -229,13 +230,20 @@ namespace Backend
             value == null ? Providers[0] : int.TryParse(value.ToJsonString(), out var n) ? Providers[n] : value.GetValue<string>();
 
         /// <summary>
-        /// A wallet checkout (TrsCheckoutV2) charges the Apple Pay or Google Pay token it carries;
-        /// without one there is nothing to charge.
+        /// Why the member cannot be charged this payment, or null: a wallet checkout (TrsCheckoutV2)
+        /// charges the Apple Pay or Google Pay token it carries, any other provider a card the member
+        /// saved with that provider.
         /// </summary>
-        private static bool WalletTokenMissing(JsonNode payment) =>
-            Str(payment, "PaymentProvider") is "4" or "TrsCheckoutV2" &&
-            Str(payment?["GooglePayToken"]?["PaymentData"], "signedMessage") == null &&
-            payment?["ApplePayToken"] is not JsonObject;
+        private static string ChargeError(Member m, JsonNode payment)
+        {
+            if (Str(payment, "PaymentProvider") is "4" or "TrsCheckoutV2")
+            {
+                return Str(payment?["GooglePayToken"]?["PaymentData"], "signedMessage") == null && payment?["ApplePayToken"] is not JsonObject
+                    ? "wallet payment without a wallet token" : null;
+            }
+
+            return m.Cards.Any(x => Int(x, "PaymentProvider") == Int(payment, "PaymentProvider")) ? null : "no saved card of that payment provider";
+        }
 
         private static Guid Transaction(Store s, decimal amount, int status, long? orderId)
         {
@@ -244,13 +252,17 @@ namespace Backend
             return id;
         }
 
-        /// <summary>A new Windcave session and the URL its card form posts to.</summary>
+        /// <summary>
+        /// A new Windcave session and the URL its card form posts to; SavedCard: its payment account
+        /// is a card the signed-in member saved.
+        /// </summary>
         private static IResult WindcaveSession(HttpContext c, Store s, JsonObject request)
         {
             lock (s.Gate)
             {
                 var id = Guid.NewGuid().ToString("N");
-                s.WindcaveSessions[id] = new JsonObject(NodeOptions) { ["Amount"] = Dec(request, "Amount"), ["PaymentAccountId"] = Lng(request, "PaymentAccountId"), ["Authorized"] = false };
+                var saved = Me(c, s)?.Cards.Any(x => Lng(x, "Id") == Lng(request, "PaymentAccountId")) == true;
+                s.WindcaveSessions[id] = new JsonObject(NodeOptions) { ["Amount"] = Dec(request, "Amount"), ["PaymentAccountId"] = Lng(request, "PaymentAccountId"), ["SavedCard"] = saved, ["Authorized"] = false };
                 var url = $"{Base(c)}/windcave/sessions/{id}";
                 return Ok(new { SessionId = id, Url = url, AjaxPostUrl = url });
             }

@@ -38,6 +38,8 @@ namespace Backend
     {
         public readonly object Gate = new object();
         public readonly JsonObject Seed;
+        /// <summary>The time opening hours are worked out at.</summary>
+        public readonly TimeProvider Clock;
         public readonly Dictionary<long, Member> Members = new Dictionary<long, Member>();
         public readonly Dictionary<long, JsonObject> Clerks = new Dictionary<long, JsonObject>();
         public readonly Dictionary<string, Session> Tokens = new Dictionary<string, Session>();
@@ -58,9 +60,10 @@ namespace Backend
         private long _nextMemberId;
         private long _nextId = 1;
 
-        public Store(JsonObject seed)
+        public Store(JsonObject seed, TimeProvider clock)
         {
             Seed = seed;
+            Clock = clock;
             Materialize(seed);
             _nextMemberId = (long)seed["StartMemberId"];
             foreach (var clerk in Objects("Clerks"))

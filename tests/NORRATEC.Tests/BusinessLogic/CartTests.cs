@@ -1,11 +1,15 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using ApiService.DTO.OnlineOrder;
 using BusinessLogic.Core.Models;
 using BusinessLogic.Core.Models.MenuFlow;
 using BusinessLogic.Core.Models.Product;
 using Cart.Interfaces;
+using NORRATEC.Tests.Services;
 using Xunit;
 using static NORRATEC.Tests.BusinessLogic.ShopMenu;
 
@@ -82,6 +86,27 @@ namespace NORRATEC.Tests.BusinessLogic
             Assert.Equal(new[] { 1001L, 2001L }, activation.MenuFlowItems.Select(i => i.PLU).OrderBy(p => p));
             Assert.Equal((1, 1), (online.PickupLocation, online.OrderTypeId));
             Assert.Equal("WELCOME", Assert.Single(online.OrderRewardRedemptions).Arguments.RedemptionCode);
+        }
+
+        [Fact]
+        public async Task A_flat_white_from_the_menu_with_a_milk_and_an_extra_is_submittable_and_ordered_at_the_carts_price()
+        {
+            var api = new Api();
+            var menuItem = (await api.Menu.GetOnlineMenuAsync(1, DateTime.Today, CancellationToken.None)).Response.Pages.SelectMany(p => p.Products).Single(p => p.ProductId == 101);
+            var recipes = (await api.Products.GetProductsWithIngredientsAsync(new long[] { 101 }, 1, CancellationToken.None)).Response;
+            var product = new ShopProduct(recipes, new ShopMenuItem(menuItem));
+            var milk = product.Sections.Single(section => section.Title == "Milk");
+            product.IncreaseIngredientQuantity(milk, milk.Ingredients.Single(i => i.Name == "Oat"));
+            product.IncreaseExtraIngredientQuantity(product.Extras.Ingredients.Single(i => i.Name == "Extra shot"));
+            var order = new ShopOrder();
+            order.Cart.Add(product);
+            order.StartOrder(new ShopLocation(1, "AUS Eastern Standard Time", null), new NorratecOrderTypeModel(new TerminalLocationOrderTypeModel { Id = 1, TypeDescription = "Pickup" }));
+
+            var created = await api.Orders.CreateOnlineOrderAsync(order.GetOnlineOrder("Ada", null, 10));
+
+            Assert.True(product.IsSubmittable);
+            Assert.Equal(4.5m + 0.3m + 0.4m, order.Cart.TotalPrice);
+            Assert.Equal(order.Cart.TotalPrice, created.Response.TotalSaleValueFinal);
         }
 
         [Fact]

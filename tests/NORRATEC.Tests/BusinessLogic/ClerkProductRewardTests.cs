@@ -110,5 +110,19 @@ namespace NORRATEC.Tests.BusinessLogic
             var discount = new NorratecDiscountReward(Assert.Single(expired.SaleDiscountRewards));
             Assert.True(discount.IsExpired);
         }
+
+        [Fact]
+        public async Task A_product_reward_becomes_a_cart_product_from_its_recipe()
+        {
+            using var shop = new Shop();
+            await shop.Api.SignUpAsync();
+            var rewards = await new ActiveRewardsAssignment(new RewardsSubject(), shop.Api.Handler, shop.Api.Semaphores, shop.Api.LoyaltyMember).GetRewardsAsync(None);
+            var reward = rewards.OfType<NorratecProductReward>().Single();
+            var recipe = (await shop.Api.Products.GetProductsWithIngredientsAsync(new[] { reward.ProductId }, 1, None)).Response.Single();
+
+            var product = new ShopProduct(recipe, reward);
+
+            Assert.Equal((2001L, "Blueberry Muffin", true), (product.Plu, product.Name, product.IsSubmittable));
+        }
     }
 }

@@ -67,7 +67,7 @@ namespace NORRATEC.Tests.BusinessLogic
         }
 
         [Fact]
-        public async Task Windcave_tokenizes_a_card_and_validates_a_stored_card_by_its_cvv()
+        public async Task Windcave_tokenizes_a_card_and_validates_only_a_saved_card_by_its_cvv()
         {
             using var shop = new Shop();
             await shop.Api.SignUpAsync();
@@ -77,22 +77,30 @@ namespace NORRATEC.Tests.BusinessLogic
             Assert.True(session.IsTransactionAuthorized);
             Assert.Empty(shop.SecurePages.Urls);
 
-            var validation = await shop.Cards.ValidateWindcaveCardAsync(new WindcaveCardValidationRequest(1, 5, 1m, "123", ErrorPage), None);
+            var card = (await shop.Cards.AddCreditCardAsync(Card("4111 1111 1111 1111"), 1, None)).Response;
+            var validation = await shop.Cards.ValidateWindcaveCardAsync(new WindcaveCardValidationRequest(1, card.Id, 1m, "123", ErrorPage), None);
             Assert.False(string.IsNullOrEmpty(validation.TransactionId));
 
-            await Assert.ThrowsAsync<ArgumentException>(() => shop.Cards.ValidateWindcaveCardAsync(new WindcaveCardValidationRequest(1, 5, 1m, "12x", ErrorPage), None));
+            await Assert.ThrowsAsync<ArgumentException>(() => shop.Cards.ValidateWindcaveCardAsync(new WindcaveCardValidationRequest(1, card.Id, 1m, "12x", ErrorPage), None));
+            await Assert.ThrowsAsync<ArgumentException>(() => shop.Cards.ValidateWindcaveCardAsync(new WindcaveCardValidationRequest(1, 987654, 1m, "123", ErrorPage), None));
         }
 
         [Fact]
-        public async Task Paying_an_order_waits_for_its_transaction_and_a_closed_order_is_declined()
+        public async Task An_order_is_paid_by_a_signed_in_members_saved_card_of_the_provider_and_a_closed_order_is_declined()
         {
             using var shop = new Shop();
+            using var signedOut = new Shop();
             await shop.Api.SignUpAsync();
             var order = await shop.Api.CreateOrderAsync();
+            var payment = new PaymentRequest { Amount = 9m, PaymentProvider = PaymentProvider.CardConnect, SetOrderAsValidatedOnSuccess = true };
 
-            var paid = await shop.Cards.PayAsync(order.Id, new PaymentRequest { Amount = 9m, PaymentProvider = PaymentProvider.CardConnect, SetOrderAsValidatedOnSuccess = true });
+            Assert.False((await shop.Cards.PayAsync(order.Id, payment)).IsSuccess);
+            await shop.Cards.AddCreditCardAsync(Card("4111 1111 1111 1111"), 1, None);
+            Assert.False((await signedOut.Cards.PayAsync(order.Id, payment)).IsSuccess);
+            Assert.False((await shop.Cards.PayAsync(order.Id, new PaymentRequest { Amount = 9m, PaymentProvider = PaymentProvider.PaymentExpress })).IsSuccess);
+            Assert.Equal(9m, (await shop.Api.Orders.GetOnlineOrderAsync(order.Id, None)).Response.TotalLeftToPay);
 
-            Assert.True(paid.IsSuccess);
+            Assert.True((await shop.Cards.PayAsync(order.Id, payment)).IsSuccess);
             Assert.Equal(OnlineOrderStatus.Validated, (await shop.Api.Orders.GetOnlineOrderStatusAsync(order.Id, None)).Response);
 
             var canceled = await shop.Api.CreateOrderAsync();
@@ -101,12 +109,19 @@ namespace NORRATEC.Tests.BusinessLogic
         }
 
         [Fact]
-        public async Task A_card_top_up_raises_the_balance_after_its_transaction_and_a_refused_one_throws()
+        public async Task A_card_top_up_needs_a_signed_in_members_saved_card_and_raises_the_balance_after_its_transaction()
         {
             using var shop = new Shop();
+            using var signedOut = new Shop();
             await shop.Api.SignUpAsync();
+            var topUp = new CreditCardAccountTopUpBusinessModel(AccountProviderType.TASK, 20m, new PaymentRequest { Amount = 20m, PaymentProvider = PaymentProvider.CardConnect });
 
-            await shop.Accounts.TopUpWithCreditCardAsync(new CreditCardAccountTopUpBusinessModel(AccountProviderType.TASK, 20m, new PaymentRequest { Amount = 20m }));
+            await Assert.ThrowsAnyAsync<Exception>(() => shop.Accounts.TopUpWithCreditCardAsync(topUp));
+            await shop.Cards.AddCreditCardAsync(Card("4111 1111 1111 1111"), 1, None);
+            await Assert.ThrowsAnyAsync<Exception>(() => signedOut.Accounts.TopUpWithCreditCardAsync(topUp));
+            Assert.Equal(0m, (await shop.Api.Accounts.GetAccountBalanceAsync(AccountProviderType.TASK, None)).Response.Balance);
+
+            await shop.Accounts.TopUpWithCreditCardAsync(topUp);
 
             Assert.Equal(20m, (await shop.Api.Accounts.GetAccountBalanceAsync(AccountProviderType.TASK, None)).Response.Balance);
             await Assert.ThrowsAnyAsync<Exception>(() => shop.Accounts.TopUpWithCreditCardAsync(new CreditCardAccountTopUpBusinessModel(AccountProviderType.TASK, 0m, new PaymentRequest())));

@@ -8,6 +8,7 @@ using ApiService.DTO.Product;
 using BusinessLogic.Core.Models;
 using BusinessLogic.Core.Models.MenuFlow;
 using BusinessLogic.Core.Models.Product;
+using BusinessLogic.Core.Models.Rewards;
 using Cart.Interfaces;
 using Plugin.Geolocator.Abstractions;
 
@@ -64,6 +65,7 @@ namespace NORRATEC.Tests.BusinessLogic
     {
         public ShopProduct(IEnumerable<ProductRecipeModel> recipes, NorratecOnlineMenuItemModel menuItem) : base(recipes, menuItem) { }
         public ShopProduct(NorratecOnlineMenuItemModel menuItem) : base(menuItem) { }
+        public ShopProduct(ProductRecipeModel recipe, NorratecProductReward reward) : base(recipe, reward) { }
         private ShopProduct(NorratecProduct source, bool isFree) : base(source, isFree) { }
         public long OnlineMenuItemId => Id;
         public long? FreeProductId { get; set; }

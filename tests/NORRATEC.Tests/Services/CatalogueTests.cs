@@ -9,6 +9,7 @@ using ApiService.DTO.Product;
 using ApiService.Services;
 using ApiService.Services.Assignments;
 using ApiService.Services.Subjects;
+using Backend;
 using Xunit;
 
 namespace NORRATEC.Tests.Services
@@ -33,6 +34,27 @@ namespace NORRATEC.Tests.Services
             Assert.Equal(new TimeSpan(6, 30, 0), hours.First(x => x.Date == monday).OpeningTime);
             Assert.Equal(new[] { 1L, 2L }, open.Response.Keys.OrderBy(x => x));
             Assert.Equal("City venue", venues.Response[1]);
+        }
+
+        private sealed class Clock : TimeProvider
+        {
+            public DateTimeOffset Now { get; set; }
+
+            public override DateTimeOffset GetUtcNow() => Now;
+        }
+
+        [Fact]
+        public async Task A_location_is_open_now_by_its_hours_in_its_own_time_zone_at_each_request()
+        {
+            // Monday 23:30 UTC is Tuesday 09:30 in Sydney
+            var clock = new Clock { Now = new DateTimeOffset(2024, 5, 6, 23, 30, 0, TimeSpan.Zero) };
+            await using var backend = BackendServer.Start("http://127.0.0.1:0", clock: clock);
+            var api = new Api(BackendServer.Address(backend) + "/api/");
+
+            Assert.Equal(new[] { true, true, false }, (await api.Locations.GetLocationsAsync(None)).Response.Select(x => x.IsOpenNow));
+            // Tuesday 15:30 in Sydney: the kiosk closed at 15:00
+            clock.Now = clock.Now.AddHours(6);
+            Assert.Equal(new[] { true, false, false }, (await api.Locations.GetLocationsAsync(None)).Response.Select(x => x.IsOpenNow));
         }
 
         [Fact]

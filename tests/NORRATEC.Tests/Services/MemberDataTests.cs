@@ -6,7 +6,9 @@ using ApiService.Common.Enums;
 using ApiService.DTO.CustomerSurvey;
 using ApiService.DTO.FavoriteCombos;
 using ApiService.DTO.NutritionalPreferences;
+using ApiService.DTO.OnlineOrder;
 using ApiService.Services;
+using BusinessLogic.Core.Models.Product;
 using Xunit;
 
 namespace NORRATEC.Tests.Services
@@ -67,6 +69,30 @@ namespace NORRATEC.Tests.Services
             Assert.Empty((await items.GetFavoriteItemsAsync(None, new long[] { 1001 })).Response);
             Assert.True((await items.DeleteFavouriteItemAsync(item.Id)).Response);
             Assert.False((await items.DeleteFavouriteItemAsync(item.Id)).Response);
+        }
+
+        [Fact]
+        public async Task A_favourite_orders_items_keep_their_ingredient_changes_and_convert()
+        {
+            var api = new Api();
+            await api.SignUpAsync();
+            var oatWithTwoShots = new OnlineOrderItemIngredientsChanges
+            {
+                Swaps = new[] { new OnlineOrderItemIngredientSwap { OldPlu = 9002, NewPlu = 9003 } },
+                Additions = new[] { new OnlineOrderItemIngredientAddition { IngredientPlu = 9001, Qty = 2 } },
+            };
+            var order = (await api.Orders.CreateOnlineOrderAsync(new OnlineOrderBusinessModel { PickupLocation = 1, OrderTypeId = 1, Items = new[]
+            {
+                new OnlineOrderItemModel { PLU = 1001, Quantity = 1, IngredientsChanges = oatWithTwoShots }, new OnlineOrderItemModel { PLU = 2001, Quantity = 1 },
+            } })).Response;
+
+            var favourite = (await new FavoriteOrdersService(api.Handler).SetFavouriteOnlineOrderAsync(order.Id)).Response;
+            var items = favourite.Items.Select(item => new NorratecFavoriteProduct(item)).ToList();
+
+            Assert.Equal((9003L, 9002L), (items[0].Swaps.Single().NewPlu, items[0].Swaps.Single().OldPlu));
+            Assert.Equal((9001L, 2), (items[0].Additions.Single().Plu, items[0].Additions.Single().Quantity.Value));
+            Assert.Equal(2001, items[1].Plu);
+            Assert.Empty(items[1].Swaps.Concat<object>(items[1].Additions).Concat(items[1].Removals).Concat(items[1].Modifications));
         }
 
         [Fact]

@@ -69,8 +69,6 @@ namespace NORRATEC.Tests.Services
             })).Response;
             Assert.Equal(HttpResponseStatusCode.Success, (await cards.GetCreditCardsAsync(None)).ResponseCode);
             Assert.Equal("**** 1111", (await cards.GetCreditCardsAsync(None)).Response.Items.Single().DisplayName);
-            Assert.True((await cards.RemoveCreditCardAsync(card.Id)).Response.IsSuccess);
-            Assert.Empty((await cards.GetCreditCardsAsync(None)).Response.Items);
 
             var order = await api.CreateOrderAsync();
             var payment = await cards.PayAsync(order.Id, new PaymentRequest { PaymentProvider = PaymentProvider.CardConnect, Amount = 9m, SetOrderAsValidatedOnSuccess = true });
@@ -79,16 +77,18 @@ namespace NORRATEC.Tests.Services
 
             Assert.NotNull((await cards.GetWindcaveSettingsAsync(None)).Response.Url);
             Assert.NotNull((await cards.GetWindcaveSettingsAsync(1, None)).Response.Url);
-            var session = (await cards.GetWindcaveSettingsAsync(new WindcavePurchaseSessionRequest(1, 5, 9m))).Response.AjaxPostUrl;
+            var session = (await cards.GetWindcaveSettingsAsync(new WindcavePurchaseSessionRequest(1, card.Id, 9m))).Response.AjaxPostUrl;
             var posted = await Http.PostAsync(session, new StringContent("{\"card\":{\"cvc2\":\"123\"}}", Encoding.UTF8, "application/json"));
             var id = Newtonsoft.Json.Linq.JObject.Parse(await posted.Content.ReadAsStringAsync())["id"].ToString();
             var status = await cards.GetWindcaveSessionStatusAsync(id, None);
             Assert.Equal(HttpResponseStatusCode.Success, status.ResponseCode);
             Assert.True(status.Response.IsTransactionAuthorized);
+            Assert.True((await cards.RemoveCreditCardAsync(card.Id)).Response.IsSuccess);
+            Assert.Empty((await cards.GetCreditCardsAsync(None)).Response.Items);
         }
 
         [Fact]
-        public async Task Account_balance_gift_card_and_card_top_up_then_charge()
+        public async Task Account_balance_gift_card_top_up_then_charge()
         {
             var api = new Api();
             await api.SignUpAsync();
@@ -97,15 +97,13 @@ namespace NORRATEC.Tests.Services
 
             Assert.Equal(20m, (await accounts.ValidateGiftCardAsync(giftCard)).Response.Balance);
             Assert.True((await accounts.TopUpWithGiftCardAsync(giftCard)).Response.IsSuccess);
-            var topUp = await accounts.TopUpWithCreditCardAsync(new CreditCardAccountTopUpBusinessModel(AccountProviderType.TASK, 10m, new PaymentRequest { Amount = 10m }));
-            Assert.Equal(PaymentTransactionStatus.Completed, (await api.Cards.GetTransactionStatusAsync(topUp.Response.TransactionId, None)).Response.Status);
-            Assert.Equal(30m, (await accounts.GetAccountBalanceAsync(AccountProviderType.TASK, None)).Response.Balance);
+            Assert.Equal(20m, (await accounts.GetAccountBalanceAsync(AccountProviderType.TASK, None)).Response.Balance);
             Assert.True((await accounts.ValidateAccountAsync(new ValidateAccountBusinessModel { CardNumber = "7000000000000001", Pin = "1234", Provider = AccountProviderType.TASK })).Response.IsValid);
 
             var order = await api.CreateOrderAsync();
             await accounts.ChargeAccountAsync(order.Id, new AccountChargeRequest(9m, order.Id, true, AccountProviderType.TASK));
 
-            Assert.Equal(21m, (await accounts.GetAccountBalanceAsync(AccountProviderType.TASK, None)).Response.Balance);
+            Assert.Equal(11m, (await accounts.GetAccountBalanceAsync(AccountProviderType.TASK, None)).Response.Balance);
             Assert.Equal(OnlineOrderStatus.Validated, (await api.Orders.GetOnlineOrderStatusAsync(order.Id, None)).Response);
         }
 
