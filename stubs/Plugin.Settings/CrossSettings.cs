@@ -1,5 +1,5 @@
 // Stand-in for Plugin.Settings.CrossSettings: the entry point to the app's settings store. The
-// in-memory store works on every host, so it is always supported.
+// store in the app's data folder works on every host, so it is always supported.
 using Plugin.Settings.Abstractions;
 
 namespace Plugin.Settings

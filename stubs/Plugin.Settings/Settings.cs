@@ -1,14 +1,17 @@
-// Stand-in for the Plugin.Settings implementation: a key/value store held in memory for the life of
-// the process (the device's preferences file does not exist here). A value is read back only as the
-// type it was saved as; any other key or type gives the caller's default.
-using System.Collections.Concurrent;
+// Stand-in for the Plugin.Settings implementation: a key/value store kept in a file of the app's data
+// folder (the device's preferences file), so the values last from one start of the app to the next.
+// A value is kept with its type, as in the preferences file, and read back only as that type; any
+// other key or type gives the caller's default.
+using System;
+using System.Globalization;
 using Plugin.Settings.Abstractions;
+using Xamarin.Essentials;
 
 namespace Plugin.Settings
 {
     public sealed class Settings : ISettings
     {
-        private readonly ConcurrentDictionary<string, object> _values = new ConcurrentDictionary<string, object>();
+        private readonly AppDataFile _values = new AppDataFile("settings.json");
 
         public bool GetValueOrDefault(string key, bool defaultValue) => Get(key, defaultValue);
 
@@ -22,22 +25,25 @@ namespace Plugin.Settings
 
         public bool AddOrUpdateValue(string key, int value) => Set(key, value);
 
-        public void Clear() => _values.Clear();
-
-        private T Get<T>(string key, T defaultValue) =>
-            _values.TryGetValue(key, out var value) && value is T typed ? typed : defaultValue;
+        private T Get<T>(string key, T defaultValue)
+        {
+            var typeName = typeof(T).Name + ":";
+            return _values.Read().TryGetValue(key, out var value) && value.StartsWith(typeName, StringComparison.Ordinal)
+                ? (T)Convert.ChangeType(value.Substring(typeName.Length), typeof(T), CultureInfo.InvariantCulture)
+                : defaultValue;
+        }
 
         /// <summary>
         /// A null value removes the key, so the next read gives the default again.
         /// </summary>
-        private bool Set(string key, object value)
+        private bool Set<T>(string key, T value) => _values.Update(values =>
         {
             if (value is null)
-                _values.TryRemove(key, out _);
+                values.Remove(key);
             else
-                _values[key] = value;
+                values[key] = typeof(T).Name + ":" + Convert.ToString(value, CultureInfo.InvariantCulture);
 
             return true;
-        }
+        });
     }
 }

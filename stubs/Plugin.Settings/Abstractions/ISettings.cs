@@ -1,5 +1,5 @@
 // Stand-in for Plugin.Settings.Abstractions.ISettings: the app's key/value settings store, with the
-// members the app calls (bool, string and int values), plus Clear for the host and tests.
+// members the app calls (bool, string and int values).
 namespace Plugin.Settings.Abstractions
 {
     public interface ISettings
@@ -15,10 +15,5 @@ namespace Plugin.Settings.Abstractions
         bool AddOrUpdateValue(string key, string value);
 
         bool AddOrUpdateValue(string key, int value);
-
-        /// <summary>
-        /// Removes every saved value, as uninstalling the app would.
-        /// </summary>
-        void Clear();
     }
 }

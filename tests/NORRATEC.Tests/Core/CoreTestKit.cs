@@ -13,7 +13,6 @@ using NORRATEC.Logging.Abstractions;
 using NORRATEC.Mvvm.Interfaces;
 using NORRATEC.Tests.ApiServiceCore;
 using NORRATEC.Tests.Cache;
-using Plugin.Settings;
 using StrongInject;
 using Xamarin.Essentials;
 
@@ -50,12 +49,12 @@ namespace NORRATEC.Tests.Core
     {
         private readonly CacheFolder _folder = new CacheFolder();
         private readonly TestAppAuthModel _settings = new TestAppAuthModel();
+        private readonly string _appDataDirectory = FileSystem.AppDataDirectory;
         private CoreContainer _container;
 
         public CoreApp(string apiUrl = null)
         {
-            SecureStorage.RemoveAll();
-            CrossSettings.Current.Clear();
+            FileSystem.AppDataDirectory = _folder.GetDatabasesFolderPath();
             if (apiUrl != null)
                 _settings.ApiUrl = apiUrl;
             _container = new CoreContainer(Logger, _settings, _folder);
@@ -75,8 +74,7 @@ namespace NORRATEC.Tests.Core
         {
             _container.Dispose();
             _folder.Dispose();
-            SecureStorage.RemoveAll();
-            CrossSettings.Current.Clear();
+            FileSystem.AppDataDirectory = _appDataDirectory;
         }
     }
 }

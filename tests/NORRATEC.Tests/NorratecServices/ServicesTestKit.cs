@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Android.Content;
+using Android.OS;
 using ApiService.Common.Services;
 using ApiService.Core.Authentication;
 using ApiService.Core.Authentication.Abstraction;
@@ -45,6 +45,8 @@ using Rg.Plugins.Popup.Services;
 using StrongInject;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+using Instrumentation = Android.App.Instrumentation;
 
 namespace NORRATEC.Tests.NorratecServices
 {
@@ -102,17 +104,17 @@ namespace NORRATEC.Tests.NorratecServices
         protected readonly ConcurrentQueue<Exception> LoggedErrors = new ConcurrentQueue<Exception>();
         private readonly string _dataFolder = Path.Combine(Path.GetTempPath(), "norratec-services-" + Guid.NewGuid().ToString("N"));
         private readonly string _appDataFolder = Xamarin.Essentials.FileSystem.AppDataDirectory;
+        private readonly HostActivity _activity = new HostActivity();
 
         protected ServicesTestBase()
         {
-            var activity = new HostActivity();
-            Forms.Init(activity, null);
-            Rg.Plugins.Popup.Popup.Init(activity);
+            Forms.Init(_activity, null);
+            Rg.Plugins.Popup.Popup.Init(_activity);
             Xamarin.Essentials.FileSystem.AppDataDirectory = _dataFolder;
             NorratecServiceProvider.Instance.Release();
             Logger.ErrorLogged += OnErrorLogged;
             Fundamentals.Init<ServicesContainer>(NorratecServiceProvider.Instance);
-            Application.Current = new Application();
+            new Instrumentation().CallActivityOnCreate(_activity, null);
         }
 
         public static string BackendUrl => Backend.Value;
@@ -120,32 +122,25 @@ namespace NORRATEC.Tests.NorratecServices
         protected static T Resolve<T>() => NorratecServiceProvider.Instance.ResolveService<T>();
 
         /// <summary>
-        /// Shows the page as the platform shows the app's main page.
+        /// Makes the page the app's main page, which the platform then shows.
         /// </summary>
-        protected static void ShowMainPage(Page page)
-        {
-            Application.Current.MainPage = page;
-            page.IsPlatformEnabled = true;
-        }
+        protected static void ShowMainPage(Page page) => Application.Current.MainPage = page;
 
         /// <summary>
-        /// Plays the user at the alerts the app shows: each is recorded, and the first ones (up to
-        /// answers) are answered with the answer; later ones stay open.
+        /// Plays the user at the alerts the platform shows: each is recorded, and the first ones (up
+        /// to answers) are answered with the answer; later ones stay open.
         /// </summary>
         protected List<AlertArguments> AnswerAlerts(bool answer, int answers = int.MaxValue)
         {
             var alerts = new List<AlertArguments>();
-            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (_, args) =>
+            FormsAppCompatActivity.AlertAnswer = args =>
             {
                 lock (alerts)
                 {
                     alerts.Add(args);
-                    if (alerts.Count > answers)
-                        return;
+                    return alerts.Count > answers ? null : answer;
                 }
-
-                args.SetResult(answer);
-            });
+            };
             return alerts;
         }
 
@@ -168,7 +163,8 @@ namespace NORRATEC.Tests.NorratecServices
         public void Dispose()
         {
             Logger.ErrorLogged -= OnErrorLogged;
-            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            new Instrumentation().CallActivityOnDestroy(_activity);
+            FormsAppCompatActivity.AlertAnswer = null;
             foreach (var popup in PopupNavigation.Instance.PopupStack.Reverse())
             {
                 PopupNavigation.Instance.RemovePageAsync(popup, false).Wait();
@@ -195,8 +191,16 @@ namespace NORRATEC.Tests.NorratecServices
             }
         }
 
-        private sealed class HostActivity : Context
+        /// <summary>
+        /// The app's screen, showing a fresh Application.
+        /// </summary>
+        private sealed class HostActivity : FormsAppCompatActivity
         {
+            protected override void OnCreate(Bundle savedInstanceState)
+            {
+                base.OnCreate(savedInstanceState);
+                LoadApplication(new Application());
+            }
         }
     }
 

@@ -43,7 +43,6 @@ namespace NORRATEC.Tests.Start
         {
             NorratecServiceProvider.Instance.Release();
             Connectivity.SetNetworkAccess(NetworkAccess.Internet, ConnectionProfile.Ethernet);
-            VersionTracking.IsFirstLaunchForCurrentBuild = false;
             FileSystem.AppDataDirectory = _folder;
 
             _backend = BackendServer.Build(new[] { "--urls", "http://127.0.0.1:0" });
@@ -109,7 +108,7 @@ namespace NORRATEC.Tests.Start
         {
             StopApp();
             Logger.ErrorLogged -= OnErrorLogged;
-            SecureStorage.RemoveAll();
+            Instrumentation.ResetDevice();
             Connectivity.SetNetworkAccess(NetworkAccess.Internet, ConnectionProfile.Ethernet);
             Environment.SetEnvironmentVariable(AppSecrets.ApiUrlVariable, _apiUrl);
             FileSystem.AppDataDirectory = _appDataDirectory;

@@ -5,13 +5,20 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using Android.App;
+using ApiService.Core.Authentication;
+using ApiService.Core.Authentication.Users;
 using ApiService.Core.Interfaces;
+using ApiService.DTO.Enums;
+using ApiService.DTO.Member;
 using CacheService.Abstraction;
 using Flurl.Http;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Crashes;
+using NORRATEC.Core.Subjects;
 using NORRATEC.DependencyInjection;
 using NORRATEC.Extensions;
+using NORRATEC.Interfaces;
 using NORRATEC.Logging;
 using NORRATEC.Start;
 using NORRATEC.Tests.Foundation;
@@ -56,18 +63,44 @@ namespace NORRATEC.Tests.Start
             Assert.Empty(LoggedErrors);
         }
 
-        [Theory]
-        [InlineData(true, 0)]
-        [InlineData(false, 1)]
-        public void The_cache_is_cleared_on_the_first_launch_of_a_build_only(bool firstLaunchOfBuild, int notesLeft)
+        [Fact]
+        public async Task A_second_start_keeps_the_cached_member_the_settings_and_the_signed_in_member()
+        {
+            StartApp();
+            Resolve<MemberSubject>().OnNext(new MemberModel { MemberId = 7 });
+            Resolve<ISettingsManager>().IsBiometricAuthenticationEnabled = true;
+            await Resolve<IAuthManager>().SaveLoggedUserAsync(
+                new TaskMember("ann@example.test", "Coffee123", MemberLoginType.EmailBasedLogin, 13), new AuthData("access", Guid.NewGuid()));
+
+            StartApp();
+
+            Assert.Equal(7, Resolve<MemberSubject>().Value.MemberId);
+            Assert.True(Resolve<ISettingsManager>().IsBiometricAuthenticationEnabled);
+            Assert.Equal("ann@example.test", Assert.IsType<TaskMember>(await Resolve<IAuthManager>().GetLoggedUserAsync()).Login);
+            Assert.Empty(LoggedErrors);
+        }
+
+        [Fact]
+        public void Only_the_first_start_of_a_new_build_clears_the_cache()
         {
             StartApp();
             Resolve<ICacheService>().Add(new StartNote { Text = "cached before the update" });
 
-            VersionTracking.IsFirstLaunchForCurrentBuild = firstLaunchOfBuild;
+            Instrumentation.SetAppPackage(StartedActivity.PackageName, "1.1.0");
+            StartApp();
+            Assert.Empty(Resolve<ICacheService>().Get<StartNote>());
+            Resolve<ICacheService>().Add(new StartNote { Text = "cached after the update" });
             StartApp();
 
-            Assert.Equal(notesLeft, Resolve<ICacheService>().Get<StartNote>().Count());
+            Assert.Single(Resolve<ICacheService>().Get<StartNote>());
+        }
+
+        [Fact]
+        public async Task The_running_app_shows_the_update_prompt_and_the_user_dismisses_it()
+        {
+            StartApp();
+
+            Assert.False(await Resolve<IUIInjectionService>().ShowAppUpdatePopupAsync().WaitAsync(TimeSpan.FromSeconds(5)));
         }
 
         [Fact]
@@ -97,6 +130,8 @@ namespace NORRATEC.Tests.Start
             using var backendDown = new TcpListener(IPAddress.Loopback, 0);
             backendDown.Start();
             var connections = 0;
+            // Accepting ends in an error when the listener stops; it is observed here, not left to
+            // the finalizer (where the app's activity handlers would rethrow it).
             _ = Task.Run(async () =>
             {
                 while (true)
@@ -104,7 +139,7 @@ namespace NORRATEC.Tests.Start
                     using var connection = await backendDown.AcceptTcpClientAsync();
                     Interlocked.Increment(ref connections);
                 }
-            });
+            }).ContinueWith(accepting => accepting.Exception);
             Environment.SetEnvironmentVariable(AppSecrets.ApiUrlVariable, $"http://127.0.0.1:{((IPEndPoint)backendDown.LocalEndpoint).Port}/api/");
 
             var app = StartApp();
