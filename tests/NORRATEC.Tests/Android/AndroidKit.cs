@@ -19,8 +19,8 @@ namespace NORRATEC.Tests.AndroidShared
 {
     /// <summary>
     /// The app started as the Android host starts it (see AppStartTestBase), on a fresh phone:
-    /// MainActivity created and resumed. The phone, the Firebase token and the Google Pay card are
-    /// put back afterwards.
+    /// MainActivity created and resumed. The phone, the Firebase token, the Google Pay card and the
+    /// answer at alerts are put back afterwards.
     /// </summary>
     public abstract class AndroidTestBase : AppStartTestBase, IDisposable
     {
@@ -83,6 +83,7 @@ namespace NORRATEC.Tests.AndroidShared
             Instrumentation.ResetDevice();
             FirebaseInstanceId.SetToken(null);
             PaymentsClient.TestCardToken = null;
+            Xamarin.Forms.Platform.Android.FormsAppCompatActivity.AlertAnswer = null;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Android;
@@ -17,8 +18,13 @@ using NORRATEC.Mvvm.Effects;
 using NORRATEC.Mvvm.Interfaces;
 using NORRATEC.Mvvm.Interfaces.Enums;
 using NORRATEC.Start;
+using Plugin.Calendars;
+using Plugin.Calendars.Abstractions;
+using Plugin.Permissions;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
+using CalendarPermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 
 namespace NORRATEC.Tests.AndroidShared
 {
@@ -98,6 +104,30 @@ namespace NORRATEC.Tests.AndroidShared
         }
 
         [Theory]
+        [InlineData(CalendarPermissionStatus.Granted, true)]
+        [InlineData(CalendarPermissionStatus.Denied, false)]
+        public async Task An_event_goes_into_the_first_writable_calendar_once_permission_is_granted(CalendarPermissionStatus answer, bool added)
+        {
+            StartOnPhone();
+            var permissions = (DevicePermissions)CrossPermissions.Current;
+            permissions.SetStatus<CalendarPermission>(CalendarPermissionStatus.Unknown);
+            permissions.SetRequestAnswer<CalendarPermission>(answer);
+            var calendars = ((DeviceCalendars)CrossCalendars.Current).Calendars;
+            calendars.Clear();
+            calendars.Add(new Calendar { CanEditEvents = false });
+            calendars.Add(new Calendar { CanEditEvents = true });
+            var alerts = new List<string>();
+            FormsAppCompatActivity.AlertAnswer = alert => { alerts.Add(alert.Message); return false; };
+            var pickup = new CalendarEvent();
+
+            await Resolve<ICalendarService>().AddToCalendarAsync(pickup, new CalendarMessages());
+
+            Assert.Empty(calendars[0].Events);
+            Assert.Equal(added, calendars[1].Events.Contains(pickup));
+            Assert.Equal(added ? new[] { "Added" } : new string[0], alerts);
+        }
+
+        [Theory]
         [InlineData(true, 5f, 15f)]
         [InlineData(false, 0f, 6f)]
         public void A_custom_frame_draws_its_drop_shadow_radius_as_elevation(bool withEffect, float radius, float elevation)
@@ -122,6 +152,13 @@ namespace NORRATEC.Tests.AndroidShared
 
             // Half the ascent of 30 (-13.92) less half the ascent of 15 (-6.96), truncated.
             Assert.Equal((15f, -6), (paint.TextSize, paint.BaselineShift));
+        }
+
+        private sealed class CalendarMessages : ICalendarMessages
+        {
+            public string PermissionMessage { get; set; } = "Allow calendar access";
+            public string AddedToCalendarMessage { get; set; } = "Added";
+            public string ErrorMessage { get; set; } = "Could not add";
         }
     }
 }

@@ -10,17 +10,13 @@ using NORRATEC.Logging.Abstractions;
 using NORRATEC.Mvvm.Interfaces;
 using NORRATEC.Mvvm.Interfaces.Enums;
 using NORRATEC.Services;
-using Plugin.Calendars;
-using Plugin.Calendars.Abstractions;
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
 using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
-using Plugin.Permissions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
-using CalendarPermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 using PermissionStatus = Xamarin.Essentials.PermissionStatus;
 
 namespace NORRATEC.Tests.NorratecServices
@@ -130,29 +126,6 @@ namespace NORRATEC.Tests.NorratecServices
             Assert.Equal(expected != DeviceAuthenticationType.Unavailable, await biometrics.TryTurnBiometricAuthenticationOnAsync());
         }
 
-        [Theory]
-        [InlineData(CalendarPermissionStatus.Granted, true)]
-        [InlineData(CalendarPermissionStatus.Denied, false)]
-        public async Task An_event_goes_into_the_first_writable_calendar_once_permission_is_granted(CalendarPermissionStatus answer, bool added)
-        {
-            var permissions = (DevicePermissions)CrossPermissions.Current;
-            permissions.SetStatus<CalendarPermission>(CalendarPermissionStatus.Unknown);
-            permissions.SetRequestAnswer<CalendarPermission>(answer);
-            var calendars = ((DeviceCalendars)CrossCalendars.Current).Calendars;
-            calendars.Clear();
-            calendars.Add(new Calendar { CanEditEvents = false });
-            calendars.Add(new Calendar { CanEditEvents = true });
-            ShowMainPage(new ContentPage());
-            var alerts = AnswerAlerts(true);
-            var pickup = new CalendarEvent();
-
-            await new CalendarService().AddToCalendarAsync(pickup, new CalendarMessages());
-
-            Assert.Empty(calendars[0].Events);
-            Assert.Equal(added, calendars[1].Events.Contains(pickup));
-            Assert.Equal(added ? new[] { "Added" } : new string[0], alerts.Select(a => a.Message));
-        }
-
         [Fact]
         public async Task The_browser_opens_absolute_addresses_only()
         {
@@ -199,13 +172,6 @@ namespace NORRATEC.Tests.NorratecServices
             Assert.True(Directory.Exists(((CacheService.Abstraction.IDatabaseFilePathResolver)files).GetDatabasesFolderPath()));
             files.DeleteFile(path);
             Assert.False(File.Exists(path));
-        }
-
-        private sealed class CalendarMessages : ICalendarMessages
-        {
-            public string PermissionMessage { get; set; } = "Allow calendar access";
-            public string AddedToCalendarMessage { get; set; } = "Added";
-            public string ErrorMessage { get; set; } = "Could not add";
         }
 
         private sealed class PlatformServices : IHapticService, IiOSWidgetService
