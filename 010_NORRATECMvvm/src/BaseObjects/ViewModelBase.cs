@@ -290,8 +290,7 @@ namespace NORRATEC.Mvvm.BaseObjects
             var items = GetValidatableObjects().OrderByDescending(o => o.ValidationPriority.HasValue).ThenBy(o => o.ValidationPriority);
             var valid = true;
 
-            // All messages are cleared, but ValidationError is only assigned when an error exists,
-            // so a fully valid pass leaves the previous error in place.
+            // All messages are cleared; ValidationError ends as the pass's first error, or null.
             ValidationMessages.Clear();
 
             ValidationMessage errorMsg = null;
@@ -304,11 +303,10 @@ namespace NORRATEC.Mvvm.BaseObjects
                     if (errorMsg == null)
                         errorMsg = validationError;
                     ValidationMessages.Add(validationError);
-                    if (errorMsg != null)
-                        ValidationError = errorMsg;
                 }
                 
             }
+            ValidationError = errorMsg;
             ErrorMessageAnimationCommand?.Execute(valid);
             OnPropertyChanged(nameof(IsValid));
             return valid;
@@ -369,6 +367,7 @@ namespace NORRATEC.Mvvm.BaseObjects
                 ClearValidationErrorsForValidatableObject(validatableProperty);
                 // After a reset the shown error moves to the next remaining message, or null.
                 ValidationError = ValidationMessages.FirstOrDefault();
+                OnPropertyChanged(nameof(IsValid));
             }
         }
 

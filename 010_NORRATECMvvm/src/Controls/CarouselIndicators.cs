@@ -212,10 +212,7 @@ namespace NORRATEC.Mvvm.Controls
                         case "Selected" when i == position:
                             continue;
                         case "Selected":
-                            if (ShowAlreadyVisitedState)
-                            {
-                                _indicators.Children[i] = BuildButton(State.AlreadyVisited, i);
-                            }
+                            _indicators.Children[i] = BuildButton(ShowAlreadyVisitedState ? State.AlreadyVisited : State.Unselected, i);
                             continue;
                         // An Unselected button away from position matches no case and is left as
                         // it is.
@@ -244,7 +241,7 @@ namespace NORRATEC.Mvvm.Controls
                 {
                     button = BuildButton(State.Selected, i);
                 }
-                else if (ShowAlreadyVisitedState && position < ItemsSource.Count && position > 0)
+                else if (ShowAlreadyVisitedState && position < ItemsSource.Count && i < position)
                 {
                     button = BuildButton(State.AlreadyVisited, i);
                 }

@@ -69,11 +69,7 @@ namespace NORRATEC.Mvvm.Controls
             }
             set
             {
-                // SetDisplayValue runs only through this setter; a value that arrives through a
-                // binding sets the property without running it.
                 SetValue(SelectedValueProperty, value);
-
-                SetDisplayValue(value);
             }
         }
 
@@ -105,7 +101,8 @@ namespace NORRATEC.Mvvm.Controls
             returnType: typeof(DayMonthModel),
             declaringType: typeof(DayMonthPicker),
             defaultValue: default(DayMonthModel),
-            defaultBindingMode: BindingMode.OneWay);
+            defaultBindingMode: BindingMode.OneWay,
+            propertyChanged: (bindable, oldValue, newValue) => ((DayMonthPicker)bindable).SetDisplayValue((DayMonthModel)newValue));
 
         #endregion
 

@@ -43,6 +43,31 @@ namespace NORRATEC.Tests.Mvvm
         }
 
         [Fact]
+        public void CarouselIndicatorsWithoutVisitedStateKeepOneSelected()
+        {
+            var indicators = new CarouselIndicators { ItemsSource = new[] { "a", "b", "c", "d" } };
+            var buttons = ((StackLayout)indicators.Children.Single()).Children;
+
+            indicators.Position = 1;
+            indicators.Position = 2;
+            indicators.Position = 3;
+
+            Assert.Equal(new[] { "Unselected", "Unselected", "Unselected", "Selected" }, buttons.Select(b => b.ClassId));
+        }
+
+        [Fact]
+        public void CarouselIndicatorsColourChangeKeepsTheStepsNotReachedUnselected()
+        {
+            var indicators = new CarouselIndicators { ShowAlreadyVisitedState = true, ItemsSource = new[] { "a", "b", "c", "d" } };
+            indicators.Position = 1;
+
+            indicators.SelectedBackgroundColor = Color.Red;
+
+            var buttons = ((StackLayout)indicators.Children.Single()).Children;
+            Assert.Equal(new[] { "AlreadyVisited", "Selected", "Unselected", "Unselected" }, buttons.Select(b => b.ClassId));
+        }
+
+        [Fact]
         public void CustomFrameKeepsItsOwnShadowFlagApartFromTheFrameShadow()
         {
             var frame = new CustomFrame { HasShadow = false, HasCustomShadow = true };
@@ -73,6 +98,16 @@ namespace NORRATEC.Tests.Mvvm
             Assert.Equal(Color.Orange, label.TextColor);
             FormsFixture.SetUserFocus(picker, false);
             Assert.Equal(Color.Black, label.TextColor);
+        }
+
+        [Fact]
+        public void DayMonthPickerBoundToAValueShowsIt()
+        {
+            var picker = new DayMonthPicker { DisplayDateFormat = "dd-MM", BindingContext = new BirthdayViewModel() };
+
+            picker.SetBinding(DayMonthPicker.SelectedValueProperty, nameof(BirthdayViewModel.Birthday));
+
+            Assert.Equal("14-07", picker.SelectedItem);
         }
 
         [Fact]
@@ -198,6 +233,11 @@ namespace NORRATEC.Tests.Mvvm
             flipView.IsFlipped = false;
             await FormsFixture.WaitUntilAsync(() => flippedBack == 1);
             Assert.Equal(1, front.Opacity);
+        }
+
+        private sealed class BirthdayViewModel
+        {
+            public DayMonthModel Birthday { get; } = new DayMonthModel { Day = 14, Month = 7, IsChanged = true };
         }
 
         private static void Tap(View view) => ((TapGestureRecognizer)view.GestureRecognizers.Single()).SendTapped(view);

@@ -77,6 +77,35 @@ namespace NORRATEC.Tests.Mvvm
         }
 
         [Fact]
+        public void ValidateAllAfterTheFieldsAreFixedShowsNoError()
+        {
+            var vm = new SignUpViewModel();
+            Assert.False(vm.RunValidateAll());
+            vm.Email.Value = "ann@example.com";
+            vm.Name.Value = "Ann";
+            vm.Phone.Value = "0400123123";
+
+            Assert.True(vm.RunValidateAll());
+
+            Assert.True(vm.IsValid);
+            Assert.False(vm.IsErrorVisible);
+        }
+
+        [Fact]
+        public void ResetEnablesTheButtonBoundToIsValid()
+        {
+            var vm = new SignUpViewModel();
+            var button = new Button { BindingContext = vm };
+            button.SetBinding(VisualElement.IsEnabledProperty, nameof(ViewModelBase.IsValid));
+            vm.ValidateCommand.Execute(vm.Name);
+            Assert.False(button.IsEnabled);
+
+            vm.Name.Reset();
+
+            Assert.True(button.IsEnabled);
+        }
+
+        [Fact]
         public void ValidatableObjectConvertsBeforeCheckingAndSkipsWhenItMayNotValidate()
         {
             var phone = new ValidatableObject<string> { DisplayName = "Phone", Converter = new DigitsOnlyConverter() };
