@@ -99,7 +99,11 @@ namespace NORRATEC.Services
                     Application.Current.MainPage.Navigation.RemovePage(page);
                     DisposePageViewModel(page);
                 }
-                await InternalGoBackAsync();
+                // With the target on top there is nothing to go back from, so it stays.
+                if (indexOfPage < navigationStack.Count - 1)
+                {
+                    await InternalGoBackAsync();
+                }
             }
             else
             {

@@ -43,6 +43,9 @@ namespace NORRATEC.Mvvm.BaseObjects
 			base(navigationService, dialogService)
 		{
 			this.Steps.Add(this.FirstStep);
+			// The first step's binding context may be set only after this constructor runs.
+			this.Steps[0].BindingContextChanged += this.AttachFirstStep;
+			this.AttachFirstStep(this.Steps[0], EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -51,12 +54,9 @@ namespace NORRATEC.Mvvm.BaseObjects
 		[Obsolete("Use Initialize instead")]
 		public override Task InitializeAsync(object navigationData)
 		{
-			// Records the current step's viewmodel before it is initialized, so the loop below
-			// also clears it.
+			// Records the current step's viewmodel, so the loop below clears it before it is
+			// initialized.
 			this.UpdateViewModelsList();
-			// The returned task is not awaited, so the step's initialization may still be running
-			// when its properties are cleared.
-			this.CurrentStepViewModel.InitializeAsync(navigationData);
 
 			// The list is static, so this clears every step viewmodel recorded by any wizard of
 			// the same generic type.
@@ -64,6 +64,9 @@ namespace NORRATEC.Mvvm.BaseObjects
 			{
 				viewModel.ClearProperties();
 			}
+
+			// The returned task is not awaited.
+			this.CurrentStepViewModel.InitializeAsync(navigationData);
 
 			// The base initialization runs last, after all recorded steps are cleared.
 			return base.InitializeAsync(navigationData);
@@ -152,6 +155,21 @@ namespace NORRATEC.Mvvm.BaseObjects
 			this.CurrentStepViewModel.CanGoNextChanged -= this.HandleCanGoNextChanged;
 
 			return base.FinalStepNavigation();
+		}
+
+		/// <summary>
+		/// Gives the first step, while it is the current step, the handlers every later step gets,
+		/// once its binding context is a TViewModel.
+		/// </summary>
+		void AttachFirstStep(object sender, EventArgs args)
+		{
+			if (((T) sender).BindingContext is TViewModel firstStepViewModel)
+			{
+				((T) sender).BindingContextChanged -= this.AttachFirstStep;
+				firstStepViewModel.StepPushed += this.HandleStepPushed;
+				firstStepViewModel.StepPopped += this.HandleStepPopped;
+				firstStepViewModel.CanGoNextChanged += this.HandleCanGoNextChanged;
+			}
 		}
 
 		/// <summary>

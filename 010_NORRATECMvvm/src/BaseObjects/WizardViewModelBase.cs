@@ -119,8 +119,10 @@ namespace NORRATEC.Mvvm.BaseObjects
                     else
                     {
                         // The field is changed directly to avoid re-entering the CurrentStepIndex
-                        // setter; no change notification is raised here.
+                        // setter; its change notifications are raised here as the setter does.
                         _currentStepIndex++;
+                        OnPropertyChanged(nameof(CurrentStepIndex));
+                        OnPropertyChanged(nameof(CurrentStep));
                         await NextStepNavigation();
                     }
                 }
@@ -142,6 +144,8 @@ namespace NORRATEC.Mvvm.BaseObjects
                     else
                     {
                         _currentStepIndex--;
+                        OnPropertyChanged(nameof(CurrentStepIndex));
+                        OnPropertyChanged(nameof(CurrentStep));
                         await PreviousStepNavigation();
                     }
                 }

@@ -64,6 +64,45 @@ namespace NORRATEC.Tests.Mvvm
             Assert.Equal(1, wizard.CurrentStepIndex);
         }
 
+        [Fact]
+        public void TheFirstStepPushesTheNextStepAndEnablesNext()
+        {
+            var wizard = new SignUpWizard();
+            var first = (StepViewModel)wizard.CurrentStep.BindingContext;
+
+            first.PushSecondStep();
+            first.ChangeCanGoNext();
+
+            Assert.IsType<SecondStepView>(wizard.Steps[1]);
+            Assert.Equal(new[] { first }, wizard.CanGoNextSenders);
+        }
+
+        [Fact]
+        public void APageBoundToTheCurrentStepShowsTheStepMovedTo()
+        {
+            var wizard = new SignUpWizard();
+            wizard.Push(typeof(SecondStepView), null);
+            var page = new ContentPage { BindingContext = wizard };
+            page.SetBinding(ContentPage.ContentProperty, nameof(wizard.CurrentStep));
+            FormsFixture.StartApp(page);
+
+            wizard.GoToNextStep.Execute(null);
+
+            Assert.IsType<SecondStepView>(page.Content);
+        }
+
+        [Fact]
+        public void TheFirstStepKeepsTheDataItIsInitialisedWith()
+        {
+            // A wizard type of its own: the step view models a wizard type records (and clears)
+            // are kept for all its wizards.
+            var wizard = new EmailWizard();
+
+            wizard.Initialize("ann@example.com");
+
+            Assert.Equal("ann@example.com", ((StepViewModel)wizard.CurrentStep.BindingContext).Data);
+        }
+
         private sealed class SignUpWizard : WizardViewModelBase<ContentView, StepViewModel>
         {
             public SignUpWizard() : base(null, null)
@@ -108,6 +147,17 @@ namespace NORRATEC.Tests.Mvvm
                 => AllowBack && await base.BeforePreviousStepNavigation();
 
             protected override void HandleCanGoNextChanged(object sender, bool canGoNext) => CanGoNextSenders.Add(sender);
+
+            protected override void HandleStepPushed(object sender, (Type ViewType, object Parameter) args) => Push(args.ViewType, args.Parameter);
+        }
+
+        private sealed class EmailWizard : WizardViewModelBase<View, StepViewModel>
+        {
+            public EmailWizard() : base(null, null)
+            {
+            }
+
+            protected override View FirstStep => new FirstStepView();
         }
 
         private sealed class StepViewModel : WizardStepViewModelBase
@@ -121,6 +171,10 @@ namespace NORRATEC.Tests.Mvvm
             public override Task<(bool, Type, object)> CanGoNextAsync() => Task.FromResult((true, (Type)null, (object)null));
 
             public void ChangeCanGoNext() => OnCanGoNextChanged();
+
+            public void PushSecondStep() => PushStep(typeof(SecondStepView), null);
+
+            public override void ClearProperties() => Data = null;
 
             public override Task InitializeAsync(object navigationData)
             {

@@ -77,6 +77,21 @@ namespace NORRATEC.Tests.NorratecServices
         }
 
         [Fact]
+        public async Task Going_back_to_the_page_on_top_stays_on_it()
+        {
+            var home = StartNavigation();
+            await Navigation.NavigateByPageAsync<MenuPage, ScreenViewModel>();
+            await Navigation.NavigateByPageAsync<OrderPage, ScreenViewModel>();
+            var order = (OrderPage)home.CurrentPage;
+
+            await Navigation.GoBackToSpecifiedPageAsync<OrderPage, ScreenViewModel>();
+
+            Assert.Same(order, home.CurrentPage);
+            Assert.Equal(3, home.Navigation.NavigationStack.Count);
+            Assert.False(order.ViewModel.IsDisposed);
+        }
+
+        [Fact]
         public async Task Navigation_needs_a_navigation_stack_and_starts_once()
         {
             await Assert.ThrowsAnyAsync<System.Exception>(() => Navigation.NavigateByPageAsync<MenuPage, ScreenViewModel>());
