@@ -188,15 +188,15 @@ namespace BusinessLogic.Services
                 return new ServiceResult<IEnumerable<TLocal>>(localOpeningHoursModel, openingHoursResult.ResponseCode);
             }
 
-            // The cache is keyed only by T, not by locationNo, date or duration. Cached hours from
-            // another outlet or period can be returned unless forceUpdate is set.
+            // The cache answers with the asked location's hours only, but is not keyed by date or
+            // duration: cached hours of another period can be returned unless forceUpdate is set.
             if (forceUpdate)
             {
                 _cacheService.Delete<T>();
                 return await GetLocationOpeningHoursFromServerAsync<T>();
             }
 
-            var cachedLocations = _cacheService.Get<T>().ToList();
+            var cachedLocations = _cacheService.Get<T>().Where(x => x.LocationId == locationNo).ToList();
 
             return cachedLocations.Any()
                 ? new ServiceResult<IEnumerable<T>>(cachedLocations)

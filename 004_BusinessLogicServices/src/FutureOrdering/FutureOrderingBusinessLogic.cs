@@ -5,6 +5,7 @@ using BusinessLogic.Shared.FutureOrdering;
 using NORRATEC.Extensions;
 using NORRATEC.Extensions.Helpers;
 using NORRATEC.Logging.Abstractions;
+using TimeZoneConverter;
 
 namespace BusinessLogic.Services.FutureOrdering
 {
@@ -31,7 +32,10 @@ namespace BusinessLogic.Services.FutureOrdering
                     return null;
                 }
 
-                var currentDateTime = DateTimeProvider.Now;
+                // The venue's hours are read on the venue's clock; the window is handed out in
+                // device time.
+                var locationTimeZone = TZConvert.GetTimeZoneInfo(location.TimeZoneId);
+                var currentDateTime = DateTimeProvider.Now.ConvertDateBetweenTimeZones(System.TimeZoneInfo.Local, locationTimeZone);
 
                 var timeInfo = location.OrderingTimeInfo.FirstOrDefault(timeInfo => timeInfo.DayOfWeek == currentDateTime.DayOfWeek);
 
@@ -60,7 +64,8 @@ namespace BusinessLogic.Services.FutureOrdering
                     return null;
                 }
 
-                return new FutureOrderingPickUpTimesModel(orderingStartTime, orderingThresholdTime);
+                return new FutureOrderingPickUpTimesModel(orderingStartTime.ConvertDateBetweenTimeZones(locationTimeZone, System.TimeZoneInfo.Local),
+                    orderingThresholdTime.ConvertDateBetweenTimeZones(locationTimeZone, System.TimeZoneInfo.Local));
             }
             catch(System.Exception ex)
             {

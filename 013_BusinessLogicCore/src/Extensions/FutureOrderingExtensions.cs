@@ -1,7 +1,6 @@
 using ApiService.DTO.Enums;
 using BusinessLogic.Interfaces.Enums;
 using BusinessLogic.Interfaces.FutureOrdering;
-using NORRATEC.Extensions.Helpers;
 using System;
 using System.Linq;
 
@@ -40,11 +39,11 @@ namespace BusinessLogic.Core.Extensions
                 return null;
             }
 
-            var timeDiff = orderAheadDate - DateTimeProvider.Now;
+            var timeDiff = orderAheadDate - LocationModelExtensions.GetLocationCurrentTime(location.TimeZoneId);
 
             // Only a start still in the future is returned.
             return timeDiff > TimeSpan.Zero
-                ? orderAheadDate - DateTimeProvider.Now
+                ? timeDiff
                 : null;
         }
 
@@ -64,12 +63,14 @@ namespace BusinessLogic.Core.Extensions
                 return false;
             }
 
-            if (nextOpeningHours.OpeningTime <= DateTimeProvider.Now)
+            var locationTime = LocationModelExtensions.GetLocationCurrentTime(location.TimeZoneId);
+
+            if (nextOpeningHours.OpeningTime <= locationTime)
             {
                 return false;
             }
 
-            return nextOpeningHours.OpeningTime - DateTimeProvider.Now <= location.OrderAheadBuffer;
+            return nextOpeningHours.OpeningTime - locationTime <= location.OrderAheadBuffer;
         }
 
         /// <summary>
@@ -78,38 +79,45 @@ namespace BusinessLogic.Core.Extensions
         /// </summary>
         private static DateTime? GetNextOrderAheadDate(this IFutureOrderingLocation location)
         {
+            var locationTime = LocationModelExtensions.GetLocationCurrentTime(location.TimeZoneId);
+            if (locationTime is null)
+            {
+                return null;
+            }
+
+            var today = locationTime.Value.Date;
             var todaySchedule = location
                 .OrderingTimeInfo
-                .FirstOrDefault(orderingTimeInfo => orderingTimeInfo.DayOfWeek == DateTimeProvider.Today.DayOfWeek);
+                .FirstOrDefault(orderingTimeInfo => orderingTimeInfo.DayOfWeek == today.DayOfWeek);
 
             if (todaySchedule is not null)
             {
                 // Today's entry is used even when opening equals closing; later days skip such
                 // entries as closed.
-                if (DateTimeProvider.Today.Add(todaySchedule.OpeningTime - location.OrderAheadBuffer) > DateTimeProvider.Now)
+                if (today.Add(todaySchedule.OpeningTime - location.OrderAheadBuffer) > locationTime)
                 {
-                    return DateTimeProvider.Today.Add(todaySchedule.OpeningTime - location.OrderAheadBuffer);
+                    return today.Add(todaySchedule.OpeningTime - location.OrderAheadBuffer);
                 }
             }
 
             // Takes the first matching entry in list order, not the nearest day, so the schedule
             // must be sorted by day.
-            foreach (var scheduleInfo in location.OrderingTimeInfo.Where(orderingTimeInfo => orderingTimeInfo.DayOfWeek > DateTimeProvider.Today.DayOfWeek))
+            foreach (var scheduleInfo in location.OrderingTimeInfo.Where(orderingTimeInfo => orderingTimeInfo.DayOfWeek > today.DayOfWeek))
             {
                 if (scheduleInfo.OpeningTime != scheduleInfo.ClosingTime)
                 {
-                    var startDate = DateTimeProvider.Today.AddDays(scheduleInfo.DayOfWeek - DateTimeProvider.Today.DayOfWeek);
+                    var startDate = today.AddDays(scheduleInfo.DayOfWeek - today.DayOfWeek);
                     return startDate.Add(scheduleInfo.OpeningTime - location.OrderAheadBuffer);
                 }
             }
 
-            foreach (var scheduleInfo in location.OrderingTimeInfo.Where(orderingTimeInfo => orderingTimeInfo.DayOfWeek < DateTimeProvider.Today.DayOfWeek))
+            foreach (var scheduleInfo in location.OrderingTimeInfo.Where(orderingTimeInfo => orderingTimeInfo.DayOfWeek < today.DayOfWeek))
             {
                 if (scheduleInfo.OpeningTime != scheduleInfo.ClosingTime)
                 {
                     // Adding 7 moves an earlier weekday into next week. Example: today Friday (5),
                     // Monday (1) gives 3 days ahead.
-                    var startDate = DateTimeProvider.Today.AddDays(scheduleInfo.DayOfWeek + 7 - DateTimeProvider.Today.DayOfWeek);
+                    var startDate = today.AddDays(scheduleInfo.DayOfWeek + 7 - today.DayOfWeek);
                     return startDate.Add(scheduleInfo.OpeningTime - location.OrderAheadBuffer);
                 }
             }

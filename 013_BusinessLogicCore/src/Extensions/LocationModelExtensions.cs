@@ -21,17 +21,16 @@ namespace BusinessLogic.Core.Extensions
         {
             if (!location.IsOpenNow()) return LocationStatus.Closed;
 
-            // Uses DateTimeProvider.Today rather than the location's own time zone, so the day can
-            // differ from the one IsOpenNow checked.
+            var locationTime = GetLocationCurrentTime(location.TimeZoneId).Value;
             var closingTimeToday = location.OrderingTimeInfo
                                            .FirstOrDefault(orderingTimeInfo =>
-                                                               orderingTimeInfo.DayOfWeek == DateTimeProvider.Today.DayOfWeek)
+                                                               orderingTimeInfo.DayOfWeek == locationTime.DayOfWeek)
                                            ?.ClosingTime;
 
             if (!closingTimeToday.HasValue) return LocationStatus.Closed;
 
             // Example: closing 22:00, now 21:40, buffer 30 min gives 20 min left, so ClosingSoon.
-            return closingTimeToday.Value - DateTimeProvider.Now.TimeOfDay > location.ClosingTimeBuffer
+            return closingTimeToday.Value - locationTime.TimeOfDay > location.ClosingTimeBuffer
                        ? LocationStatus.Open
                        : LocationStatus.ClosingSoon;
         }
@@ -71,7 +70,7 @@ namespace BusinessLogic.Core.Extensions
         public static NorratecOpeningHoursModel GetOpeningHours(this ILocationModel location)
         {
             var dateTimeForOpeningHours = location.IsOpenNow()
-                                              ? DateTimeProvider.Today
+                                              ? GetLocationCurrentTime(location.TimeZoneId)?.Date
                                               : location.GetNextOpenDate();
             if (!dateTimeForOpeningHours.HasValue) return null;
 
@@ -101,7 +100,7 @@ namespace BusinessLogic.Core.Extensions
             var locationTime = GetLocationCurrentTime(location.TimeZoneId);
             if (!locationTime.HasValue) return null;
 
-            var dayOfWeekToday = DateTimeProvider.Today.DayOfWeek;
+            var dayOfWeekToday = locationTime.Value.DayOfWeek;
 
             var locationOrderingTimeInfo = location.OrderingTimeInfo.ToList();
             var nextOrderingTimeInfo = locationOrderingTimeInfo.Where(orderingTimeInfoModel =>
@@ -129,7 +128,7 @@ namespace BusinessLogic.Core.Extensions
                                 ? (int) dayOfWeekOfNextOpen.Value - (int) dayOfWeekToday
                                 : (int) dayOfWeekOfNextOpen.Value + 7 - (int) dayOfWeekToday;
 
-            return DateTimeProvider.Today.AddDays(daysToAdd);
+            return locationTime.Value.Date.AddDays(daysToAdd);
         }
 
         /// <summary>
@@ -156,7 +155,7 @@ namespace BusinessLogic.Core.Extensions
         /// Accepts either an IANA id or a Windows id mapped to IANA; any failure yields null
         /// instead of throwing.
         /// </summary>
-        private static DateTime? GetLocationCurrentTime(string timeZoneId)
+        internal static DateTime? GetLocationCurrentTime(string timeZoneId)
         {
             if (String.IsNullOrEmpty(timeZoneId)) return null;
 

@@ -31,12 +31,16 @@ namespace NORRATEC.Tests.BusinessLogic
         private static readonly TimeSpan Grid = TimeSpan.FromMinutes(15);
 
         private static ShopLocation Venue(TimeSpan opening, TimeSpan closing, int? minDays = 0, int? maxDays = 7,
-            TimeSpan orderAheadBuffer = default, TimeSpan closingTimeBuffer = default) =>
-            new ShopLocation(1, TimeZoneInfo.Local.Id,
+            TimeSpan orderAheadBuffer = default, TimeSpan closingTimeBuffer = default, string timeZoneId = null) =>
+            new ShopLocation(1, timeZoneId ?? TimeZoneInfo.Local.Id,
                 Enum.GetValues<DayOfWeek>().Select(day => new LocationOrderingTimeInfoModel { DayOfWeek = day, OpeningTime = opening, ClosingTime = closing }),
                 minDays, maxDays, orderAheadBuffer, closingTimeBuffer);
 
         private static TimeSpan FromNow(double hours) => DateTime.Now.TimeOfDay + TimeSpan.FromHours(hours);
+
+        /// <summary>14 hours ahead of UTC from noon UTC on, 12 hours behind before it: the venue's day is never the device's (UTC) day.</summary>
+        private static TimeZoneInfo ZoneOnAnotherDay() =>
+            TimeZoneInfo.FindSystemTimeZoneById(DateTime.UtcNow.Hour < 12 ? "Etc/GMT+12" : "Pacific/Kiritimati");
 
         private static FutureOrderingBusinessLogic BusinessLogic() => new FutureOrderingBusinessLogic(new PickupSettings(), new TestLogger());
 
@@ -91,6 +95,36 @@ namespace NORRATEC.Tests.BusinessLogic
             Assert.True(opensSoon.CanOrderAhead);
             Assert.False(Venue(FromNow(2), FromNow(3), orderAheadBuffer: TimeSpan.FromHours(1)).CanOrderAhead);
             Assert.False(Venue(FromNow(0.5), FromNow(3), minDays: null, orderAheadBuffer: TimeSpan.FromHours(1)).CanOrderAhead);
+        }
+
+        [Fact]
+        public void Status_hours_and_next_change_follow_the_venues_clock_on_another_day_than_the_devices()
+        {
+            var zone = ZoneOnAnotherDay();
+            var venueNow = TimeZoneInfo.ConvertTime(DateTime.Now, zone);
+            var open = Venue(TimeSpan.Zero, venueNow.TimeOfDay + TimeSpan.FromHours(1), closingTimeBuffer: TimeSpan.FromMinutes(30), timeZoneId: zone.Id);
+            var opensSoon = Venue(venueNow.TimeOfDay + TimeSpan.FromHours(1), venueNow.TimeOfDay + TimeSpan.FromHours(3), timeZoneId: zone.Id);
+
+            Assert.Equal(LocationStatus.Open, open.Status);
+            Assert.True(open.CanOrderNow);
+            Assert.Equal(venueNow.Date, open.OpeningHours.OpeningTime);
+            Assert.Equal(venueNow.AddHours(1), opensSoon.OpeningHours.OpeningTime);
+            Assert.InRange(opensSoon.GetTimeToStatusChange().Value, TimeSpan.FromMinutes(59), TimeSpan.FromHours(1));
+        }
+
+        [Fact]
+        public void Pickup_times_and_ordering_ahead_follow_the_venues_hours_on_another_day_and_are_in_device_time()
+        {
+            var now = DateTime.Now;
+            var zone = ZoneOnAnotherDay();
+            var opening = TimeZoneInfo.ConvertTime(now, zone).TimeOfDay + TimeSpan.FromHours(1);
+            var times = BusinessLogic().GetFutureOrderingTimes(Venue(opening, opening + TimeSpan.FromHours(3), timeZoneId: zone.Id)).Value;
+
+            Assert.Equal(now.AddMinutes(70).RoundUp(Grid), times.FirstPickUpTime);
+            Assert.Equal(times.FirstPickUpTime.AddHours(2), times.LastPickUpTime);
+            Assert.True(Venue(opening, opening + TimeSpan.FromHours(3), orderAheadBuffer: TimeSpan.FromHours(2), timeZoneId: zone.Id).CanOrderAhead);
+            Assert.InRange(Venue(opening, opening + TimeSpan.FromHours(3), orderAheadBuffer: TimeSpan.FromMinutes(30), timeZoneId: zone.Id).GetTimeToOrderAheadStart().Value,
+                TimeSpan.FromMinutes(29), TimeSpan.FromMinutes(30));
         }
 
         [Fact]

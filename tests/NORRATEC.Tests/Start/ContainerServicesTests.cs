@@ -136,6 +136,18 @@ namespace NORRATEC.Tests.Start
         }
 
         [Fact]
+        public async Task Asking_two_locations_opening_hours_in_turn_gives_each_its_own()
+        {
+            StartApp();
+            var locations = Resolve<ILocationsBusinessLogicService>();
+
+            await locations.GetLocationOpeningHoursAsync<CacheableLocalOpeningHoursModel>(2, CancellationToken.None, duration: DurationEnum.Week);
+            var city = await locations.GetLocationOpeningHoursAsync<CacheableLocalOpeningHoursModel>(1, CancellationToken.None, duration: DurationEnum.Week);
+
+            Assert.Equal(Enumerable.Repeat(1, 7), city.Response.Select(x => x.LocationId));
+        }
+
+        [Fact]
         public async Task Taguchi_events_reach_the_tracker_once_the_backend_has_synced()
         {
             StartApp();
