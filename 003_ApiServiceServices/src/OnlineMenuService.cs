@@ -59,7 +59,7 @@ namespace ApiService.Services
             bool useMemberPricing = false, int? orderTypeId = null)
         {
             return new GetRequestInfo<IEnumerable<OnlineMenuResponseModel>>(BaseUrl
-                .AppendPathSegments("locations", locationNo)
+                .AppendPathSegment(locationNo.HasValue ? $"locations/{locationNo}" : "locations")
                 .SetQueryParam(MenuDateParam, menuDate?.ToUrlParameter())
                 .SetQueryParam(IncludePricesParam, includePrices)
                 .SetQueryParam(UseMemberPricingParam, useMemberPricing)

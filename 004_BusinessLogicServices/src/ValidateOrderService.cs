@@ -62,7 +62,7 @@ namespace BusinessLogic.Services
                     {
                         var product = page.Products.FirstOrDefault(x =>
                            (x.ProductId == cartItem.OnlineMenuItemId || cartItem.OnlineMenuItemId == x.MenuFlowId) &&
-                            (x.StockAmount > 0 && x.State == DTO.Enums.ProductExclusionState.Enabled || x.StockAmount == null));
+                            x.State == DTO.Enums.ProductExclusionState.Enabled && (x.StockAmount > 0 || x.StockAmount == null));
 
                         if (product != null)
                         {

@@ -118,6 +118,7 @@ namespace Backend
                 var menu = QInt(c, "locationNo") is int no ? s.Menu(no) : s.Objects("Menus").FirstOrDefault();
                 return menu == null ? NotFound("menu") : Ok(MenuView(c, menu));
             });
+            v3.MapGet("OnlineMenu/locations", (HttpContext c) => Ok(s.Objects("Menus").Select(x => MenuView(c, x))));
             v3.MapGet("OnlineMenu/locations/{locationNo:int}", (int locationNo, HttpContext c) =>
                 s.Location(locationNo) == null ? NotFound("location") : Ok(s.Objects("Menus").Where(x => Longs(x["LocationNos"]).Contains(locationNo)).Select(x => MenuView(c, x))));
 

@@ -15,6 +15,7 @@ using AuthData = ApiService.Core.Authentication.AuthData;
 using ApiService.DTO.Enums;
 using ApiService.DTO.Member;
 using ApiService.Interfaces;
+using BusinessLogic.Core.Models.Rewards;
 using BusinessLogic.Interfaces;
 using Cart.Interfaces;
 using LocalStorageService.DTO.Location;
@@ -99,7 +100,7 @@ namespace NORRATEC.Tests.Start
         }
     
         [Fact]
-        public async Task The_order_check_passes_a_good_order_and_fails_a_sold_out_product()
+        public async Task The_order_check_passes_a_good_order_and_fails_a_sold_out_product_without_a_stock_count()
         {
             StartApp();
             var harbour = (await Resolve<ILocationService>().GetLocationsAsync(CancellationToken.None)).Response.Single(x => x.LocationNo == 2);
@@ -108,6 +109,34 @@ namespace NORRATEC.Tests.Start
 
             Assert.True((await check.ValidateAsync(new ICartItem[] { new ShopProduct(FlatWhiteItem()) }, venue, null, CancellationToken.None)).Response);
             Assert.False((await check.ValidateAsync(new ICartItem[] { new ShopProduct(MuffinItem()) }, venue, null, CancellationToken.None)).Response);
+        }
+
+        [Fact]
+        public async Task A_reward_without_expiry_is_not_expired_and_one_past_its_date_is()
+        {
+            StartApp();
+            var signUp = await Resolve<IMemberService>().AddMemberAsync(new MemberSignUpRequestModel
+            {
+                EmailAddress = $"m{Guid.NewGuid():N}@example.test", Name = "Ann", Surname = "Lee", NewPassword = "Coffee123", MobilePhoneCountryId = 13,
+            });
+            await Resolve<IAuthManager>().SaveAuthDataAsync(new AuthData(signUp.Response.AccessToken, signUp.Response.RefreshToken));
+            var loyalty = Resolve<ILoyaltyMemberService>();
+
+            var breakfast = (await loyalty.GetMemberActiveRewardsAsync(CancellationToken.None, DateTime.Now)).Response.MenuFlowRewards.Single();
+            var summer = (await loyalty.GetMemberExpiredRewardsAsync(CancellationToken.None, DateTime.Now)).Response.SaleDiscountRewards.Single();
+
+            Assert.False(new NorratecMenuFlowReward(breakfast).IsExpired);
+            Assert.True(new NorratecDiscountReward(summer).IsExpired);
+        }
+
+        [Fact]
+        public async Task The_menus_of_every_location_are_asked_for_with_no_location_number()
+        {
+            StartApp();
+
+            var menus = await Resolve<IOnlineMenuService>().GetOnlineMenusAsync(null, DateTime.Today, CancellationToken.None);
+
+            Assert.Equal(new[] { 1, 2 }, menus.Response.Select(x => x.Id));
         }
 
         [Fact]
@@ -136,7 +165,7 @@ namespace NORRATEC.Tests.Start
         }
 
         [Fact]
-        public async Task Taguchi_events_reach_the_tracker_once_the_backend_has_synced()
+        public async Task Taguchi_events_reach_the_tracker_from_a_later_resolution_once_the_backend_has_synced()
         {
             StartApp();
             var taguchi = Resolve<ITaguchiService>();
@@ -146,6 +175,7 @@ namespace NORRATEC.Tests.Start
 
             await taguchi.LogAppOpenedEventAsync();
             Assert.True(await taguchi.InitAsync(77, backend + "/taguchi", email));
+            taguchi = Resolve<ITaguchiService>();
             await taguchi.LogAppOpenedEventAsync();
             await taguchi.LogEventAsync(new TaguchiLocationViewOpenedEventModel(3, "Harbour"));
 

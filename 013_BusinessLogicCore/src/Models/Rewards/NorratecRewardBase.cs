@@ -24,10 +24,10 @@ namespace BusinessLogic.Core.Models.Rewards
         public DateTime? ExpiryDate { get; }
         public DateTime IssuedDate { get; }
         /// <summary>
-        /// A null expiry becomes DateTime.MinValue here, so a reward with no expiry date counts as
-        /// expired; the check compares against the current time in UTC.
+        /// A reward with no expiry date has not expired; the check compares against the current
+        /// time in UTC.
         /// </summary>
-        public bool IsExpired => ExpiryDate.GetValueOrDefault() < DateTime.Now.ToUniversalTime();
+        public bool IsExpired => ExpiryDate < DateTime.Now.ToUniversalTime();
         
         // Redemption details
         public string RedemptionCode { get; }

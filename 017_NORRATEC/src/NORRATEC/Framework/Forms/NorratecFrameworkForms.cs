@@ -98,7 +98,7 @@ namespace NORRATEC.Framework.Forms
     [Register(typeof(BiometricAuthenticationFinishedSubject), Scope.SingleInstance)]
     [Register(typeof(FacebookEventLogger), Scope.SingleInstance, typeof(IFacebookEventLogger))]
     [Register(typeof(NorratecAnalyticsService), Scope.SingleInstance, typeof(INorratecAnalyticsService))]
-    [Register(typeof(TaguchiService), typeof(ITaguchiService))]
+    [Register(typeof(TaguchiService), Scope.SingleInstance, typeof(ITaguchiService))]
     [Register(typeof(FacebookLoginService), typeof(IFacebookLoginService))]
     [Register(typeof(ImageService), typeof(IImageService))]
     [Register(typeof(ExternalBrowserService), typeof(IExternalBrowserService))]
