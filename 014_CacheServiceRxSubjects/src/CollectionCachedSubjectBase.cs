@@ -31,9 +31,9 @@ public abstract class CollectionCachedSubjectBase<T, TCacheable> : CachedSubject
         }
 
         var cacheableValue = value.Select(ConvertModelToCachedData).ToList();
-        // Replaces the cached rows wholesale: old ones deleted before the converted batch is
-        // added.
-        _cacheService.Delete<TCacheable>();
+        // Replaces the cached rows wholesale: old items disposed and their rows deleted before the
+        // converted batch is added.
+        DisposeAndDeleteValueFromCache();
 
         _cacheService.Add(cacheableValue);
 

@@ -28,6 +28,8 @@ namespace ApiService.Core.Authentication
             _authManager = authManager;
             ApiSslPublicKey = appAuthModel.ApiSslPublicKey;
             FallbackApiSslPublicKey = appAuthModel.FallbackApiSslPublicKey;
+            ProxyHost = appAuthModel.ProxyHost;
+            ProxyPort = appAuthModel.ProxyPort;
             SchemaType = AuthSchemaType.V3Schema;
             RefreshTokenEndpoint = "v3/auth/refreshToken/{0}";
         }

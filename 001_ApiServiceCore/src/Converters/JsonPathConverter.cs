@@ -19,6 +19,12 @@ namespace ApiService.Core.Converters
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer? serializer)
         {
+            // A JSON null gives a null object, as the default deserialization does.
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+
             var joObject = Newtonsoft.Json.Linq.JObject.Load(reader);
             var targetObj = Activator.CreateInstance(objectType);
 

@@ -24,10 +24,10 @@ namespace ApiService.Core.Extensions
                 builder.Append("&" + parameterName + "=" + property.ToString());
             }
 
-            if (isFirstParameterInQuery)
+            if (isFirstParameterInQuery && builder.Length > 0)
             {
-                // Only the first "&" is removed, giving "id=1&id=2". On an empty collection
-                // IndexOf returns -1 and Remove throws.
+                // Only the first "&" is removed, giving "id=1&id=2"; an empty collection gives an
+                // empty string.
                 var indexOfFirstParam = builder.ToString().IndexOf("&", StringComparison.Ordinal);
                 builder.Remove(indexOfFirstParam, 1);
             }

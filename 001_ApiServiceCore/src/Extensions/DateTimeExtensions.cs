@@ -1,6 +1,7 @@
 namespace ApiService.Core.Extensions
 {
   using System;
+  using System.Globalization;
 
   /// <summary>
   /// Extensions for DateTime objects
@@ -19,12 +20,12 @@ namespace ApiService.Core.Extensions
       // 2021-03-04T05:06:07.
       if (!includeTimeZone)
       {
-        return date.ToString("yyyy-MM-ddTHH:mm:ss");
+        return date.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
       }
 
       // The fixed ".0Z" suffix marks the value as UTC but does not convert it, so a local DateTime
       // must be made UTC before this call.
-      return date.ToString("yyyy-MM-ddTHH:mm:ss.0Z");
+      return date.ToString("yyyy-MM-ddTHH:mm:ss.0Z", CultureInfo.InvariantCulture);
     }
   }
 }

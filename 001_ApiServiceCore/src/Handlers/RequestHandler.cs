@@ -156,9 +156,9 @@ namespace ApiService.Core.Handlers
       {
         return new ServiceResult<T>(HttpResponseStatusCode.RequestTimeout);
       }
-      catch (Exception) when (cancellationToken.IsCancellationRequested)
+      catch (Exception ex) when (cancellationToken.IsCancellationRequested)
       {
-        return new ServiceResult<T>(HttpResponseStatusCode.SuccessOk);
+        return new ServiceResult<T>(statusCode, ex);
       }
       catch (Exception ex)
       {

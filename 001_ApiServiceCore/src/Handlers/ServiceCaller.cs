@@ -49,7 +49,7 @@ namespace ApiService.Core.Handlers
               var serviceUri = new Uri(url);
               // Only the path and query are sent, since the client's BaseAddress holds the scheme
               // and host.
-              var requestMessage = new HttpRequestMessage(HttpMethod.Get, serviceUri.PathAndQuery);
+              using var requestMessage = new HttpRequestMessage(HttpMethod.Get, serviceUri.PathAndQuery);
               using (var httpClient = InitializeHttpClient(serviceUri, serviceAuthentication))
               {
                 return await httpClient.SendAsync(requestMessage);
@@ -78,7 +78,7 @@ namespace ApiService.Core.Handlers
         async () =>
         {
           var serviceUri = new Uri(url);
-          var requestMessage = CreateRequest(actionType, serviceUri.PathAndQuery, data);
+          using var requestMessage = CreateRequest(actionType, serviceUri.PathAndQuery, data);
           // The client is disposed after each call, so a new HttpClient and connection is made per
           // request.
           using var httpClient = InitializeHttpClient(serviceUri, serviceAuthentication);
@@ -131,14 +131,22 @@ namespace ApiService.Core.Handlers
         MissingMemberHandling = MissingMemberHandling.Ignore
       };
 
-      var response = await handler();
+      using var response = await handler();
       var resultContent = await response.Content.ReadAsStringAsync();
       // An empty or whitespace body gives a null result instead of a deserialization error.
       if (!string.IsNullOrWhiteSpace(resultContent))
       {
         // Null and unknown members are ignored, so fields the server adds later do not break
         // parsing.
-        result = JsonConvert.DeserializeObject<T>(resultContent, jsonSettings);
+        try
+        {
+          result = JsonConvert.DeserializeObject<T>(resultContent, jsonSettings);
+        }
+        catch (JsonException) when (!response.IsSuccessStatusCode)
+        {
+          // An error body that is not JSON, such as an HTML error page, leaves the result null and
+          // keeps the status.
+        }
       }
 
       return new ServiceResult<T>(result, (HttpResponseStatusCode)response.StatusCode);

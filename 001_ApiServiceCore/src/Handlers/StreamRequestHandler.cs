@@ -81,9 +81,9 @@ public class StreamRequestHandler : RequestHandlerBase, IStreamRequestHandler
     {
       return new NorratecDownloadResult(url.ToUri(), HttpResponseStatusCode.RequestTimeout);
     }
-    catch (Exception) when (cancellationToken.IsCancellationRequested)
+    catch (Exception ex) when (cancellationToken.IsCancellationRequested)
     {
-      return new NorratecDownloadResult(url.ToUri(), HttpResponseStatusCode.SuccessOk);
+      return new NorratecDownloadResult(url.ToUri(), statusCode, ex);
     }
     catch (Exception ex)
     {

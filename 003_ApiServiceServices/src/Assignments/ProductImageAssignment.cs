@@ -69,11 +69,10 @@ namespace ApiService.Services.Assignments
                 return new ValueTask<IReadOnlyCollection<ProductImage>>(_defaultValue);
             }
 
-            // The parent id is cast to int although product ids are long, so ids above int range
-            // would not round-trip; items without a ParentId are skipped.
+            // Items without a ParentId are skipped.
             return new ValueTask<IReadOnlyCollection<ProductImage>>(payload.Items.Where(item => item.ParentId.HasValue).Select(item => new ProductImage
             {
-                ProductId = (int)item.ParentId.Value,
+                ProductId = item.ParentId.Value,
                 ImageUrl = item.ImageUrl
             }).ToReadOnlyList());
         }

@@ -7,7 +7,7 @@ namespace ApiService.Interfaces.Models
     /// </summary>
     public class ProductImage
     {
-        public int ProductId { get; set; }
+        public long ProductId { get; set; }
 
         public Uri ImageUrl { get; set; }
     }

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using ApiService.Common.Enums;
+using ApiService.Core.Authentication;
 using ApiService.Core.Configuration;
 using ApiService.Core.Handlers;
 using ApiService.Core.Models;
@@ -76,9 +77,9 @@ namespace NORRATEC.Tests.ApiServiceCore
         [InlineData("localhost", "8080", null, true, false)]
         [InlineData("localhost", "eighty", null, false, false)]
         [InlineData(null, null, "pinned-key", false, true)]
-        public void The_message_handler_uses_the_proxy_and_pinning_only_when_set(string host, string port, string pin, bool proxied, bool pinned)
+        public void The_message_handler_uses_the_proxy_and_pinning_the_authenticator_carries_only_when_set(string host, string port, string pin, bool proxied, bool pinned)
         {
-            var settings = new TestAppAuthModel { ProxyHost = host, ProxyPort = port, ApiSslPublicKey = pin };
+            var settings = new Authenticator(new TestAppAuthModel { ProxyHost = host, ProxyPort = port, ApiSslPublicKey = pin }, new TestAuthManager());
 
             var handler = Assert.IsType<PollyHandler>(new RetryPolicyFactoryProvider(settings).GetPollyFactory().CreateMessageHandler());
 

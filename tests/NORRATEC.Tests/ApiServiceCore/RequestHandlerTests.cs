@@ -8,12 +8,16 @@ using System.Threading;
 using System.Threading.Tasks;
 using ApiService.Common.DTO;
 using ApiService.Common.Enums;
+using ApiService.Common.Extensions;
 using ApiService.Core.Authentication;
+using ApiService.Core.Converters;
+using ApiService.Core.Extensions;
 using ApiService.Core.Models;
 using Flurl;
 using Flurl.Http;
 using Flurl.Http.Configuration;
 using Flurl.Http.Testing;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace NORRATEC.Tests.ApiServiceCore
@@ -117,7 +121,7 @@ namespace NORRATEC.Tests.ApiServiceCore
         }
 
         [Fact]
-        public async Task A_cancelled_request_answers_SuccessOk_without_data()
+        public async Task A_cancelled_request_or_download_is_no_success()
         {
             using var server = new LoopbackServer(_ => (200, "{\"Id\":1}"));
             var pipeline = new ApiPipeline();
@@ -126,10 +130,46 @@ namespace NORRATEC.Tests.ApiServiceCore
             cancelled.Cancel();
 
             var result = await pipeline.CreateRequestHandler().ExecuteAsync(new GetRequestInfo<Item>(ItemUrl), cancelled.Token);
+            using var download = await pipeline.CreateStreamRequestHandler().GetAsync(new Uri(server.BaseUrl + "api/v3/images/1.png"), cancelled.Token);
 
-            Assert.Equal(HttpResponseStatusCode.SuccessOk, result.ResponseCode);
+            Assert.False(result.IsSuccess);
             Assert.Null(result.Response);
+            Assert.NotNull(result.Exception);
+            Assert.False(download.ResponseCode.IsValidResponseCode());
+            Assert.NotNull(download.Exception);
+        }
+
+        [JsonConverter(typeof(JsonPathConverter))]
+        public class Venue
+        {
+            [JsonProperty("address.city")]
+            public string City { get; set; }
+        }
+
+        public class Pickup
+        {
+            public Venue From { get; set; }
+            public Venue To { get; set; }
+        }
+
+        [Fact]
+        public async Task A_path_mapped_model_reads_nested_values_and_a_null_one_as_null()
+        {
+            using var http = new HttpTest();
+            http.RespondWith("{\"From\":{\"address\":{\"city\":\"Hobart\"}},\"To\":null}");
+
+            var result = await new ApiPipeline().CreateRequestHandler().ExecuteAsync(new GetRequestInfo<Pickup>(ItemUrl), CancellationToken.None);
+
             Assert.Null(result.Exception);
+            Assert.Equal("Hobart", result.Response.From.City);
+            Assert.Null(result.Response.To);
+        }
+
+        [Fact]
+        public void Collection_query_parameters_drop_the_leading_separator_and_an_empty_collection_gives_none()
+        {
+            Assert.Equal("id=1&id=2", new[] { 1, 2 }.ToUrlParameter("id", true));
+            Assert.Equal("", new int[0].ToUrlParameter("id", true));
         }
 
         [Fact]

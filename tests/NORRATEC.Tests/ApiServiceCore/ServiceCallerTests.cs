@@ -58,6 +58,17 @@ namespace NORRATEC.Tests.ApiServiceCore
         }
 
         [Fact]
+        public async Task An_error_status_with_a_page_for_its_body_keeps_its_code()
+        {
+            using var server = new LoopbackServer(_ => (502, "<html><body>Bad Gateway</body></html>"));
+
+            var result = await new ServiceCaller(new TestLogger()).GetAsync<Sync>(server.BaseUrl + "sync", null);
+
+            Assert.Equal(HttpResponseStatusCode.BadGateway, result.ResponseCode);
+            Assert.Null(result.Response);
+        }
+
+        [Fact]
         public async Task A_call_that_throws_is_logged_and_answers_UnknownError()
         {
             var logger = new TestLogger();
