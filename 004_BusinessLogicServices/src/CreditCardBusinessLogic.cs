@@ -62,11 +62,11 @@ namespace BusinessLogic.Services
             try
             {
                 var getCardsResponse = await _creditCardService.GetCreditCardsAsync(cancellationToken);
-                // Any failure or non-Success code yields a result with no cards and no exception
-                // attached.
+                // Any failure or non-Success code yields a result with no cards and the call's
+                // exception, if any.
                 if (getCardsResponse.Exception != null || getCardsResponse.ResponseCode != HttpResponseStatusCode.Success)
                 {
-                    return new ServiceResult<IEnumerable<CreditCardBusinessModel>>(getCardsResponse.ResponseCode);
+                    return new ServiceResult<IEnumerable<CreditCardBusinessModel>>(getCardsResponse.ResponseCode, getCardsResponse.Exception);
                 }
                 // The projection is lazy and runs each time the sequence is enumerated.
                 var cards = getCardsResponse.Response.Items.Select(x =>
@@ -267,9 +267,7 @@ namespace BusinessLogic.Services
                 throw new Exception("Couldn't validate card.");
             }
 
-            // Without a "done" link the result is null and the next line throws
-            // NullReferenceException.
-            var validationLink = tokenResult.Links.FirstOrDefault(x => x.Rel == "done");
+            var validationLink = tokenResult.Links.FirstOrDefault(x => x.Rel == "done") ?? throw new Exception("Couldn't validate card.");
 
             // The provider redirects to the caller's error callback on failure, so a done URL with
             // that prefix, in any case, means rejection.

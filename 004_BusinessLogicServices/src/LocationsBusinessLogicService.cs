@@ -164,6 +164,9 @@ namespace BusinessLogic.Services
         public async Task<ServiceResult<IEnumerable<T>>> GetLocationOpeningHoursAsync<T>(int locationNo, CancellationToken cancellationToken, DateTime? date = null, DurationEnum duration = DurationEnum.Day, bool forceUpdate = false)
             where T : CacheableLocalOpeningHoursModel
         {
+            // A request without a date asks for today.
+            var requestedDate = (date ?? DateTime.Today).Date;
+
             async Task<ServiceResult<IEnumerable<TLocal>>> GetLocationOpeningHoursFromServerAsync<TLocal>()
                where TLocal : CacheableLocalOpeningHoursModel
             {
@@ -180,7 +183,7 @@ namespace BusinessLogic.Services
                 if (openingHoursModels is null) return new ServiceResult<IEnumerable<TLocal>>(Enumerable.Empty<TLocal>(), openingHoursResult.ResponseCode);
 
                 var localOpeningHoursModel = openingHoursModels.Items
-                   .Select(x => new CacheableLocalOpeningHoursModel(x))
+                   .Select(x => new CacheableLocalOpeningHoursModel(x) { RequestedDate = requestedDate, RequestedDuration = duration })
                    .Select(x => (TLocal)Activator.CreateInstance(typeof(TLocal), x)).ToList();
 
                 _cacheService.Add(localOpeningHoursModel);
@@ -188,15 +191,14 @@ namespace BusinessLogic.Services
                 return new ServiceResult<IEnumerable<TLocal>>(localOpeningHoursModel, openingHoursResult.ResponseCode);
             }
 
-            // The cache answers with the asked location's hours only, but is not keyed by date or
-            // duration: cached hours of another period can be returned unless forceUpdate is set.
+            // The cache answers with the hours of the asked location, day and duration only.
             if (forceUpdate)
             {
                 _cacheService.Delete<T>();
                 return await GetLocationOpeningHoursFromServerAsync<T>();
             }
 
-            var cachedLocations = _cacheService.Get<T>().Where(x => x.LocationId == locationNo).ToList();
+            var cachedLocations = _cacheService.Get<T>().Where(x => x.LocationId == locationNo && x.RequestedDate == requestedDate && x.RequestedDuration == duration).ToList();
 
             return cachedLocations.Any()
                 ? new ServiceResult<IEnumerable<T>>(cachedLocations)

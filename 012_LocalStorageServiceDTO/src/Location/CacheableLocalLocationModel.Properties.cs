@@ -135,6 +135,13 @@ namespace LocalStorageService.DTO.Location
         public TimeSpan ClosingTime { get; set; }
 
         /// <summary>
+        /// The day and duration the hours were asked for; the cache answers only the same request.
+        /// </summary>
+        public DateTime RequestedDate { get; set; }
+
+        public DurationEnum RequestedDuration { get; set; }
+
+        /// <summary>
         /// Copies another cached record; subclasses are built from the base record through this
         /// constructor.
         /// </summary>
@@ -145,6 +152,8 @@ namespace LocalStorageService.DTO.Location
             Date = model.Date;
             OpeningTime = model.OpeningTime;
             ClosingTime = model.ClosingTime;
+            RequestedDate = model.RequestedDate;
+            RequestedDuration = model.RequestedDuration;
         }
     }
 }

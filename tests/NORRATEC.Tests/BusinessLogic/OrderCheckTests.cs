@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using ApiService.DTO.OnlineMenu;
 using Cart.Interfaces;
 using Xunit;
 using NORRATEC.Tests.Services;
@@ -44,6 +45,17 @@ namespace NORRATEC.Tests.BusinessLogic
             Assert.False((await shop.OrderCheck.ValidateAsync(new ICartItem[] { CartTests.ComboWithFlatWhiteAndMuffin() }, harbour, null, None)).Response);
             soldOutMuffin.FreeProductId = 1;
             Assert.True((await shop.OrderCheck.ValidateAsync(new ICartItem[] { new ShopProduct(FlatWhiteItem()), soldOutMuffin }, harbour, null, None)).Response);
+        }
+
+        [Fact]
+        public async Task An_item_on_two_menu_pages_counts_once_so_an_item_off_the_menu_fails_the_check()
+        {
+            using var shop = new Shop();
+            var city = await VenueAsync(shop, 1);
+            var latte = new ShopProduct(new ShopMenuItem(new OnlineMenuProductResponseModel { Id = 112, DisplayName = "Latte", ProductId = 102, Plu = 1002, Price = 4.8m }));
+            var scone = new ShopProduct(new ShopMenuItem(new OnlineMenuProductResponseModel { Id = 124, DisplayName = "Scone", ProductId = 203, Plu = 2003, Price = 4m }));
+
+            Assert.False((await shop.OrderCheck.ValidateAsync(new ICartItem[] { latte, scone }, city, null, None)).Response);
         }
 
         [Fact]

@@ -165,15 +165,17 @@ namespace NORRATEC.Tests.Start
         }
 
         [Fact]
-        public async Task Asking_two_locations_opening_hours_in_turn_gives_each_its_own()
+        public async Task Asking_opening_hours_of_two_locations_or_another_day_in_turn_gives_each_its_own()
         {
             StartApp();
             var locations = Resolve<ILocationsBusinessLogicService>();
 
             await locations.GetLocationOpeningHoursAsync<CacheableLocalOpeningHoursModel>(2, CancellationToken.None, duration: DurationEnum.Week);
             var city = await locations.GetLocationOpeningHoursAsync<CacheableLocalOpeningHoursModel>(1, CancellationToken.None, duration: DurationEnum.Week);
+            var day = await locations.GetLocationOpeningHoursAsync<CacheableLocalOpeningHoursModel>(1, CancellationToken.None, DateTime.Today.AddDays(2));
 
             Assert.Equal(Enumerable.Repeat(1, 7), city.Response.Select(x => x.LocationId));
+            Assert.Equal(new[] { DateTime.Today.AddDays(2) }, day.Response.Select(x => x.Date));
         }
 
         [Fact]
