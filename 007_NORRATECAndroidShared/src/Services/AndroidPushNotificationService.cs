@@ -95,8 +95,9 @@ namespace NORRATEC.Android.Shared.Services
                 // permission is granted.
                 if ((int)Build.VERSION.SdkInt >= 33 && currentActivity.CheckSelfPermission(Manifest.Permission.PostNotifications) != Permission.Granted)
                 {
-                    // The handler removes itself only on a grant, so a denial leaves it attached
-                    // and a repeated call attaches it again.
+                    // The handler removes itself only on a grant; detaching it first keeps a
+                    // repeated call after a denial from attaching it twice.
+                    currentActivity.PermissionRequestResultReceived -= OnPermissionRequestResultReceived;
                     currentActivity.PermissionRequestResultReceived += OnPermissionRequestResultReceived;
                     currentActivity.RequestPermissions(new[] {Manifest.Permission.PostNotifications}, 0);
                     return;
@@ -257,12 +258,14 @@ namespace NORRATEC.Android.Shared.Services
             intent.PutExtra(MessageBodyName, messageBody);
 
             // From API 31 a pending intent must state its mutability, so Immutable is used there;
-            // older versions use OneShot.
-            var pendingIntentFlags = Build.VERSION.SdkInt >= BuildVersionCodes.S
+            // older versions use OneShot. Each notification's id is its request code, and
+            // UpdateCurrent puts this title and text on a pending intent left with that code.
+            var pendingIntentFlags = (Build.VERSION.SdkInt >= BuildVersionCodes.S
                 ? PendingIntentFlags.Immutable
-                : PendingIntentFlags.OneShot;
+                : PendingIntentFlags.OneShot) | PendingIntentFlags.UpdateCurrent;
 
-            var pendingIntent = PendingIntent.GetActivity(CrossCurrentActivity.Current.AppContext, 0, intent, pendingIntentFlags);
+            var notificationId = GenerateId();
+            var pendingIntent = PendingIntent.GetActivity(CrossCurrentActivity.Current.AppContext, notificationId, intent, pendingIntentFlags);
 
             using var notificationBuilder = new NotificationCompat.Builder(CrossCurrentActivity.Current.AppContext)
                 .SetContentTitle(messageTitle)
@@ -273,8 +276,6 @@ namespace NORRATEC.Android.Shared.Services
                 .SetAutoCancel(true)
                 .SetVisibility(NotificationCompat.VisibilityPublic)
                 .SetContentIntent(pendingIntent);
-
-            var notificationId = GenerateId();
 
             var notificationManager = NotificationManager.FromContext(CrossCurrentActivity.Current.AppContext);
             notificationManager?.Notify(notificationId, notificationBuilder?.Build());

@@ -46,10 +46,11 @@ namespace NORRATEC.Android.Shared.Services
 
         private async Task<string> AuthorizePaymentAsync(decimal totalToPay)
         {
-            // The activity completes this source with the payment JSON. Because it is stored in a
-            // static field, a second payment started before the first finishes replaces it, and
-            // the first await is then never completed.
+            // The activity completes this source with the payment JSON. It is stored in a static
+            // field, so a second payment started before the first finishes replaces it; the first
+            // one's await is cancelled then rather than left waiting.
             var taskCompletionSource = new TaskCompletionSource<string>();
+            GooglePayActivity.OnPaymentDataLoadedTaskCompletionSource?.TrySetCanceled();
             GooglePayActivity.OnPaymentDataLoadedTaskCompletionSource = taskCompletionSource;
 
             using var intent = new global::Android.Content.Intent(Platform.CurrentActivity, typeof(GooglePayActivity));

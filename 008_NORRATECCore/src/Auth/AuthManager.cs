@@ -42,8 +42,8 @@ namespace NORRATEC.Core.Auth
             catch (Exception exception)
             {
                 _logger.Log(exception);
-                // Unreadable user data triggers wiping all of secure storage, saved payment cards
-                // included, so the app falls back to a signed-out state.
+                // Unreadable user data clears the user and its tokens, so the app falls back to a
+                // signed-out state.
                 ClearLoggedUser();
                 return default;
             }
@@ -132,9 +132,9 @@ namespace NORRATEC.Core.Auth
         {
             try
             {
-                // RemoveAll clears every secure storage entry the app has, not just the auth keys,
-                // including saved payment methods.
-                SecureStorage.RemoveAll();
+                SecureStorage.Remove(UserKey);
+                SecureStorage.Remove(AccessTokenKey);
+                SecureStorage.Remove(RefreshTokenKey);
             }
             catch (Exception exception)
             {

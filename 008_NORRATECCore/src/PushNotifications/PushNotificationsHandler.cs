@@ -196,13 +196,13 @@ namespace NORRATEC.Core.PushNotifications
         }
 
         /// <summary>
-        /// Subscribers are called before PnsIdentifier is saved, so within the handler the setting
-        /// still holds the previous identifier.
+        /// PnsIdentifier is saved before subscribers are called, so within the handler the setting
+        /// already holds the new identifier.
         /// </summary>
         private void OnRegisteredForRemoteNotifications(RegisteredForRemoteNotificationArgs e)
         {
-            RegisteredForPushNotifications?.Invoke(this, e);
             _settingsManager.PnsIdentifier = e.PnsIdentifer;
+            RegisteredForPushNotifications?.Invoke(this, e);
         }
 
         private void OnRemoteNotificationReceived(object sender, PushNotificationReceivedArgs args)

@@ -105,6 +105,27 @@ namespace NORRATEC.Tests.AndroidShared
             Assert.False(await handler.ArePushNotificationsEnabledAsync());
         }
 
+        [Fact]
+        public void Each_tapped_notification_brings_its_own_title()
+        {
+            StartOnPhone();
+            Instrumentation.SetPermission(Manifest.Permission.PostNotifications, Permission.Granted);
+            var handler = Resolve<IPushNotificationsHandler>();
+            var tapped = new List<string>();
+            handler.PushNotificationTapped += (s, e) => tapped.Add(((Bundle)((AndroidPushNotification)e.PushNotification).Payload).GetString("title"));
+            foreach (var title in new[] { "First", "Second" })
+            {
+                handler.HandleReceivedPushNotification(new AndroidPushNotification(
+                    new RemoteMessage(new Dictionary<string, string> { ["title"] = title, ["message"] = "Order update" }), "orders", "Orders", 1));
+            }
+            var ids = Shown.ToDictionary(n => n.Notification.ContentTitle, n => n.Id);
+
+            Instrumentation.TapNotification(ids["Second"]);
+            Instrumentation.TapNotification(ids["First"]);
+
+            Assert.Equal(new[] { "Second", "First" }, tapped);
+        }
+
         /// <summary>
         /// Android 11 takes a one-shot content intent, Android 12 on an immutable one; below
         /// Android 13 no permission is asked.

@@ -152,7 +152,7 @@ namespace NORRATEC.Tests.Core
         }
 
         [Fact]
-        public async Task Unreadable_user_data_signs_out_and_wipes_the_saved_cards_too()
+        public async Task Unreadable_user_data_signs_out_and_keeps_the_saved_cards()
         {
             await _app.Get<IPaymentMethodsManager>().AddPaymentMethodAsync(new PaymentData(1, "**** 1111", 1));
             await _authManager.SaveLoggedUserAsync(new SocialMediaMember("fb-token", 2), new AuthData("access", Guid.NewGuid()));
@@ -162,7 +162,7 @@ namespace NORRATEC.Tests.Core
 
             Assert.Single(_app.Logger.Errors);
             Assert.Equal(default, await _authManager.GetAuthDataAsync());
-            Assert.Empty(await _app.Get<IPaymentMethodsManager>().GetPaymentMethodsAsync());
+            Assert.Equal("**** 1111", Assert.Single(await _app.Get<IPaymentMethodsManager>().GetPaymentMethodsAsync()).CardNumber);
         }
 
         [Fact]

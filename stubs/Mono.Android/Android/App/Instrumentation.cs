@@ -43,13 +43,14 @@ namespace Android.App
 
         /// <summary>
         /// A fresh phone: Android 14, the app as com.norratec.app 1.0.0 with nothing granted, no
-        /// notification shown or haptic feedback felt, a browser as the only other app, no activities and no web storage.
+        /// notification shown or pending intent made, no haptic feedback felt, a browser as the only other app, no activities and no web storage.
         /// </summary>
         public static void ResetDevice()
         {
             AndroidDevice.Reset();
             ActivityThread.Clear();
             NotificationManager.Instance.Clear();
+            PendingIntent.Clear();
             Android.Webkit.WebStorage.Instance.DeleteAllData();
         }
 

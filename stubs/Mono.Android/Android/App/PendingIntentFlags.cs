@@ -8,6 +8,7 @@ namespace Android.App
     {
         Mutable = 0x02000000,
         Immutable = 0x04000000,
+        UpdateCurrent = 0x08000000,
         OneShot = 0x40000000
     }
 }
