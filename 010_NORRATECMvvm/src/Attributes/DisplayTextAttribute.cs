@@ -6,7 +6,7 @@ namespace NORRATEC.Mvvm.Attributes
 	/// <summary>
 	/// Used to display custom texts in UI for Enum values
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Property)]
+	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
 	public class DisplayTextAttribute : Attribute
 	{
 		/// <summary>

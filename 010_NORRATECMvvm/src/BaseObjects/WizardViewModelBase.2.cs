@@ -34,7 +34,7 @@ namespace NORRATEC.Mvvm.BaseObjects
 		/// <summary>
 		/// Contain all visitied steps
 		/// </summary>
-		static IList<TViewModel> _viewModelsList = new List<TViewModel>();
+		IList<TViewModel> _viewModelsList = new List<TViewModel>();
 
 		/// <summary>
 		/// The base constructor runs first, then FirstStep becomes the first entry in Steps.
@@ -58,8 +58,7 @@ namespace NORRATEC.Mvvm.BaseObjects
 			// initialized.
 			this.UpdateViewModelsList();
 
-			// The list is static, so this clears every step viewmodel recorded by any wizard of
-			// the same generic type.
+			// Clears every step viewmodel this wizard has recorded.
 			foreach(var viewModel in _viewModelsList)
 			{
 				viewModel.ClearProperties();
@@ -101,9 +100,14 @@ namespace NORRATEC.Mvvm.BaseObjects
 		/// </summary>
 		protected override Task<bool> BeforePreviousStepNavigation()
 		{
-			this.CurrentStepViewModel.StepPushed -= this.HandleStepPushed;
-			this.CurrentStepViewModel.StepPopped -= this.HandleStepPopped;
-			this.CurrentStepViewModel.CanGoNextChanged -= this.HandleCanGoNextChanged;
+			// On the first step, going back leaves the wizard rather than the step, so the step
+			// keeps its handlers.
+			if (this.CurrentStepIndex > 0)
+			{
+				this.CurrentStepViewModel.StepPushed -= this.HandleStepPushed;
+				this.CurrentStepViewModel.StepPopped -= this.HandleStepPopped;
+				this.CurrentStepViewModel.CanGoNextChanged -= this.HandleCanGoNextChanged;
+			}
 
 			return base.BeforePreviousStepNavigation();
 		}

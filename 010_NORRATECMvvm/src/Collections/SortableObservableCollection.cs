@@ -30,11 +30,12 @@ namespace NORRATEC.Mvvm.Collections
             // Snapshot taken before any Move, so the target order stays fixed while Items shifts.
             var sortedItemsList = sortedItems.ToList();
 
-            foreach (var item in sortedItemsList)
+            for (var i = 0; i < sortedItemsList.Count; i++)
             {
-                // Puts the i-th sorted item at index i, working front to back. For example,
+                // Puts the i-th sorted item at index i, working front to back, taking it from behind
+                // the items already placed so an equal one among them is not moved. For example,
                 // [c,a,b] becomes [a,c,b], then [a,b,c]. This raises Move events, not a Reset.
-                this.Move(this.IndexOf(item), sortedItemsList.IndexOf(item));
+                this.Move(this.Items.ToList().IndexOf(sortedItemsList[i], i), i);
             }
         }
     }

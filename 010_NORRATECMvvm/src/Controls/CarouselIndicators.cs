@@ -195,12 +195,11 @@ namespace NORRATEC.Mvvm.Controls
             {
                 for (var i = 0; i < _indicators.Children.Count; i++)
                 {
-                    // Only the button directly after the new position is reset. For example,
-                    // moving from 3 to 2 makes button 3 Unselected, while moving from 4 to 2
-                    // leaves button 4 unchanged.
+                    // Every button after the new position is reset. For example, moving from 4
+                    // to 2 makes buttons 3 and 4 Unselected.
                     if (((Button)_indicators.Children[i]).ClassId == "AlreadyVisited" ||  ((Button)_indicators.Children[i]).ClassId == "Selected" )
                     {
-                        if (i == position + 1)
+                        if (i > position)
                         {
                             _indicators.Children[i] = BuildButton(State.Unselected, i);
                             continue;

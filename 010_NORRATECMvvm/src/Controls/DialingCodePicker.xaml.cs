@@ -109,7 +109,8 @@ namespace NORRATEC.Mvvm.Controls
         }
 
         /// <summary>
-        /// Setting this rebuilds the list of rows and selects the first one.
+        /// Setting this rebuilds the list of rows and selects the one of SelectedCountryId, or else
+        /// the first one.
         /// </summary>
         public static readonly BindableProperty CountryCodesProperty = BindableProperty.Create(nameof(CountryCodes),
                                                                                                     typeof(IEnumerable<LoyaltyAppCountryAssignmentModel>),
@@ -137,10 +138,11 @@ namespace NORRATEC.Mvvm.Controls
                     // The picker gets its own copy in the same order, so a picker index is also an
                     // index into _dialingCodes.
                     control.CodePicker.ItemsSource = control._dialingCodes.ToList();
-                    // Index 0 is a default country whenever one is marked default. Selecting it
-                    // raises SelectedIndexChanged, which sets the flag and writes
-                    // SelectedCountryId back.
-                    control.CodePicker.SelectedIndex = 0;
+                    // An already chosen country keeps its row; otherwise index 0, a default country
+                    // whenever one is marked default. Selecting it raises SelectedIndexChanged,
+                    // which sets the flag and writes SelectedCountryId back.
+                    var chosenCountry = control._dialingCodes.FirstOrDefault(x => x.CountryId == control.SelectedCountryId);
+                    control.CodePicker.SelectedIndex = chosenCountry != null ? control._dialingCodes.IndexOf(chosenCountry) : 0;
                 }
                 else
                 {

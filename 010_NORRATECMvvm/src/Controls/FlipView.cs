@@ -154,10 +154,14 @@ namespace NORRATEC.Mvvm.Controls
 
         private static void FrontViewPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            // A null value leaves the grid unchanged.
+            // A null value leaves the grid unchanged; another view takes the old one's place.
             if (newValue != null)
             {
                 var control = (FlipView)bindable;
+                if (oldValue is View oldView)
+                {
+                    control._contentGrid.Children.Remove(oldView);
+                }
                 control._contentGrid.Children.Add(control.FrontView);
             }
         }
@@ -167,6 +171,10 @@ namespace NORRATEC.Mvvm.Controls
             if (newValue != null)
             {
                 var control = (FlipView)bindable;
+                if (oldValue is View oldView)
+                {
+                    control._contentGrid.Children.Remove(oldView);
+                }
 
                 // On Android the back is also hidden by opacity and starts at 89 instead of 90.
                 // The opacities are swapped halfway through each flip.
@@ -188,8 +196,8 @@ namespace NORRATEC.Mvvm.Controls
         {
             var control = (FlipView)bindable;
 
-            // A change arriving while a flip runs starts no animation, but the property keeps the
-            // new value.
+            // A change arriving while a flip runs starts no animation then; once the flip ends, the
+            // side the property holds by then is flipped to.
             if (!control.IsAnimationRunning)
             {
                 control.IsAnimationRunning = true;
@@ -200,6 +208,11 @@ namespace NORRATEC.Mvvm.Controls
                 else
                 {
                     await control.FlipFromBackToFrontAsync();
+                }
+
+                if (control.IsFlipped != (bool)newValue)
+                {
+                    IsFlippedPropertyChanged(bindable, newValue, control.IsFlipped);
                 }
             }
         }

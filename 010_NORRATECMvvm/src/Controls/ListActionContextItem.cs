@@ -56,6 +56,7 @@ namespace NORRATEC.Mvvm.Controls
 
         public ListActionContextItem()
         {
+            Orientation = ScrollOrientation.Horizontal;
             _stackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,

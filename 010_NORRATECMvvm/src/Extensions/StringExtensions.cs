@@ -32,11 +32,11 @@ namespace NORRATEC.Mvvm.Extensions
             //In case user pastes the phone number and uses copy & paste with initial phone number format 
             if (!string.IsNullOrWhiteSpace(phoneNumber))
             {
-                // A leading '+' is taken to be "+1" and its two characters are dropped. Only
-                // digits and dots are kept, so "+1 (555) 123" becomes "555123".
+                // A leading '+' is taken to be "+1" and its two characters (or a lone '+') are
+                // dropped. Only digits and dots are kept, so "+1 (555) 123" becomes "555123".
                 var result = phoneNumber[0] != '+'
                    ? Regex.Replace(phoneNumber, "[^.0-9]", string.Empty).Trim()
-                   : Regex.Replace(phoneNumber.Substring(pickUsPhoneNumber.Length), "[^.0-9]", string.Empty).Trim();
+                   : Regex.Replace(phoneNumber.Substring(Math.Min(pickUsPhoneNumber.Length, phoneNumber.Length)), "[^.0-9]", string.Empty).Trim();
 
                 return result;
             }

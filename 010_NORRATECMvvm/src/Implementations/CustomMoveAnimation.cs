@@ -43,6 +43,7 @@ namespace NORRATEC.Mvvm.Implementations
             page.BackgroundColor = OriginalPopupBackgroundColor;
             ShowPage(page);
             // We need to reset these properties because the content can be reused
+            _isPopupShown = false;
             if (content != null)
             {
                 content.TranslationX = 0;
@@ -56,12 +57,13 @@ namespace NORRATEC.Mvvm.Implementations
             var duration = DurationIn;
             if (content != null)
             {
-                // On the first appearance, HideContent moves the content to the hidden offset for
-                // PositionOut and records its size. After that, the content starts from wherever
-                // it currently is.
+                // On a showing's first appearance, HideContent records the hidden offset and size
+                // for PositionOut's axis, then PositionIn's, and leaves the content hidden on the
+                // PositionIn side. After that, the content starts from wherever it currently is.
                 if (!_isPopupShown)
                 {
-                    HideContent(page, content);
+                    HideContent(page, content, PositionOut);
+                    HideContent(page, content, PositionIn);
                 }
                 else
                 {
@@ -81,8 +83,8 @@ namespace NORRATEC.Mvvm.Implementations
             // With null content an empty animation is committed, so this still waits for
             // DurationIn.
             await popupAppearingAnimation.CommitAsync(page, "PopupAppearingAnimation", length: duration);
-            // Set only after the first animation finishes and never reset here, so HideContent
-            // runs once per instance.
+            // Set only after the first animation finishes and reset by Disposing, so HideContent
+            // runs once per showing.
             _isPopupShown = true;
         }
 
@@ -104,12 +106,12 @@ namespace NORRATEC.Mvvm.Implementations
             await popupDisappearingAnimation.CommitAsync(page, "PopupDisappearingAnimation", length: duration);
         }
 
-        private void HideContent(PopupPage page, View content)
+        private void HideContent(PopupPage page, View content, MoveAnimationOptions position)
         {
             content.TranslationX = 0;
             content.TranslationY = 0;
 
-            switch (PositionOut)
+            switch (position)
             {
                 case MoveAnimationOptions.Top:
                     // A vertically centred view uses the whole page height so that it moves fully
@@ -135,7 +137,7 @@ namespace NORRATEC.Mvvm.Implementations
                     break;
                 // Any other option throws.
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(PositionOut), $"{PositionOut} is not supported.");
+                    throw new ArgumentOutOfRangeException(nameof(position), $"{position} is not supported.");
             }
         }
 

@@ -84,6 +84,23 @@ namespace NORRATEC.Tests.Mvvm
         }
 
         [Fact]
+        public async Task APopupEnteringFromTheLeftAndLeavingDownwardsShowsItsContentEachTime()
+        {
+            FormsFixture.StartApp(new ContentPage());
+            var content = new BoxView { HeightRequest = 200, VerticalOptions = LayoutOptions.End };
+            var popup = new SheetPopup { Content = content, BindingContext = new PopupViewModel(), DurationIn = 60, DurationOut = 60 };
+            var animation = (NORRATEC.Mvvm.Implementations.CustomMoveAnimation)popup.Animation;
+            animation.PositionIn = MoveAnimationOptions.Left;
+
+            for (var showing = 0; showing < 2; showing++)
+            {
+                await PopupNavigation.Instance.PushAsync(popup);
+                Assert.Equal((0.0, 0.0), (content.TranslationX, content.TranslationY));
+                await PopupNavigation.Instance.RemovePageAsync(popup);
+            }
+        }
+
+        [Fact]
         public void TheSwipeSideSetsWhereThePopupEntersAndLeaves()
         {
             var popup = new SheetPopup { SwipeToDismissPopupSide = SwipeToDismissPopupSide.FromLeft };

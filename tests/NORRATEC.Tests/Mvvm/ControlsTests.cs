@@ -8,6 +8,8 @@ using NORRATEC.Mvvm.Effects;
 using SwipeDirection = NORRATEC.Mvvm.Enums.SwipeDirection;
 using NORRATEC.Mvvm.Models;
 using NORRATEC.Mvvm.NorratecEventArgs.Gestures;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
 
@@ -140,6 +142,23 @@ namespace NORRATEC.Tests.Mvvm
         }
 
         [Fact]
+        public void DialingCodePickerKeepsTheBoundCountryWhenTheCodesArrive()
+        {
+            var phone = new PhoneViewModel { CountryId = 10 };
+            var picker = new DialingCodePicker { BindingContext = phone };
+            picker.SetBinding(DialingCodePicker.SelectedCountryIdProperty, nameof(PhoneViewModel.CountryId));
+
+            picker.CountryCodes = new[]
+            {
+                new LoyaltyAppCountryAssignmentModel { CountryId = 10, PhonePrefix = 44 },
+                new LoyaltyAppCountryAssignmentModel { CountryId = 20, PhonePrefix = 61, IsDefault = true }
+            };
+
+            Assert.Equal(1, picker.FindByName<Picker>("CodePicker").SelectedIndex);
+            Assert.Equal(10, phone.CountryId);
+        }
+
+        [Fact]
         public void DynamicScrollViewRendersItsItemsAndReportsTaps()
         {
             var tapped = new List<ItemTappedEventArgs>();
@@ -194,10 +213,15 @@ namespace NORRATEC.Tests.Mvvm
         {
             var item = new ListActionContextItem
             {
-                EditItemTemplate = new DataTemplate(() => new ViewCell { View = new Label { Text = "edit" } }),
-                MainItemTemplate = new DataTemplate(() => new ViewCell { View = new Label { Text = "main" } }),
-                DeleteItemTemplate = new DataTemplate(() => new ViewCell { View = new Label { Text = "delete" } })
+                EditItemTemplate = new DataTemplate(() => new ViewCell { View = new Label { Text = "edit", WidthRequest = 300 } }),
+                MainItemTemplate = new DataTemplate(() => new ViewCell { View = new Label { Text = "main", WidthRequest = 300 } }),
+                DeleteItemTemplate = new DataTemplate(() => new ViewCell { View = new Label { Text = "delete", WidthRequest = 300 } })
             };
+            FormsFixture.StartApp(new ContentPage());
+            var popup = new PopupPage { Content = item };
+            await PopupNavigation.Instance.PushAsync(popup, false);
+            Assert.Equal(900, item.ContentSize.Width);
+            await PopupNavigation.Instance.RemovePageAsync(popup, false);
             var scrolls = FormsFixture.RenderScrolls(item);
             var pan = (IPanGestureController)item.GestureRecognizers.Single();
 
@@ -233,6 +257,16 @@ namespace NORRATEC.Tests.Mvvm
             flipView.IsFlipped = false;
             await FormsFixture.WaitUntilAsync(() => flippedBack == 1);
             Assert.Equal(1, front.Opacity);
+
+            flipView.IsFlipped = true;
+            flipView.IsFlipped = false;
+            await FormsFixture.WaitUntilAsync(() => flippedBack == 2);
+            Assert.Equal(1, front.Opacity);
+        }
+
+        private sealed class PhoneViewModel
+        {
+            public int CountryId { get; set; }
         }
 
         private sealed class BirthdayViewModel

@@ -43,6 +43,7 @@ namespace NORRATEC.Tests.Mvvm
         [InlineData("+1 (555) 123-4567", "5551234567")]
         [InlineData("0400 123.456", "0400123.456")]
         [InlineData("", null)]
+        [InlineData("+", "")]
         public void ToFormattedPhoneNumberKeepsDigitsAndDropsAUsPrefix(string text, string expected)
             => Assert.Equal(expected, text.ToFormattedPhoneNumber());
 
@@ -109,6 +110,10 @@ namespace NORRATEC.Tests.Mvvm
             collection.SortByDescending(x => x);
             Assert.Equal(new[] { "c", "b", "a" }, collection);
             Assert.All(actions, a => Assert.Equal(NotifyCollectionChangedAction.Move, a));
+
+            var repeated = new SortableObservableCollection<int> { 2, 1, 2, 1 };
+            repeated.SortBy(x => x);
+            Assert.Equal(new[] { 1, 1, 2, 2 }, repeated);
         }
 
         [Fact]

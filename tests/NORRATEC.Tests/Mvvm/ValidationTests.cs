@@ -154,6 +154,12 @@ namespace NORRATEC.Tests.Mvvm
             var manual = new EntryControl { Trigger = ValidationTrigger.Manual, ValidatableObject = vm.Email, ValidationCommand = vm.ValidateCommand };
             Assert.Empty(manual.Entry.Behaviors);
 
+            var madeManual = new EntryControl { ValidatableObject = vm.Email, ValidationCommand = vm.ValidateCommand };
+            madeManual.Trigger = ValidationTrigger.Manual;
+            FormsFixture.SetUserFocus(madeManual.Entry, true);
+            FormsFixture.SetUserFocus(madeManual.Entry, false);
+            Assert.Empty(vm.Email.Errors);
+
             var control = new EntryControl { KeepFocusOnError = true, ValidatableObject = vm.Email, ValidationCommand = vm.ValidateCommand };
             var focusRequested = false;
             control.Entry.FocusChangeRequested += (s, e) => focusRequested = e.Focus;

@@ -92,15 +92,16 @@ namespace NORRATEC.Tests.Mvvm
         }
 
         [Fact]
-        public void TheFirstStepKeepsTheDataItIsInitialisedWith()
+        public void EachWizardsFirstStepKeepsTheDataItIsInitialisedWith()
         {
-            // A wizard type of its own: the step view models a wizard type records (and clears)
-            // are kept for all its wizards.
-            var wizard = new EmailWizard();
+            var first = new EmailWizard();
+            var second = new EmailWizard();
 
-            wizard.Initialize("ann@example.com");
+            first.Initialize("ann@example.com");
+            second.Initialize("bob@example.com");
 
-            Assert.Equal("ann@example.com", ((StepViewModel)wizard.CurrentStep.BindingContext).Data);
+            Assert.Equal("ann@example.com", ((StepViewModel)first.CurrentStep.BindingContext).Data);
+            Assert.Equal("bob@example.com", ((StepViewModel)second.CurrentStep.BindingContext).Data);
         }
 
         private sealed class SignUpWizard : WizardViewModelBase<ContentView, StepViewModel>

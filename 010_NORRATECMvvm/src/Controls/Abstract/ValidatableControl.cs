@@ -156,9 +156,14 @@ namespace NORRATEC.Mvvm.Controls.Abstract
         /// </summary>
         private void SetValidationBehavior()
         {
-            // With a Manual trigger nothing is attached and validation must be started by the
-            // caller.
-            if (Trigger == ValidationTrigger.Manual) return;
+            // With a Manual trigger nothing is attached, a behaviour attached before is emptied,
+            // and validation must be started by the caller.
+            if (Trigger == ValidationTrigger.Manual)
+            {
+                ValidationBehavior.ValidatableObject = null;
+                ValidationBehavior.ValidationCommand = null;
+                return;
+            }
 
             ValidationBehavior.ValidatableObject = ValidatableObject;
             ValidationBehavior.ValidationCommand = ValidationCommand;
