@@ -125,9 +125,8 @@ namespace NORRATEC.Services
                 if (locationListeningStarted)
                     await GetCurrentLocationAsync();
 
-                // Returns true even when the geolocator reports listening did not start; only an
-                // exception or a rejected precondition yields false.
-                return true;
+                // False also when the geolocator reports listening did not start.
+                return locationListeningStarted;
             }
             catch (Exception ex)
             {

@@ -115,9 +115,11 @@ namespace NORRATEC.Services
 
         public async Task GoBackToRootAsync()
         {
-            // Pops without the semaphore, flow logging or disposal, so view models of the popped
-            // pages are not cancelled or disposed here.
+            // Pops without the semaphore or flow logging; the view models of the popped pages are
+            // cancelled and disposed afterwards.
+            var poppedPages = GetNavigationPage().Navigation.NavigationStack.Skip(1).ToList();
             await GetNavigationPage().Navigation.PopToRootAsync();
+            poppedPages.ForEach(DisposePageViewModel);
         }
 
         public void ClearStack()
@@ -143,6 +145,13 @@ namespace NORRATEC.Services
             await _semaphore.WaitAsync();
             try
             {
+                // With only the root page on the stack nothing is popped, so nothing is logged or
+                // disposed either.
+                if (navigationPage.Navigation.NavigationStack.Count < 2)
+                {
+                    return;
+                }
+
                 // Captured before the pop because CurrentPage changes to the page below once
                 // PopPageAsync completes.
                 var poppedPage = navigationPage.CurrentPage;

@@ -198,14 +198,18 @@ namespace NORRATEC.Services
 			{
 				if (cancelResultTask)
 				{
-					// A default token can never be cancelled, so wrapping in Task.Run would only
-					// add a thread hop; the plain await below is used instead.
+					// A default token can never be cancelled, so the plain await below is used for
+					// it.
 					if (cancellationToken != default)
 					{
 						// Cancelling the token ends only this wait with an
 						// OperationCanceledException; the completion source itself stays pending,
 						// and the finally block still closes the popup.
-						return await Task.Run(() => popupPage.PageClosingTaskCompletionSource.Task, cancellationToken);
+						var cancelledTaskCompletionSource = new TaskCompletionSource<TOutput>();
+						using (cancellationToken.Register(() => cancelledTaskCompletionSource.TrySetCanceled(cancellationToken)))
+						{
+							return await await Task.WhenAny(popupPage.PageClosingTaskCompletionSource.Task, cancelledTaskCompletionSource.Task);
+						}
 					}
 				}
 				return await popupPage.PageClosingTaskCompletionSource.Task;

@@ -149,7 +149,12 @@ namespace NORRATEC.Services
                 subscription?.Dispose();
             });
 
-            await NavigateAsync(route);
+            // Disposed also when the navigation fails or creates no view model, so it cannot catch
+            // a later navigation's view model.
+            using (subscription)
+            {
+                await NavigateAsync(route);
+            }
         }
 
         private async Task InitializeAndNavigateAsync<TViewModel>(string route)
@@ -169,7 +174,12 @@ namespace NORRATEC.Services
                 subscription?.Dispose();
             });
 
-            await NavigateAsync(route);
+            // Disposed also when the navigation fails or creates no view model, so it cannot catch
+            // a later navigation's view model.
+            using (subscription)
+            {
+                await NavigateAsync(route);
+            }
         }
 
         private static async Task NavigateAsync(string route)

@@ -92,8 +92,8 @@ namespace NORRATEC.Services
                 return;
             }
 
-            // Serialized JSON is added to the query without URL encoding.
-            await SendEventAsync($"&event={ViewEvent}&data={JsonConvert.SerializeObject(eventModel)}");
+            // Serialized JSON is URL encoded, so an ampersand or hash in a field stays in the data.
+            await SendEventAsync($"&event={ViewEvent}&data={Uri.EscapeDataString(JsonConvert.SerializeObject(eventModel))}");
         }
 
         public async Task LogEventAsync(TaguchiAbandonmentCartEventModel eventModel)
@@ -103,7 +103,7 @@ namespace NORRATEC.Services
                 return;
             }
 
-            await SendEventAsync($"&event={CartAbandonmentEvent}&data={JsonConvert.SerializeObject(eventModel)}");
+            await SendEventAsync($"&event={CartAbandonmentEvent}&data={Uri.EscapeDataString(JsonConvert.SerializeObject(eventModel))}");
         }
 
         public async Task LogEventAsync(TaguchiLocationViewOpenedEventModel eventModel)
@@ -113,7 +113,7 @@ namespace NORRATEC.Services
                 return;
             }
 
-            await SendEventAsync($"&event={ViewEvent}&data={JsonConvert.SerializeObject(eventModel)}");
+            await SendEventAsync($"&event={ViewEvent}&data={Uri.EscapeDataString(JsonConvert.SerializeObject(eventModel))}");
         }
 
         private async Task LogOpenEventAsync(string openedElement)
@@ -123,7 +123,7 @@ namespace NORRATEC.Services
                 element_tag = openedElement
             };
 
-            var query = $"&event={OpenEvent}&data={JsonConvert.SerializeObject(dataEvent)}";
+            var query = $"&event={OpenEvent}&data={Uri.EscapeDataString(JsonConvert.SerializeObject(dataEvent))}";
             await SendEventAsync(query);
         }
 

@@ -119,6 +119,21 @@ namespace NORRATEC.Tests.NorratecServices
         }
 
         [Fact]
+        public async Task After_a_failed_shell_navigation_the_next_view_model_gets_only_its_own_parameter()
+        {
+            Resolve<IRouteService>().RegisterRoute<DetailShellPage>("detail");
+            var shellNavigation = Resolve<IShellNavigationService>();
+            shellNavigation.InitializeNavigation(new AppShell());
+
+            await Assert.ThrowsAnyAsync<System.Exception>(() => shellNavigation.NavigateToAsync<DetailShellPage, DetailViewModel, string>("order 11", "nowhere"));
+            await shellNavigation.NavigateToAsync<DetailShellPage, DetailViewModel, string>("order 12");
+
+            var detail = Assert.IsType<DetailShellPage>(Shell.Current.CurrentPage);
+            Assert.True(await EventuallyAsync(() => detail.ViewModel.Calls.Contains("init:order 12")));
+            Assert.DoesNotContain("init:order 11", detail.ViewModel.Calls);
+        }
+
+        [Fact]
         public async Task A_popup_gets_its_parameter_and_returns_its_result()
         {
             var popups = Resolve<IPopupService>();
@@ -142,6 +157,21 @@ namespace NORRATEC.Tests.NorratecServices
             Assert.True(await EventuallyAsync(() => popup.ViewModel.Calls.Contains("init:milk")));
             popup.ViewModel.ClosePopup("oat");
             Assert.Equal("oat", await shown);
+        }
+
+        [Fact]
+        public async Task Cancelling_the_wait_for_a_popups_result_ends_it_and_closes_the_popup()
+        {
+            using var cancellation = new System.Threading.CancellationTokenSource();
+            var result = await Resolve<IPopupService>().BeginShowPopupAsync<ChoicePopup, ChoiceViewModel, string, string>("size", cancellation.Token);
+            var waiting = result();
+
+            // The popup stays open a moment before the caller gives up on it.
+            await Task.Delay(200);
+            cancellation.Cancel();
+
+            Assert.True(await EventuallyAsync(() => waiting.IsCanceled));
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
         }
 
         [Fact]
