@@ -56,6 +56,21 @@ namespace NORRATEC.Tests.BusinessLogic
         }
 
         [Fact]
+        public void A_preset_product_left_unselected_can_be_lowered_to_nothing()
+        {
+            var details = Combo();
+            details.Pages.First().Products.First().Quantity = 1;
+            var snack = new ShopCombo(details, ComboItem()).Pages.Single(p => p.PageTitle == "Pick a snack");
+            var muffin = snack.Products.Single(p => p.Id == 201);
+            Assert.True(snack.IsCompleted);
+
+            snack.DecreaseProductQuantity(muffin);
+
+            Assert.Equal(0, muffin.Quantity);
+            Assert.False(snack.IsCompleted);
+        }
+
+        [Fact]
         public void Products_of_another_page_and_empty_quantities_are_refused()
         {
             var combo = new ShopCombo(Combo(), ComboItem());

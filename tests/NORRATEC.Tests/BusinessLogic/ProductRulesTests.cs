@@ -1,6 +1,9 @@
 using System.Linq;
 using ApiService.DTO.Enums;
+using ApiService.DTO.Product;
+using ApiService.DTO.Rewards;
 using BusinessLogic.Core.Extensions;
+using BusinessLogic.Core.Models.Rewards;
 using Xunit;
 using static NORRATEC.Tests.BusinessLogic.ShopMenu;
 
@@ -56,6 +59,37 @@ namespace NORRATEC.Tests.BusinessLogic
             Assert.False(product.IsSubmittable);
             product.ToggleIngredient(milk, milk.Ingredients.Single(i => i.Plu == OatPlu));
             Assert.True(product.IsSubmittable);
+        }
+
+        [Fact]
+        public void A_reset_section_holds_only_its_in_stock_defaults_and_takes_new_choices()
+        {
+            var recipes = FlatWhiteRecipes().ToList();
+            recipes[0].DefaultIngredients.First().Options.First().ExclusionState = ProductExclusionState.SoldOut;
+            var product = new ShopProduct(recipes, FlatWhiteItem());
+            var milk = product.Sections.Single(s => s.Title == "Milk");
+            var syrups = product.Sections.Single(s => s.Title == "Syrups");
+            product.IncreaseIngredientQuantity(milk, milk.Ingredients.Single(i => i.Plu == OatPlu));
+            product.IncreaseIngredientQuantity(syrups, syrups.Ingredients[0]);
+            product.IncreaseIngredientQuantity(syrups, syrups.Ingredients[0]);
+
+            milk.Reset();
+            syrups.Reset();
+
+            Assert.Empty(milk.SelectedIngredients);
+            Assert.Equal((0m, 0m), (milk.TotalPrice, syrups.TotalPrice));
+            product.IncreaseIngredientQuantity(syrups, syrups.Ingredients[1]);
+            Assert.Equal(1, syrups.Ingredients[1].Quantity);
+        }
+
+        [Fact]
+        public void A_reward_product_is_made_from_a_recipe_without_sizes()
+        {
+            var reward = new NorratecProductReward(new MemberProductRewardModel { RewardId = "R1", Plu = 2001, ProductId = 201 });
+
+            var product = new ShopProduct(new ProductRecipeModel { ProductId = 201, Plu = 2001, ProductName = "Blueberry Muffin", Price = 5m }, reward);
+
+            Assert.Equal((2001L, (decimal?)null), (product.Plu, product.Kilojoules));
         }
 
         [Fact]

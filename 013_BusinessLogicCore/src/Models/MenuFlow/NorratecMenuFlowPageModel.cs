@@ -259,7 +259,7 @@ namespace BusinessLogic.Core.Models.MenuFlow
             var productReference = product;
 
             // The caller may hold a different instance with the same id, so fall back to matching
-            // by id; First throws if none is selected.
+            // by id; null if none is selected.
             if (!SelectedProducts.Contains(productReference))
             {
                 productReference = GetSelectedProductById(product.Id);
@@ -309,7 +309,7 @@ namespace BusinessLogic.Core.Models.MenuFlow
 
         private NorratecMenuFlowProduct GetSelectedProductById(long productId)
         {
-            return SelectedProducts.First(x => x.Id == productId);
+            return SelectedProducts.FirstOrDefault(x => x.Id == productId);
         }
 
         private void ThrowIfPageIdsNotMatch(NorratecMenuFlowProduct product)

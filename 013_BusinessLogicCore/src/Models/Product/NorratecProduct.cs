@@ -201,9 +201,8 @@ namespace BusinessLogic.Core.Models.Product
 
             _plu = _defaultProductSizing.Plu;
             _price = _defaultProductSizing.Price;
-            // First() throws when the recipe has no size options. The null-conditional guards only
-            // against a null first element.
-            Kilojoules = _defaultProductSizing.ProductSizeOptions.First()?.Kilojoules;
+            // A recipe with no size options, or none at all, leaves the energy unknown.
+            Kilojoules = _defaultProductSizing.ProductSizeOptions?.FirstOrDefault()?.Kilojoules;
 
             Sections = CreateSections(_defaultProductSizing).ToReadOnlyList();
             Extras = CreateExtras(_defaultProductSizing);

@@ -103,9 +103,8 @@ namespace BusinessLogic.Core.Models.Product
 
         public void Reset()
         {
-            // Unlike construction, ignores availability: a default ingredient that is out of stock
-            // comes back with Quantity 1.
-            this.Quantity = this.IsDefault ? 1 : 0;
+            // As at construction, a default ingredient that is out of stock comes back unselected.
+            this.Quantity = this.IsDefault && this.AvailabilityState == ProductExclusionState.InStock ? 1 : 0;
         }
     }
 }

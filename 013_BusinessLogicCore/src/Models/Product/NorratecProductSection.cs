@@ -158,8 +158,7 @@ namespace BusinessLogic.Core.Models.Product
         }
 
         /// <summary>
-        /// Does not refresh the cache, so SelectedIngredients and TotalPrice keep their old values
-        /// after a reset.
+        /// Refreshes the cache, so SelectedIngredients and TotalPrice follow the reset.
         /// </summary>
         public virtual void Reset()
         {
@@ -167,6 +166,8 @@ namespace BusinessLogic.Core.Models.Product
             {
                 productIngredient.Reset();
             }
+
+            this.RefreshProperties();
         }
 
         protected virtual void RefreshProperties()
