@@ -99,14 +99,16 @@ namespace NORRATEC.Core.Auth
         {
             try
             {
-                // The user is saved before the tokens; if the token write fails, the user remains
-                // stored without tokens and the error is only logged.
+                // The user is saved before the tokens; if either write fails, nothing stays stored
+                // and the error is logged and rethrown, so the caller knows nothing was saved.
                 await SaveUserAsync(user);
                 await SaveAuthDataAsync(authData);
             }
             catch (Exception exception)
             {
                 _logger.Log(exception);
+                ClearLoggedUser();
+                throw;
             }
         }
 
@@ -157,7 +159,7 @@ namespace NORRATEC.Core.Auth
 
         private static async Task SaveUserAsync(User user)
         {
-            // Thrown outside any catch here; SaveLoggedUserAsync logs it.
+            // Thrown outside any catch here; SaveLoggedUserAsync logs and rethrows it.
             if (user is null) throw new ArgumentNullException(UserKey);
 
             var jsonUser = JsonConvert.SerializeObject(user, GetJsonSerializerSettings());

@@ -178,7 +178,7 @@ namespace NORRATEC.Tests.Core
         [Fact]
         public async Task Saving_no_user_is_logged_and_stores_no_tokens()
         {
-            await _authManager.SaveLoggedUserAsync(null, new AuthData("access", Guid.NewGuid()));
+            await Assert.ThrowsAsync<ArgumentNullException>(() => _authManager.SaveLoggedUserAsync(null, new AuthData("access", Guid.NewGuid())));
 
             Assert.IsType<ArgumentNullException>(Assert.Single(_app.Logger.Errors));
             Assert.Equal(default, await _authManager.GetAuthDataAsync());
