@@ -42,12 +42,12 @@ namespace ApiService.Core.Assignments
             }
         }
 
-        protected async Task<IReadOnlyCollection<T>?> RunBatchedAsync(CancellationToken cancellationToken, Func<IEnumerable<TArg>, GetRequestInfo<TResponse>> getRequestInfo, IEnumerable<TArg> pageIds, int batchSize = 100)
+        protected async Task<IReadOnlyCollection<T>?> RunBatchedAsync(CancellationToken cancellationToken, Func<IEnumerable<TArg>, GetRequestInfo<TResponse>> getRequestInfo, IEnumerable<TArg> ids, int batchSize = 100)
         {
             // All batches run concurrently and always with forceRefresh true, so the cached
             // subject value is never used for a batched lookup. With 250 ids and a batch size of
             // 100 there are three requests, of 100, 100 and 50 ids.
-            var results = await Task.WhenAll(pageIds.BatchBy(batchSize).Select(batch => RunAsync(getRequestInfo(batch), cancellationToken, true)));
+            var results = await Task.WhenAll(ids.BatchBy(batchSize).Select(batch => RunAsync(getRequestInfo(batch), cancellationToken, true)));
 
             // Batches that came back null are dropped instead of failing the merged result.
             var response = results?.Where(x => x != null).SelectMany(x => x).ToReadOnlyList();

@@ -9,11 +9,11 @@ namespace ApiService.Core.Authentication
     /// </summary>
     public sealed class Authenticator : IAuthenticator, IAppAuthModel
     {
-        private readonly IAppAuthModel _appAuthModelModel;
+        private readonly IAppAuthModel _appAuthModel;
         private readonly IAuthManager _authManager;
 
-        public string ApiUrl => _appAuthModelModel.ApiUrl;
-        public string ApiKey => _appAuthModelModel.ApiKey;
+        public string ApiUrl => _appAuthModel.ApiUrl;
+        public string ApiKey => _appAuthModel.ApiKey;
         public string ApiSslPublicKey { get; }
         public string FallbackApiSslPublicKey { get; }
         public string ProxyHost { get; }
@@ -24,7 +24,7 @@ namespace ApiService.Core.Authentication
 
         public Authenticator(IAppAuthModel appAuthModel, IAuthManager authManager)
         {
-            _appAuthModelModel = appAuthModel;
+            _appAuthModel = appAuthModel;
             _authManager = authManager;
             ApiSslPublicKey = appAuthModel.ApiSslPublicKey;
             FallbackApiSslPublicKey = appAuthModel.FallbackApiSslPublicKey;

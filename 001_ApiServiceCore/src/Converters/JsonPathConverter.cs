@@ -25,7 +25,7 @@ namespace ApiService.Core.Converters
                 return null;
             }
 
-            var joObject = Newtonsoft.Json.Linq.JObject.Load(reader);
+            var jObject = Newtonsoft.Json.Linq.JObject.Load(reader);
             var targetObj = Activator.CreateInstance(objectType);
 
             var props = objectType
@@ -60,7 +60,7 @@ namespace ApiService.Core.Converters
 
                     #endregion set property name
 
-                    var token = joObject.SelectToken(jsonPath);
+                    var token = jObject.SelectToken(jsonPath);
                     // A missing or JSON null token leaves the property at its constructor value.
                     if (token != null && token.Type != Newtonsoft.Json.Linq.JTokenType.Null)
                     {
@@ -103,11 +103,11 @@ namespace ApiService.Core.Converters
                 {
                     // Any failure, including the path check, resets the property instead of
                     // failing the whole read.
-                    var deafaultValue = prop.GetType().GetTypeInfo().IsValueType ?
+                    var defaultValue = prop.GetType().GetTypeInfo().IsValueType ?
                         Activator.CreateInstance(prop.GetType())
                         :
                         null;
-                    prop.SetValue(targetObj, deafaultValue, null);
+                    prop.SetValue(targetObj, defaultValue, null);
                 }
             }
 
