@@ -45,7 +45,7 @@ namespace ApiService.Core.Factories
     {
       // An injected handler is used as is; the proxy and the certificate pin apply only when it is
       // an HttpClientHandler.
-      var httpMessageHandler = _handler ?? (HttpClientHandler)base.CreateMessageHandler();
+      var httpMessageHandler = _handler ?? base.CreateMessageHandler();
       var clientHandler = httpMessageHandler as HttpClientHandler;
       if (clientHandler is not null)
       {

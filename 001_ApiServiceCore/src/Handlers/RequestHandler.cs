@@ -122,7 +122,7 @@ namespace ApiService.Core.Handlers
 
         // One client is taken per host, so requests to the same host share the factory's
         // configured handler, policy and proxy.
-        var domainClient = this._clientFactory.Get((Url)url.Host);
+        var domainClient = this._clientFactory.Get(url.Host);
         if (!string.IsNullOrEmpty(serializedData))
         {
           content = new CapturedJsonContent(serializedData);

@@ -52,7 +52,7 @@ public class StreamRequestHandler : RequestHandlerBase, IStreamRequestHandler
     var statusCode = HttpResponseStatusCode.UnknownError;
     try
     {
-      var domainClient = _clientFactory.Get((Url)url.Host);
+      var domainClient = _clientFactory.Get(url.Host);
       var request = domainClient.CreateRequest(url);
       var response = await _asyncHelper.ExecuteTaskOnThreadPoolAsync(
           () => request.SendAsync(verb, cancellationToken: cancellationToken));
