@@ -64,10 +64,10 @@ namespace Cart.Core
         /// </summary>
         public void Remove(Func<T, bool> predicate)
         {
-            var q = Get(predicate);
-            if (q != null)
+            var item = Get(predicate);
+            if (item != null)
             {
-                Remove(q);
+                Remove(item);
             }
         }
     }
