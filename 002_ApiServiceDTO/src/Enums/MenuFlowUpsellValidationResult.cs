@@ -5,7 +5,7 @@ namespace ApiService.DTO.Enums
         /// <summary>
         /// Validated is zero, so an unset result reads as validated.
         /// </summary>
-        UpsellValidated = default,
+        UpsellValidated = 0,
         CannotActivateUpsell,
     }
 }

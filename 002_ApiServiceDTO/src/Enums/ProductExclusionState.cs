@@ -5,7 +5,7 @@ namespace ApiService.DTO.Enums
         /// <summary>
         /// Available is zero, so an unset state reads as available.
         /// </summary>
-        Available = default(int),
+        Available = 0,
         Unavailable = 1,
         SoldOut = 2,
         None = Available,

@@ -6,7 +6,7 @@ namespace ApiService.DTO.Enums
     /// Sale is zero and is the default; other types have explicit values 1 to 14 and should stay
     /// fixed.
     /// </summary>
-    Sale = default(int),
+    Sale = 0,
     NoSale = 1,
     ReportReset = 2,
     Wastage = 3,
