@@ -28,9 +28,9 @@ namespace BusinessLogic.Core.Extensions
             // With no favourites, any favourite set earlier is cleared rather than left stale.
             if (!norratecFavoriteMenuFlows.Any())
             {
-                foreach (var mf in menuFlows)
+                foreach (var menuFlow in menuFlows)
                 {
-                    mf.FavoriteMenuFlow = null;
+                    menuFlow.FavoriteMenuFlow = null;
                 }
 
                 return;

@@ -41,7 +41,7 @@ namespace BusinessLogic.Core.Models
         public int? FutureOrderingMinDaysAhead { get; }
         public int? FutureOrderingMaxDaysAhead { get; }
 
-        public bool IsFutureOrderingAvailable => FutureOrderingExtensions.IsFutureOrderingAvailable((IFutureOrderingLocation)this);
+        public bool IsFutureOrderingAvailable => FutureOrderingExtensions.IsFutureOrderingAvailable(this);
         public TimeSpan OrderAheadBuffer { get; }
 
         public bool CanOrderAhead => FutureOrderingExtensions.CanOrderAhead(this);

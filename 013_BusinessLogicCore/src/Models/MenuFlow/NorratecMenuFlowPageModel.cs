@@ -153,9 +153,9 @@ namespace BusinessLogic.Core.Models.MenuFlow
         {
             // Restores each product to its original quantity, which may be non-zero, rather than
             // zero.
-            foreach (var selectedProduct in Products)
+            foreach (var product in Products)
             {
-                selectedProduct.ResetQuantity();
+                product.ResetQuantity();
             }
 
             SelectedProducts.Clear();

@@ -63,8 +63,8 @@ namespace BusinessLogic.Core.Models.Product
         /// </summary>
         public decimal TotalPrice =>
             this.Ingredients
-                .Where(product => product.Quantity > 0)
-                .Sum(product => product.Quantity * product.ExtraPrice.Value);
+                .Where(ingredient => ingredient.Quantity > 0)
+                .Sum(ingredient => ingredient.Quantity * ingredient.ExtraPrice.Value);
 
         public void TryIncreaseQuantity(NorratecProductExtraIngredient tappedIngredient)
         {
