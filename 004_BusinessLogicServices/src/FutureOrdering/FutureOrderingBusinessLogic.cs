@@ -49,13 +49,13 @@ namespace BusinessLogic.Services.FutureOrdering
                 var orderingEndTime = currentDateTime.Date.Add(timeInfo.ClosingTime);
                 // The window end is the earlier of start plus OrderingTimeDuration and closing
                 // minus EndBuffer.
-                var оrderingIntervalOverEndTime = orderingStartTime.Add(_configuration.OrderingTimeDuration);
+                var orderingIntervalOverEndTime = orderingStartTime.Add(_configuration.OrderingTimeDuration);
 
                 var orderingEndTimeBuffer = orderingEndTime.Add(-_configuration.EndBuffer);
 
-                var orderingThresholdTime = оrderingIntervalOverEndTime > orderingEndTimeBuffer
+                var orderingThresholdTime = orderingIntervalOverEndTime > orderingEndTimeBuffer
                     ? orderingEndTimeBuffer
-                    : оrderingIntervalOverEndTime;
+                    : orderingIntervalOverEndTime;
 
                 // Late in the day the rounded start can pass the threshold; that means no window
                 // is left.
