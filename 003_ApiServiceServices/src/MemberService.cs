@@ -184,11 +184,7 @@ namespace ApiService.Services
             return new PutRequestInfo<bool>(query, changeMemberPasswordRequest);
         }
 
-        /// <summary>
-        /// The misspelled name is part of the public surface and is called by
-        /// ResendEmailReceiptAsync; renaming it means changing both places.
-        /// </summary>
-        public PostRequestInfo<bool> GetResendEmailReceiptRequestIngo(long transactionId)
+        public PostRequestInfo<bool> GetResendEmailReceiptRequestInfo(long transactionId)
         {
             var query = BaseUrl.AppendPathSegments(Members, My, "transactions", transactionId, "sendReceiptEmail");
             return new PostRequestInfo<bool>(query);
@@ -326,7 +322,7 @@ namespace ApiService.Services
 
         public async Task<ServiceResult<bool>> ResendEmailReceiptAsync(long transactionId)
         {
-            return await _requestHandler.ExecuteAsync(GetResendEmailReceiptRequestIngo(transactionId));
+            return await _requestHandler.ExecuteAsync(GetResendEmailReceiptRequestInfo(transactionId));
         }
 
         public async Task<ServiceResult<IEnumerable<LoyaltyProgramBusinessModel>>> GetLoyaltyProgramsAsync(CancellationToken cancellationToken)

@@ -157,10 +157,9 @@ namespace ApiService.Services
         }
 
         /// <summary>
-        /// Despite the Async suffix, this method only builds the POST description; PayByPointsAsync
-        /// is what sends it.
+        /// Only builds the POST description; PayByPointsAsync is what sends it.
         /// </summary>
-        public PostRequestInfo<IEnumerable<PointsRedeemedModel>> GetPayByPointsAsync(long orderId)
+        public PostRequestInfo<IEnumerable<PointsRedeemedModel>> GetPayByPointsRequestInfo(long orderId)
         {
             return new PostRequestInfo<IEnumerable<PointsRedeemedModel>>(BaseUrl
                 .AppendPathSegments(OnlineOrders, orderId, "payByPoints"));
@@ -251,7 +250,7 @@ namespace ApiService.Services
         public async Task<ServiceResult<IEnumerable<PointsRedeemedModel>>> PayByPointsAsync(long orderId)
         {
             return await _requestHandler.ExecuteAsync<IEnumerable<PointsRedeemedModel>>(
-                GetPayByPointsAsync(orderId));
+                GetPayByPointsRequestInfo(orderId));
         }
     }
 }

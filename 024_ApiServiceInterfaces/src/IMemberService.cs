@@ -53,7 +53,7 @@ namespace ApiService.Interfaces
 
         PutRequestInfo<bool> GetChangePasswordRequestInfo(ChangeMemberPasswordRequest changeMemberPasswordRequest);
 
-        PostRequestInfo<bool> GetResendEmailReceiptRequestIngo(long transactionId);
+        PostRequestInfo<bool> GetResendEmailReceiptRequestInfo(long transactionId);
 
         GetRequestInfo<IEnumerable<LoyaltyProgramBusinessModel>> GetLoyaltyProgramsRequestInfo();
 

@@ -43,7 +43,7 @@ namespace ApiService.Interfaces
 
         PostRequestInfo<OnlineOrderBusinessModel> GetRecalculateOrderRequestInfo(OnlineOrderBusinessModel order, bool shouldCalculatePoints = false);
 
-        PostRequestInfo<IEnumerable<PointsRedeemedModel>> GetPayByPointsAsync(long orderId);
+        PostRequestInfo<IEnumerable<PointsRedeemedModel>> GetPayByPointsRequestInfo(long orderId);
 
         Task<ServiceResult<PaginatedList<OnlineOrderDetailedBusinessModel>>> GetOnlineOrdersAsync(OnlineOrderRequestArgs requestArgs, CancellationToken cancellationToken);
 
