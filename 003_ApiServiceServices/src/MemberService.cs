@@ -184,9 +184,6 @@ namespace ApiService.Services
             return new PutRequestInfo<bool>(query, changeMemberPasswordRequest);
         }
 
-        /// <summary>
-        /// Builds the request that ResendEmailReceiptAsync sends.
-        /// </summary>
         public PostRequestInfo<bool> GetResendEmailReceiptRequestInfo(long transactionId)
         {
             var query = BaseUrl.AppendPathSegments(Members, My, "transactions", transactionId, "sendReceiptEmail");

@@ -157,8 +157,7 @@ namespace ApiService.Services
         }
 
         /// <summary>
-        /// Only builds the POST description; PayByPointsAsync
-        /// is what sends it.
+        /// Only builds the POST description; PayByPointsAsync is what sends it.
         /// </summary>
         public PostRequestInfo<IEnumerable<PointsRedeemedModel>> GetPayByPointsRequestInfo(long orderId)
         {
