@@ -103,13 +103,12 @@ namespace NORRATEC.Mvvm.BaseObjects
             // One instance is both the page's Animation and the source of durations, easings,
             // positions and the original background colour, so the swipe fade and the snap-back
             // match the open/close animation.
-            var tempCustomMoveAnimation = new CustomMoveAnimation
+            _customMoveAnimation = new CustomMoveAnimation
             {
                 EasingIn = Easing.CubicOut,
                 EasingOut = Easing.CubicInOut
             };
-            _customMoveAnimation = tempCustomMoveAnimation;
-            Animation = tempCustomMoveAnimation;
+            Animation = _customMoveAnimation;
         }
 
         #endregion

@@ -175,11 +175,10 @@ namespace NORRATEC.Mvvm.Controls
             {
                 if(control._dialingCodes != null && control._dialingCodes.Any())
                 {
-                    // Holds the matching model, not an index.
-                    var selectedCountryIndex = control._dialingCodes.FirstOrDefault(x => x.CountryId == newCountryId);
-                    if (selectedCountryIndex != null)
+                    var selectedCountry = control._dialingCodes.FirstOrDefault(x => x.CountryId == newCountryId);
+                    if (selectedCountry != null)
                     {
-                        control.CodePicker.SelectedIndex = control._dialingCodes.IndexOf(selectedCountryIndex);
+                        control.CodePicker.SelectedIndex = control._dialingCodes.IndexOf(selectedCountry);
                     }
                 }
             }

@@ -294,9 +294,9 @@ namespace NORRATEC.Mvvm.Controls
                 if (HasLastItemShadow && _layout.Children.Any())
                 {
                     // This is the index of the last child, for example Count 4 gives 3.
-                    var lastItemCount = _layout.Children.Count - 1;
+                    var lastItemIndex = _layout.Children.Count - 1;
 
-                    _layout.Children[lastItemCount].Effects.Add(new DropShadowEffect
+                    _layout.Children[lastItemIndex].Effects.Add(new DropShadowEffect
                     {
                         XOffset = ShadowXOffset,
                         YOffset = ShadowYOffset,

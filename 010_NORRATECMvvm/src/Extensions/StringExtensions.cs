@@ -27,7 +27,7 @@ namespace NORRATEC.Mvvm.Extensions
 
         public static string ToFormattedPhoneNumber(this string phoneNumber)
         {
-            var pickUsPhoneNumber = "+1";
+            var usDialingPrefix = "+1";
 
             //In case user pastes the phone number and uses copy & paste with initial phone number format 
             if (!string.IsNullOrWhiteSpace(phoneNumber))
@@ -36,7 +36,7 @@ namespace NORRATEC.Mvvm.Extensions
                 // dropped. Only digits and dots are kept, so "+1 (555) 123" becomes "555123".
                 var result = phoneNumber[0] != '+'
                    ? Regex.Replace(phoneNumber, "[^.0-9]", string.Empty).Trim()
-                   : Regex.Replace(phoneNumber.Substring(Math.Min(pickUsPhoneNumber.Length, phoneNumber.Length)), "[^.0-9]", string.Empty).Trim();
+                   : Regex.Replace(phoneNumber.Substring(Math.Min(usDialingPrefix.Length, phoneNumber.Length)), "[^.0-9]", string.Empty).Trim();
 
                 return result;
             }

@@ -8,8 +8,7 @@ namespace NORRATEC.Mvvm.Extensions
     {
         public static bool IsGenericTypeOf(this Type t, Type genericDefinition)
         {
-            Type[] genericParameters = null;
-            return IsGenericTypeOf(t, genericDefinition, out genericParameters);
+            return IsGenericTypeOf(t, genericDefinition, out _);
         }
 
         /// <summary>
