@@ -288,13 +288,13 @@ namespace NORRATEC.Android.Shared.Services
         private int GenerateId()
         {
             var notificationManager = NotificationManager.FromContext(CrossCurrentActivity.Current.AppContext);
-            var availableNotification = notificationManager?.GetActiveNotifications();
+            var activeNotifications = notificationManager?.GetActiveNotifications();
 
             var generatedId = _random.Next(9999);
 
-            if (availableNotification != null && availableNotification.Any())
+            if (activeNotifications != null && activeNotifications.Any())
             {
-                var activeIdsList = availableNotification.Select(x => x.Id).ToList();
+                var activeIdsList = activeNotifications.Select(x => x.Id).ToList();
 
                 // If all 9999 ids were in use this loop would never end.
                 while (activeIdsList.Contains(generatedId))

@@ -54,8 +54,8 @@ namespace NORRATEC.Android.Shared.Services
                     break;
                 // A byte ranges from 0 to 255, which does not fit Java's signed byte, so it is
                 // stored as a short.
-                case byte longValue:
-                    bundle.PutShort(name, longValue);
+                case byte byteValue:
+                    bundle.PutShort(name, byteValue);
                     break;
                 case sbyte sbyteValue:
                     bundle.PutByte(name, sbyteValue);
@@ -102,12 +102,12 @@ namespace NORRATEC.Android.Shared.Services
                 // by the same rules recursively.
                 case IEnumerable<IEnumerable<FirebaseAnalyticsParameter>> nestedCollection:
                     var bundles = new List<IParcelable>();
-                    foreach (var obj  in nestedCollection)
+                    foreach (var nestedParameters in nestedCollection)
                     {
                         var bundleItem = new Bundle();
-                        foreach (var attr in obj)
+                        foreach (var nestedParameter in nestedParameters)
                         {
-                            PutToBundle(bundleItem, attr.Name, attr.Value);
+                            PutToBundle(bundleItem, nestedParameter.Name, nestedParameter.Value);
                         }
                         bundles.Add(bundleItem);
                     }
