@@ -172,13 +172,11 @@ namespace NORRATEC.Core.Auth
         {
             // Type names are embedded in the JSON and required on read, so the stored user can
             // only be read back if its type name still resolves.
-            var res = new JsonSerializerSettings
+            return new JsonSerializerSettings
             {
                 TypeNameHandling = TypeNameHandling.Objects,
                 ContractResolver = new DefaultContractResolver()
             };
-
-            return res;
         }
     }
 }

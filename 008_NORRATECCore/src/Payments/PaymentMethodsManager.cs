@@ -34,11 +34,10 @@ namespace NORRATEC.Core.Payments
         {
             try
             {
-                var payment = await SecureStorage.GetAsync(PaymentMethodsKey);
-                if (string.IsNullOrEmpty(payment)) return Enumerable.Empty<PaymentData>();
+                var json = await SecureStorage.GetAsync(PaymentMethodsKey);
+                if (string.IsNullOrEmpty(json)) return Enumerable.Empty<PaymentData>();
 
-                var paymentData = JsonConvert.DeserializeObject<IEnumerable<PaymentData>>(payment);
-                return paymentData;
+                return JsonConvert.DeserializeObject<IEnumerable<PaymentData>>(json);
             }
             catch (Exception exception)
             {

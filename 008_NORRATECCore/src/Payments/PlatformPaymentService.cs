@@ -87,15 +87,12 @@ namespace NORRATEC.Core.Payments
 
                 // The backend result is returned as is, so a declined payment comes back
                 // unsuccessful without an exception.
-                var res = await _creditCardBusinessLogic.PayAsync(paymentPurchaseRequest.OnlineOrderId, paymentRequest);
-                return res;
+                return await _creditCardBusinessLogic.PayAsync(paymentPurchaseRequest.OnlineOrderId, paymentRequest);
             }
             catch (Exception exception)
             {
                 _logger.Log(exception);
-                var res = new PaymentResult(false);
-
-                return res;
+                return new PaymentResult(false);
             }
         }
 
@@ -103,32 +100,32 @@ namespace NORRATEC.Core.Payments
         /// Same flow as PayAsync, but the token funds the account of the given provider type
         /// instead of an order.
         /// </summary>
-        public async Task<PaymentResult> TopUpAsync(PlatformPaymentChargeTopUpRequest chargeTopUpPaymentChargeRequest)
+        public async Task<PaymentResult> TopUpAsync(PlatformPaymentChargeTopUpRequest chargeTopUpRequest)
         {
             try
             {
-                if (chargeTopUpPaymentChargeRequest.Total <= 0) throw new ArgumentOutOfRangeException(nameof(chargeTopUpPaymentChargeRequest), "The Total value must be greater than 0");
+                if (chargeTopUpRequest.Total <= 0) throw new ArgumentOutOfRangeException(nameof(chargeTopUpRequest), "The Total value must be greater than 0");
                 if (!_deviceHelper.HasInternet) throw new Exception("No internet access");
 
                 var paymentRequest = new PaymentRequest
                 {
                     PaymentProvider = PaymentProvider.TrsCheckoutV2,
                     SetOrderAsValidatedOnSuccess = true,
-                    Amount = chargeTopUpPaymentChargeRequest.Total
+                    Amount = chargeTopUpRequest.Total
                 };
 
                 var platform = _platformInfoService.GetPlatformInfo();
 
                 if (platform == DevicePlatform.iOS)
                 {
-                    var applePayToken = await _applePayService.TopUpAsync(chargeTopUpPaymentChargeRequest.Total);
+                    var applePayToken = await _applePayService.TopUpAsync(chargeTopUpRequest.Total);
                     paymentRequest.ApplePayToken = applePayToken;
                 }
                 else if (platform == DevicePlatform.Android)
                 {
                     // Google Pay has no separate top-up call; the ordinary payment call is used
                     // with the top-up total.
-                    var googlePayToken = await _googlePayService.PayAsync(chargeTopUpPaymentChargeRequest.Total);
+                    var googlePayToken = await _googlePayService.PayAsync(chargeTopUpRequest.Total);
                     paymentRequest.GooglePayToken = googlePayToken;
                 }
                 else
@@ -136,11 +133,10 @@ namespace NORRATEC.Core.Payments
                     throw new PlatformNotSupportedException(DeviceInfo.Platform.ToString());
                 }
 
-                await _accountProviderBusinessLogic.TopUpWithCreditCardAsync(new CreditCardAccountTopUpBusinessModel(chargeTopUpPaymentChargeRequest.ProviderType, chargeTopUpPaymentChargeRequest.Total, paymentRequest));
+                await _accountProviderBusinessLogic.TopUpWithCreditCardAsync(new CreditCardAccountTopUpBusinessModel(chargeTopUpRequest.ProviderType, chargeTopUpRequest.Total, paymentRequest));
 
                 // Success is reported whenever the top-up call completes without throwing.
-                var res = new PaymentResult(true);
-                return res;
+                return new PaymentResult(true);
             }
             catch (Exception exception)
             {
@@ -163,8 +159,7 @@ namespace NORRATEC.Core.Payments
                 }
                 if (platform == DevicePlatform.Android)
                 {
-                    var googleCanMakePayments = await _googlePayService.CanMakePaymentsAsync();
-                    return googleCanMakePayments;
+                    return await _googlePayService.CanMakePaymentsAsync();
                 }
                 throw new PlatformNotSupportedException(DeviceInfo.Platform.ToString());
             }

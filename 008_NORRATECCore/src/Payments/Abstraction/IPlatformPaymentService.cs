@@ -13,7 +13,7 @@ namespace NORRATEC.Core.Payments.Abstraction
         /// <summary>
         /// Credits the chosen account provider after wallet authorisation.
         /// </summary>
-        Task<PaymentResult> TopUpAsync(PlatformPaymentChargeTopUpRequest chargeTopUpPaymentChargeRequest);
+        Task<PaymentResult> TopUpAsync(PlatformPaymentChargeTopUpRequest chargeTopUpRequest);
         /// <summary>
         /// False on unsupported platforms or on errors.
         /// </summary>
