@@ -72,7 +72,7 @@ namespace NORRATEC.Interfaces.Models.Analytics
                 },
                 ViewPromotionNorratecAnalyticsEvent e => new[]
                 {
-                    new FirebaseAnalyticsParameter("promotion_id", (long)e.PromotionId),
+                    new FirebaseAnalyticsParameter("promotion_id", e.PromotionId),
                     new FirebaseAnalyticsParameter("promotion_name", e.PromotionName),
                     ToItemsParameter(e.Items)
                 },
@@ -86,8 +86,8 @@ namespace NORRATEC.Interfaces.Models.Analytics
                 SignUpNorratecAnalyticsEvent e => new[] { new FirebaseAnalyticsParameter("method", e.Method) },
                 OnlineMenuOpenedNorratecAnalyticsEvent e => new[]
                 {
-                    new FirebaseAnalyticsParameter("location_id", (long)e.LocationNo),
-                    new FirebaseAnalyticsParameter("order_type_id", (long)e.OrderTypeId),
+                    new FirebaseAnalyticsParameter("location_id", e.LocationNo),
+                    new FirebaseAnalyticsParameter("order_type_id", e.OrderTypeId),
                     new FirebaseAnalyticsParameter("pick_up_time", e.SelectedPickUpTime)
                 },
                 PromotionItemAddedToCart e => new[] { ToItemsParameter(new[] { e.Item }) },
@@ -110,8 +110,8 @@ namespace NORRATEC.Interfaces.Models.Analytics
                 new FirebaseAnalyticsParameter("item_id", item.Id),
                 new FirebaseAnalyticsParameter("item_name", item.Name),
                 new FirebaseAnalyticsParameter("price", item.Price),
-                new FirebaseAnalyticsParameter("quantity", (long)item.Quantity),
-                new FirebaseAnalyticsParameter("location_id", (long)item.LocationNo),
+                new FirebaseAnalyticsParameter("quantity", item.Quantity),
+                new FirebaseAnalyticsParameter("location_id", item.LocationNo),
                 new FirebaseAnalyticsParameter("coupon", item.PromoCode)
             }).ToList());
     }
