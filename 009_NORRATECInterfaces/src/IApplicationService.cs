@@ -7,6 +7,6 @@ namespace NORRATEC.Interfaces
     /// </summary>
     public interface IApplicationService
     {
-        Task ValidateAppVersionAsync(string storeCodeCountryIso2Code);
+        Task ValidateAppVersionAsync(string storeCountryIso2Code);
     }
 }

@@ -26,12 +26,12 @@ namespace NORRATEC.Services
         /// <summary>
         /// Errors are logged and swallowed, so version checks never crash startup.
         /// </summary>
-        public async Task ValidateAppVersionAsync(string storeCodeCountryIso2Code)
+        public async Task ValidateAppVersionAsync(string storeCountryIso2Code)
         {
             try
             {
                 // Without a store country there is nothing to check, so the prompt is skipped.
-                if (string.IsNullOrWhiteSpace(storeCodeCountryIso2Code))
+                if (string.IsNullOrWhiteSpace(storeCountryIso2Code))
                 {
                     return;
                 }
@@ -63,7 +63,7 @@ namespace NORRATEC.Services
                 if (Device.RuntimePlatform == Device.iOS)
                 {
                     // The store country is needed for the iOS store lookup only.
-                    LatestVersionService.Current.StoreCountryIso2Code = storeCodeCountryIso2Code;
+                    LatestVersionService.Current.StoreCountryIso2Code = storeCountryIso2Code;
                 }
 
                 var latestStoreVersion = new Version(await LatestVersionService.Current.GetLatestStoreVersionAsync());

@@ -5,9 +5,9 @@ namespace NORRATEC.Interfaces.Models.TaguchiModels
         /// <summary>
         /// Every instance reports the same view name. It is computed rather than stored.
         /// </summary>
-        private const string ViewNameConstLiteral = "Location";
+        private const string LocationViewName = "Location";
         
-        public string ViewName => ViewNameConstLiteral;
+        public string ViewName => LocationViewName;
         
         /// <summary>
         /// These have no JsonProperty attributes, so their C# names are the serialized keys.
