@@ -99,7 +99,7 @@ namespace NORRATEC.Services
 		{
 			// Matches by reference, not by type, so another instance of the same popup type stays
 			// open.
-			if (!_popupNavigation.PopupStack.Any(popup => (object)popup == (object)popupPage))
+			if (!_popupNavigation.PopupStack.Any(popup => popup == popupPage))
 			{
 				_logger.LogInfo("There is no popup page matching reference for type: " + popupPage.GetType().FullName);
 				return;

@@ -38,7 +38,6 @@ namespace NORRATEC.Services.Helpers
         public async Task<Result<PopupInfo, Error>> ShouldShowPopupAsync<TPopup>(object initializeParameter = null)
             where TPopup : NorratecPopupPageBase
         {
-            PopupInfo popupInfo;
             var popupType = typeof(TPopup);
             var customAttributes = popupType.GetCustomAttributes(true);
 
@@ -49,7 +48,7 @@ namespace NORRATEC.Services.Helpers
                 return (PopupInfo)null;
             }
 
-            popupInfo = GetPopupInfo<TPopup>(initializeParameter);
+            var popupInfo = GetPopupInfo<TPopup>(initializeParameter);
 
             // A zero timeout makes this fail at once instead of waiting while a matching popup is
             // shown.
@@ -59,8 +58,7 @@ namespace NORRATEC.Services.Helpers
 
                 if (initializeParameter != null)
                 {
-                    var initializeParameterAsNullableString = initializeParameter.SafeSerializeObject();
-                    errorBuilder.AppendLine(initializeParameterAsNullableString);
+                    errorBuilder.AppendLine(initializeParameter.SafeSerializeObject());
                 }
 
                 _logger.LogInfo(errorBuilder.ToString());
