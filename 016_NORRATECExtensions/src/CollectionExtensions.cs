@@ -39,15 +39,15 @@ namespace NORRATEC.Extensions
             this IEnumerable<T> source,
             int batchSize)
         {
-            var batches = source.ToList();
+            var items = source.ToList();
 
             int i = 0;
 
-            while (i < batches.Count)
+            while (i < items.Count)
             {
                 // GetRange copies the items, so later changes to the list do not reach batches
                 // already yielded.
-                yield return batches.GetRange(i, Math.Min(batchSize, batches.Count - i));
+                yield return items.GetRange(i, Math.Min(batchSize, items.Count - i));
                 i += batchSize;
             }
         }
@@ -77,11 +77,11 @@ namespace NORRATEC.Extensions
         /// Recursively collects all descendants. Each level's children come before that level's own
         /// items, so the roots end up last.
         /// </summary>
-        public static IEnumerable<T> Flatten<T>(this IEnumerable<T> root, Func<T, IEnumerable<T>> predicate)
+        public static IEnumerable<T> Flatten<T>(this IEnumerable<T> root, Func<T, IEnumerable<T>> childrenSelector)
         {
             var collection = root.ToList();
 
-            return collection.SelectMany(x => Flatten(predicate(x), predicate)).Concat(collection);
+            return collection.SelectMany(x => Flatten(childrenSelector(x), childrenSelector)).Concat(collection);
         }
 
         /// <summary>

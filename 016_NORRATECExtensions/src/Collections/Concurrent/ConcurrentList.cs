@@ -91,7 +91,7 @@ namespace NORRATEC.Extensions.Collections.Concurrent
             lock (_syncRoot) _items.RemoveAt(index);
         }
 
-        public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)AsReadOnly()).GetEnumerator();
+        public IEnumerator<T> GetEnumerator() => AsReadOnly().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
